@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using Ralvinex.Model.Plugins;
+using Ralvinex.View.Plugins;
+using System.Web;
+using Ralvinex.Utility.Config;
+using PostSharp.Aspects;
+using Ralvinex.Core.Aop;
+using Ralvinex.Model;
+using Ralvinex.Model.Service;
+using Ralvinex.View;
+
+namespace Selberix.Controllers.Abstract
+{
+    /// <summary>
+    /// property controller abstract class
+    /// </summary>
+    public abstract partial class ControllerProperty
+    {
+        /// <summary>
+        /// edit action
+        /// </summary>
+        /// <param name="context">MVC context</param>
+        /// <returns></returns>
+        protected object EditAction(System.Collections.IDictionary context)
+        {
+            UpdateAttribute att = new UpdateAttribute()
+            {
+                Key = Mapping
+            };
+            // The attribute runs directly here, not as an aspect, so the update happens inside
+            // this call and before the cache is cleared.
+            att.Beforehand(context);
+
+            // Cache is cleared only after the change, so later reads see the edited record instead
+            // of stale cached data.
+            clearCache(context);
+
+            //return result
+            object result = context["my_state"];
+
+            return result;
+        }
+
+        /// <summary>
+        /// delete action
+        /// </summary>
+        /// <param name="context">context</param>
+        /// <returns></returns>
+        protected object DeleteAction(System.Collections.IDictionary context)
+        {
+            DeleteAttribute att = new DeleteAttribute()
+            {
+                Key = Mapping
+            };
+            att.Beforehand(context);
+
+            clearCache(context);
+
+            // The result is read only after clearCache, so the returned state is whatever the
+            // attribute and the cache clearing left under "my_state".
+            object result = context["my_state"];
+
+            return result;
+        }
+
+        /// <summary>
+        /// Upload image action
+        /// </summary>
+        /// <param name="context">MVC context</param>
+        /// <returns></returns>
+        protected object UploadImageAction(System.Collections.IDictionary context)
+        {
+            ImageUploadAttribute imageUploadAttribute = new ImageUploadAttribute();
+            imageUploadAttribute.Beforehand(context);
+
+            // Runs after the upload so that the file record is inserted only once the image has
+            // been handled.
+            FileInsertAttribute fileInsert = new FileInsertAttribute();
+            fileInsert.Beforehand(context);
+
+            object result = context["my_state"];
+
+            return result;
+        }
+
+        /// <summary>
+        /// operate update action
+        /// </summary>
+        /// <param name="context"></param>
+        /// <returns></returns>
+        protected virtual object OperatorAction(System.Collections.IDictionary context)
+        {
+            // Same as EditAction, but it runs the "Operator" statement of the mapping instead of
+            // the default update statement.
+            UpdateAttribute att = new UpdateAttribute()
+            {
+                Key = Mapping,
+                StatementID = "Operator"
+            };
+
+            att.Beforehand(context);
+
+            clearCache(context);
+
+            object result = context["my_state"];
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using Ralvinex.View.Plugins;
+using System.Collections;
+using System.Collections.Generic;
+using Selberix.Controllers.Plugins;
+using PostSharp.Aspects;
+namespace Selberix.Controllers{
+	using Ralvinex.View.Plugins;
+	using System.Collections;
+	[Dynamic]
+	public class Default{
+		[MyLogin][Template][Selected]
+		public virtual IDictionary Index(IDictionary context){
+			return context;
+		}
+	}
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Ralvinex.View;
+using Ralvinex.View.Plugins;
+using Ralvinex.DALService.Map;
+using System.Web;
+using Ralvinex.Core.NVelocity;
+using Ralvinex.View.Secure;
+using Ralvinex.View.OAuth;
+using Ralvinex.Core;
+
+
+namespace Selberix.Controllers.Plugins
+{
+
+    [Serializable]
+    public class CompanyWebAttribute : BeforehandCommonAttribute
+    {
+        #region 对方法进行包装的处理
+        IDictionary keylist;
+        /// <summary>
+        /// 对方法进行包装的处理
+        /// </summary>
+        public override void Beforehand(IDictionary myContext)
+		{ 
+            setTemplate(myContext, this.MethodName);
+		}
+
+        void setTemplate(IDictionary context, string page)
+        {
+            var map = Map.GetMap("Jobmate.Admin_T_Templates");
+            IDictionary template = map.Get("Template", context);
+            string subHost = context["username"] + "";
+            if (subHost == HttpContext.Current.Request.Url.Authority.Substring(0, subHost.Length))
+            {
+                context["companyURL"] = "http://" + HttpContext.Current.Request.Url.Authority + ViewUtility.ApplicationUrl;
+                context["applicationPath"] = "http://www." + HttpContext.Current.Request.Url.Authority.Substring(subHost.Length + 1) + ViewUtility.ApplicationUrl;
+            }
+            else
+            {
+                context["companyURL"] = context["applicationPath"] + "/" + subHost;
+            }
+            if (template == null)
+            {
+
+                RedirectHandle.RedirectUrl(context["applicationPath"] + "");
+
+            }
+            context["Template"] = template;
+            keylist = new Hashtable();
+            keylist.Add("CompanyID", template["ID"]);
+            setModuleList("top", template);
+            setModuleList("left", template);
+            setModuleList("middle", template);
+            setModuleList("right", template);
+            IDictionary companyDatas = map.Get("CompanyDatas", keylist);
+            context["CompanyDatas"] = companyDatas;
+            new IPHitAttribute().Beforehand(context);
+            if (context.Contains("IPHitKey"))
+            {
+                map = Map.GetMap("Jobmate.Viewers");
+                context["MyID"] = StringFactory.GetLongID();
+                context["TableKey"] = "Admin_User";
+                context["IDKey"] = "ID";
+                context["HitKey"] = "ViewHits";
+                map.Insert("Viewer", context);
+            }
+            string page_html = template["FormatPath"] + "/html/" + page + ".shtml";
+            INVelocityEngine nvelocityEngine = NVelocityEngineFactory.CreateNVelocityFileEngine(Const.TemplatePath, true);
+            HttpContext.Current.Response.Write(nvelocityEngine.Process(context, page_html));
+            HttpContext.Current.Response.End();
+        }
+
+        void setModuleList(string location, IDictionary template)
+        {
+            if (template[location] != null)
+            {
+                IList<IDictionary> todos = template[location] as IList<IDictionary>;
+                if (todos != null)
+                {
+                    IList<object> listmodule = new List<object>();
+                    foreach (IDictionary temp in todos)
+                    {
+                        keylist.Add(temp["ModuleKey"], true);
+                        listmodule.Add(temp["ModuleKey"]);
+                    }
+                    template[location] = listmodule;
+                }
+            }
+        }
+        #endregion
+    }
+
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using Ralvinex.View.Plugins;
+using Ralvinex.View;
+using Ralvinex.DALService.Map;
+
+namespace Selberix.Controllers.Plugins.Field
+{
+    [Serializable]
+    public class UserConfigPlugin : FieldsPlugin
+    {
+        private string userKey = "userid";
+
+        public string UserKey
+        {
+            get { return userKey; }
+            set { userKey = value; }
+        }
+
+        public override void Proceed(System.Collections.IDictionary myContext)
+        {
+            // Copies the value under UserKey into "UserID" because the "UserFields" select reads
+            // that name. A missing key stores null there.
+            Map ad_map = Map.GetMap("Jobmate.Admin_Config");
+
+            myContext["UserID"] = myContext[UserKey];
+
+            IList<IDictionary> results = ad_map.Select("UserFields", myContext);
+
+            // With IsHashtable set, the rows are reshaped by getList. Otherwise the raw list is
+            // stored.
+            if (base.IsHashtable)
+                myContext["UserFields"] = getList(results, myContext);
+            else
+                myContext["UserFields"] = results;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using Ralvinex.View.Plugins;
+using Ralvinex.View.ViewEngine;
+using Ralvinex.DALService.Map;
+
+namespace Selberix.Controllers.Plugins.Info
+{
+    [Serializable]
+    public class LikePlugin : ProceedPlugin
+    {
+        private string parentIDKey;
+        public string ParentIDKey
+        {
+            get { return parentIDKey; }
+            set { parentIDKey = value; }
+        }
+
+        private string mapKey;
+        public string Key
+        {
+            get { return mapKey; }
+            set { mapKey = value; }
+        }
+ 
+        public override void Proceed(IDictionary myContext)
+        {
+            // ParentIDKey must have the form "outer.inner"; the outer context entry must be a
+            // dictionary, or the cast fails.
+            string[] myKeys = ParentIDKey.Split('.');
+            myContext["LikeID"] = ((IDictionary)myContext[myKeys[0]])[myKeys[1]];
+            // Key needs three dot-separated parts: the first two name the map, the third names
+            // both the statement and the result key.
+            string[] mapKeys = Key.Split('.');
+            Map m = Map.GetMap(mapKeys[0] + "." + mapKeys[1]);
+            myContext[mapKeys[2]] = m.Select(mapKeys[2], myContext);
+        }
+    }
+}

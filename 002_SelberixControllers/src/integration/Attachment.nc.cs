@@ -1,0 +1,122 @@
+using System.Collections;
+using System.Collections.Generic;
+using Ralvinex.View.Plugins;
+using System.Web;
+
+using Ralvinex.View;
+using Selberix.Controllers.Abstract;
+using Ralvinex.DALService;
+using Ralvinex.Core.Utility;
+using Selberix.Common;
+using Ralvinex.DALService.Utility;
+using Ralvinex.DALService.Services;
+using Ralvinex.Core.Permission;
+using Selberix.Configuration;
+using Selberix.Controllers.Plugins;
+using Ralvinex.Core.Extensions;
+using Ralvinex.Core.Module;
+namespace Selberix.Controllers.integration
+{
+    public class Attachment : ControllerProperty
+    {
+
+
+        public override string Mapping
+        {
+            get
+            {
+                return "Jobmate.Attachments";
+            }
+        }
+
+        public virtual IDictionary CommonManageList(IDictionary context)
+        {
+            return base.CommonManageList(context);
+        }
+
+
+
+        public virtual IDictionary CommonNew(IDictionary context)
+        {
+            return base.CommonNew(context);
+        }
+
+        /// <summary>
+        /// Creation always goes through the long-form create path instead of the base short form.
+        /// </summary>
+        public virtual object CommonNewAction(System.Collections.IDictionary context)
+        {
+            return CommonNewLongAction(context);
+        }
+
+
+        public virtual IDictionary CommonEdit(IDictionary context)
+        {
+            return base.CommonEdit(context);
+        }
+
+        public virtual object CommonEditAction(System.Collections.IDictionary context)
+        {
+            return base.CommonEditAction(context);
+        }
+
+        /// <summary>
+        /// Builds a deletion attribute keyed by ID, with the stored file path read from
+        /// OverseasPreviewFile, and runs its Beforehand step by hand rather than declaring it; the
+        /// result comes from the AttachementKey entry that step leaves in the context.
+        /// </summary>
+        [QueryData]
+        public virtual object CommonDeleteAction(System.Collections.IDictionary context)
+        {
+            AttachmentAttribute attchmentAttribute = new AttachmentAttribute
+            {
+                Operation = AttachmentAttribute.OperationType.Deletion,
+                TargetKey = "ID",
+                FilePathKey = "OverseasPreviewFile"
+            };
+            attchmentAttribute.Beforehand(context);
+            return context["AttachementKey"];
+        }
+
+        /// <summary>
+        /// Same deletion steps as CommonDeleteAction under a second action name; changes to one
+        /// should be made to both.
+        /// </summary>
+        [QueryData]
+        public virtual object CommonDeleteAction1(System.Collections.IDictionary context)
+        {
+            AttachmentAttribute deletionAttribute = new AttachmentAttribute
+            {
+                Operation = AttachmentAttribute.OperationType.Deletion,
+                TargetKey = "ID",
+                FilePathKey = "OverseasPreviewFile"
+            };
+            deletionAttribute.Beforehand(context);
+            return context["AttachementKey"];
+        }
+
+        /// <summary>
+        /// The body only returns AttachementKey, so all the allotting work happens in the QueryData
+        /// and Update attributes.
+        /// </summary>
+        [QueryData]
+        [Update]
+        public virtual object CommonAllotAction(System.Collections.IDictionary context)
+        {
+            return context["AttachementKey"];
+        }
+
+        /// <summary>
+        /// The result is read from my_state, which the role check, query and attachment attributes
+        /// must have set before the body runs.
+        /// </summary>
+        [MyRoleCheck]
+        [QueryData]
+        [Attachment]
+        public object UploadAttachment(System.Collections.IDictionary context)
+        {
+            return context["my_state"];
+
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Text;
+using Ralvinex.View.Plugins;
+using System.Collections;
+using System.Collections.Generic;
+using Selberix.Controllers.Abstract;
+using PostSharp.Aspects;
+namespace Selberix.Controllers.integration{
+	using System;
+	using System.Collections;
+	using Ralvinex.View.Plugins;
+	using Selberix.Controllers.Plugins;
+	public class Exam:ControllerProperty{
+		public override string Mapping{
+			get{ return "Jobmate.Exam_Questions";}
+		}
+		[Select][MyLogin][Data]
+		public virtual string CompleteExamAction(IDictionary context){
+			StringBuilder sb = new StringBuilder();
+			bool justOne	 = false;
+			sb.Append("{answers:[");
+			// Common_ must hold an IList<IDictionary>, or the cast throws.
+			foreach(IDictionary condition in ((IList<IDictionary>)context["Common_"])){
+				if(justOne ) sb.Append(",");
+				sb.Append("\"");
+				sb.Append(condition["OptionAnswer"]); 
+				sb.Append("\"");
+				justOne = true;
+			}
+			sb.Append("],msg:\"");
+			StringBuilder answer = new StringBuilder();
+			int total = 0;
+			// Counts every key that starts with OptionAnswer, so total is a key count rather than
+			// the highest index.
+			foreach(DictionaryEntry item in context){
+				if(item.Key.ToString().StartsWith("OptionAnswer")){total++;}
+			}
+			justOne	 = false;
+			// Reads numbered keys in order from 1. With OptionAnswer1 and OptionAnswer3 present,
+			// total is 2, so only OptionAnswer1 is joined.
+			for(int i = 1; i <= total;i++){
+				string optionAnswer = "OptionAnswer"+i;
+				if(context.Contains(optionAnswer)){
+					if(justOne ) answer.Append("|");
+					answer.Append(context[optionAnswer]); 
+					justOne = true;
+				}
+			}
+			context["answers"]	 = answer.ToString();
+			// The answers value must be set before this lookup, which is expected to leave an
+			// IDictionary under Answers.
+			new GetAttribute{Key = "Jobmate.Exam_Questions.Answers"}.Beforehand(context);
+			IDictionary Answers	 = (IDictionary)context["Answers"];
+			sb.Append("总计："+Answers["total"] +"题，答对" +Answers["rightTotal"]+"题\"}");
+			return sb.ToString();
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using System.Collections;
+using System.Web;
+
+using log4net;
+
+using Ralvinex.View;
+using Ralvinex.View.Plugins;
+using Ralvinex.Core;
+using Ralvinex.DALService.Map;
+
+using Selberix.Controllers.Plugins;
+using Selberix.Controllers.Plugins.Field;
+using Selberix.Controllers.Abstract;
+
+namespace Selberix.Controllers.integration
+{
+    class Friend : ControllerProperty
+    {
+        public override string Mapping
+        {
+            get { return "Jobmate.Friends"; }
+        }
+
+        [FieldsPlugin]
+        public virtual System.Collections.IDictionary CommonManageList(System.Collections.IDictionary context)
+        {
+            return base.CommonManageList(context);
+        }
+
+        [MyRoleCheck]
+        [QueryData()]
+        [UserLogger]
+        [GUID()]
+        [BreakRomoteURL()]
+        public virtual object NewAction(System.Collections.IDictionary context)
+        {
+            // Loads the user's configured fields before the insert, so they are already in the
+            // context when the insert runs. Reads the user id from "FriendID" instead of the
+            // default "userid".
+            UserConfigPlugin user = new UserConfigPlugin();
+            user.IsHashtable = true;
+            user.UserKey = "FriendID";
+            user.Proceed(context);
+
+            InsertAttribute insertAttribute = new InsertAttribute()
+            {
+                Key = this.Mapping
+            };
+
+            // The insert reads everything it needs from the shared context. The result is then
+            // taken from context["my_state"], not from a return value.
+            insertAttribute.Beforehand(context);
+
+            object redirectView = context["my_state"];
+
+            return redirectView;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Collections;
+using Ralvinex.Core;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Abstract;
+
+namespace Selberix.Controllers.integration
+{
+    public class Image : ControllerProperty
+    {
+        public virtual object UploadFileAction(IDictionary context)
+        {
+            object state = context["my_state"];
+
+            return state;
+        }
+
+        public virtual IDictionary FileNewInBox(IDictionary context)
+        {
+            return context;
+        }
+
+        public virtual object FileNewAction(IDictionary context)
+        {
+            return 1;
+        }
+
+        public virtual object UploadImageAction(IDictionary context)
+        {
+            // The base upload runs first so that context["my_state"] holds its stored state before
+            // it is copied into ImageURL below.
+            var                       baseresult = base.UploadImageAction(context);
+            context["ImageURL"] = context["my_state"];
+            // Each upload gets a fresh long id, so repeated uploads of the same image are recorded
+            // as separate attachments.
+            context["ID"] = StringFactory.GetLongID();
+            context["PostType"] = 0;
+            InsertAttribute attr = new InsertAttribute();
+            attr.Key = "Jobmate.Images.Images";
+            attr.Beforehand(context);
+            // The caller receives the base upload result, not anything produced by the attachment
+            // insert.
+            object result = baseresult;
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,117 @@
+namespace Selberix.Controllers.integration
+{
+	#region Imports
+	using System;
+	using System.Collections;
+	using System.Collections.Generic;
+	using System.Web;
+	using Ralvinex.Core;
+	using Ralvinex.View.Plugins;
+    using Selberix.Controllers;
+
+	#endregion
+
+	/// <summary>
+	/// Represents an Image.
+	/// </summary>
+    public class Image : Selberix.Controllers.Abstract.ControllerProperty
+	{
+		#region Properties
+
+		#endregion
+
+		/// <summary>
+		/// Get the Mapping.
+        /// 图片的关系映射。
+		/// </summary>
+		public override string Mapping
+		{
+			get
+			{
+                return "Jobmate.Images";
+			}
+		}
+        /// <summary>
+        /// 管理列表。
+        /// </summary>
+        /// <param name="context"></param>
+        /// <returns></returns>
+        public virtual IDictionary ManageList(IDictionary context)
+        {
+            return base.ManageList(context);
+        }
+
+        public virtual IDictionary New(IDictionary context)
+        {
+            return base.New(context);
+        }
+		/// <summary>
+		/// New: Create a record.
+		/// </summary>
+		/// <remarks>you can override this function, Modify it.
+		/// </remarks>
+		#region INDQUERY
+		public virtual object NewAction(IDictionary context)
+		{
+             
+			return NewLongAction(context);
+		}
+		#endregion
+
+		/// <summary>
+		/// Delete a record.
+		/// </summary>
+		/// <remarks>you can override this function, Modify it.
+        /// 删除图片记录，并删除对应的图片文件。
+		/// </remarks>
+		#region INDQUERY
+		public virtual object DeleteAction(IDictionary context)
+		{
+            IDictionary dic = (IDictionary)context["Images"];
+            string key = String.Concat(dic["ImageURL"], String.Empty);
+
+            if (!string.IsNullOrEmpty(key))
+            {
+                DeleteAttribute delete = new DeleteAttribute();
+                delete.Key = Mapping;
+                delete.StatementID = "Images";
+                delete.Beforehand(context);
+
+                var fileName = context["my_state"];
+
+                if (Convert.ToInt32(fileName) > 0)
+                {
+                    FileDeleteAttribute fileDelete = new FileDeleteAttribute();
+                    fileDelete.DeleteFilePath = key;
+                    fileDelete.Beforehand(context);
+                }
+
+                return fileName;
+            }
+		
+			return 0;
+		}
+		#endregion
+
+        /// <summary>
+        /// Upload a photo.
+        /// </summary>
+        /// <remarks>you can override this function, Modify it.
+        /// 上传图片到服务器上.
+        /// </remarks>
+        #region INDQUERY
+        public virtual object UploadPhotoAction(IDictionary context)
+        {
+            context["ImageURL"] = context["my_state"];
+            context["ID"] = StringFactory.GetLongID();
+            context["PostType"] = 0;
+
+            InsertAttribute insert = new InsertAttribute();
+            insert.Key = "Jobmate.Images.Images";
+            insert.Beforehand(context);
+
+            return context["my_state"];
+        }
+        #endregion
+	}
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Collections;
+using System.Web.Security;
+using System.Security.Cryptography;
+using Ralvinex.DALService;
+using Ralvinex.DALService.Utils;
+using Ralvinex.DALService.Domain;
+using Ralvinex.DALService.Map;
+using Ralvinex.View;
+using Ralvinex.Core.Utils;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
+
+namespace Selberix.Controllers.integration
+{
+	/// <summary>
+	/// 用户信息 的控制类
+	/// </summary>
+	public partial class User : Selberix.Controllers.Abstract.ControllerProperty
+	{
+		#region 基础方法
+
+		/// <summary>
+		/// 用户个人资料
+		/// </summary>
+		/// <param name="context">当前请求传递对象</param>
+		/// <returns></returns>
+		public virtual object UserProfileAction ( System.Collections.IDictionary context )
+		{
+			#region item
+
+			#endregion
+
+			return context["my_state"];
+		}
+
+		/// <summary>
+		/// 验证注册
+		/// </summary>
+		/// <param name="context">当前请求传递对象</param>
+		/// <returns></returns>
+		public System.Collections.IDictionary RegVerify ( System.Collections.IDictionary context )
+		{
+			#region item
+			// Only a my_state of exactly -1 counts as a failed check. Convert.ToInt32 turns a
+			// missing (null) value into 0, so a request without my_state takes the verified
+			// branch.
+			if ( Convert.ToInt32 ( context["my_state"] ) == -1 )
+			{
+				RedirectHandle.RedirectUrl ( "Register.aspx" , "验证失败，请确认注册用户是否正确！" );
+			}
+			else
+			{
+				GetAttribute getCallback = new GetAttribute ();
+				getCallback.Key = "Jobmate.Admin_User.Verify";
+				// Runs before the Verify lookup so the lookup reads the context after this
+				// callback has prepared it.
+				getCallback.Beforehand ( context );
+
+				System.Collections.IDictionary newdataset = Map.GetMap ( this.Mapping ).Get ( "Verify" , context );
+
+				MyLoginAttribute loginservice = new MyLoginAttribute ();
+				// Starts the session from the userid of the record the Verify lookup returned.
+				loginservice.SetSession ( newdataset["userid"] );
+
+				return context;
+			}
+			#endregion
+
+			// Reached after the redirect call, and returns the context unchanged.
+			return context;
+		}
+
+		/// <summary>
+		/// 踢出系统用户
+		/// </summary>
+		/// <param name="context">当前请求传递对象</param>
+		/// <returns></returns>
+		public object KickUserAction ( System.Collections.IDictionary context )
+		{
+			#region item
+
+			#endregion
+
+			return true;
+		}
+
+		/// <summary>
+		/// 用户列表
+		/// </summary>
+		/// <param name="context">当前请求传递对象</param>
+		/// <returns></returns>
+		public virtual System.Collections.IDictionary ManageList ( System.Collections.IDictionary context )
+		{
+			#region item
+			// The listing is produced entirely by the base class.
+			System.Collections.IDictionary newcontext = base.ManageList ( context );
+
+			#endregion
+
+			return newcontext;
+		}
+		#endregion
+	}
+
+}

@@ -1,0 +1,66 @@
+using System.Collections;
+using System.Collections.Generic;
+
+using System.Data.SqlClient;
+
+using Ralvinex.DALService;
+using Ralvinex.Core;
+using Ralvinex.RecordSet;
+using Ralvinex.View;
+using Ralvinex.Component.RecordSet;
+using Ralvinex.Component.CommonLog;
+
+using Selberix.Controllers.Abstract;
+using SelbeRix.Extension;
+using System.Web;
+using Ralvinex.Aspect.Inject;
+
+namespace Selberix.Controllers.integration
+{
+    public partial class User
+    {
+        /// <summary>
+        /// 加入工作检验
+        /// </summary>
+        /// <param name="context"></param>
+        /// <returns></returns>
+        [HandleException]
+       public object JoinEmployeeAction (IDictionary context)
+        {
+            object ret=  context["my_state"];
+
+            return ret;
+        }
+
+       /// <summary>
+       /// 编辑子类是不执行任何操作
+       /// </summary>
+       /// <returns></returns>
+       [HandleException]
+       public virtual IDictionary CommonEdit(IDictionary context)
+       {       
+           return base.CommonEdit(context);
+       }
+        /// <summary>
+       /// 新建
+       /// </summary>
+       /// <returns></returns>
+       [HandleException]
+        public virtual IDictionary CommonNew(IDictionary context)
+       {
+           return base.CommonNew(context);
+       }
+
+        /// <summary>
+       /// 新建页面提交方法
+       /// </summary>
+       /// <returns></returns>
+       [HandleException]
+        public virtual object CommonNewAction(IDictionary context)
+       {
+           var pwdConfirm = StringFactory.TMd5(HttpContext.Current.Request.Form["Pwd"] + "");
+           context.Add("_PwdConfirm", pwdConfirm);
+           return CommonNewNotSessionAction(context);
+       }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Ralvinex.Model;
+using Selberix.Controllers.Abstract;
+using Ralvinex.DALService;
+using com.lorrovia.net;
+using Selberix.Model;
+using Ralvinex.Aop.Aspect.Log4Net;
+using Ralvinex.Model.QueryFilter;
+
+namespace Selberix.Controllers.integration
+{
+    public partial class User : ControllerProperty
+    {
+        [Log4NetExceptionAspect]
+        public virtual Object RechargeAction(IDictionary context)
+        {
+            // The state is only read from the context, never set here, so a missing key yields
+            // whatever the dictionary gives for an absent entry.
+            object my_state = context["my_state"];
+
+            return my_state;
+        }
+
+        [Log4NetExceptionAspect]
+        public virtual Object AddIntegralAction(IDictionary context)
+        {
+           
+            // The cache is cleared before the state is read, so the call must stay ahead of the
+            // return.
+            clearCache(context);
+
+            object my_state = context["my_state"];
+
+            return my_state;
+        }
+        [Log4NetExceptionAspect]
+        public override Object DeleteAction(IDictionary context)
+        {
+            // The base handler does the delete and its state is returned unchanged.
+            Object my_state = base.DeleteAction(context);
+
+            return my_state;
+        }
+    }
+}

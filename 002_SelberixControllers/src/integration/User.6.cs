@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using Ralvinex.DALService.Map;
+using Selberix.Controllers.Abstract;
+using Ralvinex.Core;
+using Ralvinex.Core.Object;
+using Ralvinex.DALService.DataClient;
+using System.Collections;
+using Ralvinex.DALService;
+using Ralvinex.Security.SessionHandler;
+using Ralvinex.Core.Log;
+
+namespace Selberix.Controllers.integration
+{
+	public partial class User : ControllerProperty
+	{
+        #region 设置工作流
+       
+
+		#region 设置密保关卡
+
+		/// <summary>
+        /// 设置密保(控制跳转)
+		/// </summary>
+		public virtual object MyPasswordAction(System.Collections.IDictionary context) {
+            object result = null;
+            try
+            {
+                result = context["my_state"];
+            }
+            finally
+            {
+                 
+            }
+            return result;
+		}
+
+
+		#endregion
+
+		#region 填写密保答案关卡
+		/// <summary>
+        /// 填写密保答案(初始化)
+        /// </summary>
+		public virtual IDictionary MyAnswer(System.Collections.IDictionary context) {
+            IDictionary result = null;
+			try{
+                result = context;
+            }finally{
+                
+            }
+            return result;
+		}
+
+		/// <summary>
+        /// 填写密保答案(控制跳转)
+		/// </summary>
+		public virtual object MyAnswerAction(System.Collections.IDictionary context) {
+			object result = null;
+            String key;
+            Map map;
+            try
+            {
+                key = context["Question"] + string.Empty;
+
+                if (key == "1")
+                    key = context["Question2"] + string.Empty;
+
+                context["Question"] = StringFactory.TMd5(key);
+                context["Answer"] = StringFactory.TMd5(context["Answer"]+string.Empty);
+
+                map = Map.GetMap("Jobmate.Admin_User");
+                context["MyAnswer"] = map.Get("MyAnswer", context);
+                context["my_state"] = ((IDictionary)context["MyAnswer"])["total"];
+
+                result = context["my_state"];
+            }
+            finally
+            {
+            }
+            return result;
+		}
+
+		#endregion
+
+		#endregion
+	}
+}

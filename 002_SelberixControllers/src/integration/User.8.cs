@@ -1,0 +1,37 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Web;
+
+using Ralvinex.Core.Utility;
+using Ralvinex.Logging;
+
+using Selberix.Controllers.Misc;
+using Selberix.Controllers.Authorized;
+using Selberix.Controllers.Abstract;
+
+namespace Selberix.Controllers.integration
+{
+    public partial class User : ControllerProperty
+    {
+        public virtual object SettingAction(IDictionary context)
+        {
+            // Cached data is cleared before "my_state" is read.
+            clearCache(context);
+
+            return context["my_state"];
+        }
+
+        public virtual bool UserReady(IDictionary context)
+        {
+            // True when there is no "UserReady" entry or its "total" is zero or negative. The
+            // entry must be an IDictionary, and Convert.ToInt32 gives 0 for a null total.
+            return context["UserReady"] == null || Convert.ToInt32(((IDictionary)context["UserReady"])["total"]) <= 0 ? true : false;
+        }
+
+        public bool EmployeeNOExsitAction(IDictionary context)
+        {
+            return context["EmployeeExsit"] == null || Convert.ToInt32(((IDictionary)context["EmployeeExsit"])["total"]) <= 0 ? true : false;
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Selberix.Controllers.Abstract;
+using Ralvinex.View;
+
+using Ralvinex.Core;
+using Ralvinex.View.Plugins;
+using System.Security.Cryptography;
+using System.Net.Mail;
+
+namespace Selberix.Controllers.integration
+{
+    public partial class User : ControllerProperty
+    {
+        public override string Mapping
+        {
+            get
+            {
+                return "Zenrilia.Admin_User";
+            }
+        }
+        
+
+        #region 登录
+        [HasSession()]
+        public virtual void TopLoginAction(IDictionary context)
+        {
+            int _status = Convert.ToInt32(context[LoginAttribute.LoginState]);
+            string _link = _status > 0 ? RequestUtil.GetSrcLink()
+                : context.Contains("link") ? context["link"] + string.Empty : (ViewUtility.ApplicationUrl + "/integration/user/Login.aspx");
+            if ((context.Contains(LoginAttribute.RedirectKey)))
+            {
+                string _target = context[LoginAttribute.RedirectKey] + "&ReturnURL=" + _link;
+                RedirectHandle.RedirectUrl(_target);
+            }
+            RedirectHandle.RedirectUrl(_link);
+        }
+        #endregion
+
+        /// <summary>
+        /// 注册用户
+        /// </summary>
+        public virtual IDictionary Register(IDictionary context)
+        {
+            return context;
+        }
+
+
+        [HasSession()]
+        public virtual object RegisterAction(IDictionary context)
+        {
+            context.Add("verifycode", Guid.NewGuid());
+            context.Add("_PwdConfirm", (System.Web.HttpContext.Current.Request.Form["PwdConfirm"] + string.Empty).TMd5());
+            object ret = this.CommonNewAction_(context);
+            if (ret == null) return ret;
+            else if (ret + string.Empty == "-404")
+                return ret;
+            else return ret;
+        }
+
+        /// <summary>
+        /// 是否已经存在用户ID
+        /// </summary>
+        public virtual bool UserIDReady(IDictionary context)
+        {
+            return context["UserIDReady"] == null ? false : Convert.ToInt32(((IDictionary)context["UserIDReady"])["total"]) > 0 ? true : false;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Collections;
+using Selberix.Controllers.Abstract;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
+
+namespace Selberix.Controllers.integration
+{
+    public class WithKey : ControllerProperty
+    {
+        public override string Mapping
+        {
+            get
+            {
+                return "Jobmate.WitkeyTasks";
+            }
+        }
+        /// <summary>
+        /// Only signed-in sessions may create tasks; the work is passed on to CommonNewLongAction_
+        /// using this Mapping.
+        /// </summary>
+        [HasSessionAttribute]
+        public virtual object CommonNewAction_(IDictionary context)
+        {
+            object result = null;
+            return result =CommonNewLongAction_(context);
+        }
+    }
+}
