@@ -12,10 +12,7 @@ using System.Text;
 using Ralvinex.Core.NVelocity;
 using Ralvinex.Core.Excpetion;
 
-using Ralvinex.Data.Command;
-using Ralvinex.Data.DBHelper;
 using System.Reflection;
-using Ralvinex.Core.Common;
 
 namespace Ralvinex.DALService.Map
 {

@@ -11,7 +11,6 @@ using Microsoft.Practices.EnterpriseLibrary.Caching.Expirations;
 using Ralvinex.Core.NVelocity;
 using System.Reflection;
 using System.IO;
-using Ralvinex.DB;
 using System.Text;
 
 namespace Ralvinex.DALService.Map

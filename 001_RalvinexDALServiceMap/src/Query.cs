@@ -1,9 +1,4 @@
 using System.Collections.Generic;
-using Ralvinex.Core.Excpetion;
-using Ralvinex.Core.NVelocity;
-using Ralvinex.Core.Common;
-using Ralvinex.Data.Command;
-using Ralvinex.Data.DBHelper;
 
 namespace Ralvinex.DALService.Map
 {

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using Ralvinex.Core.NVelocity;
-using Ralvinex.Core.Excpetion;
-using Ralvinex.Data.Command;
-using Ralvinex.Data.DBHelper;
 
 namespace Ralvinex.DALService.Map
 {

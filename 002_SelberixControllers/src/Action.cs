@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using Ralvinex.Core;
 using Ralvinex.Core.Files;
 using System.Collections;
 using Ralvinex.DALService.Map;

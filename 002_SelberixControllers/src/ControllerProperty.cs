@@ -1,5 +1,6 @@
 using System.Collections;
 using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
 
 namespace Selberix.Controllers {
@@ -7,7 +8,7 @@ namespace Selberix.Controllers {
         /// <summary>
         /// Controller属性
         /// </summary>
-        public abstract class ControllerProperty {
+        public abstract partial class ControllerProperty {
             /// <summary>
             /// 操作名，Model的名称,作为数据处理的Key之用
             /// </summary>
@@ -15,6 +16,9 @@ namespace Selberix.Controllers {
              /// <summary>
             /// 进入管理列表
             /// </summary>
+            [QueryData()]//使用Query的参数自定义
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
             protected IDictionary ManageList(IDictionary context) {
                 // The page's Mapping is the key, so the loader finds the data for this page's
                 // model; it is set before Beforehand runs.
@@ -26,13 +30,25 @@ namespace Selberix.Controllers {
              /// <summary>
             /// 去新操作
             /// </summary>
+            [QueryData()]
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
             protected IDictionary New(IDictionary context) {
                 // A new record has nothing to load yet, so the context is returned unchanged.
+                return context;
+            }
+            /// <summary>
+            /// 选择动作：数据由插件读入
+            /// </summary>
+            protected IDictionary ChooseActions(IDictionary context) {
                 return context;
             }
              /// <summary>
             /// 编辑
             /// </summary>
+            [QueryData()]
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
             protected IDictionary Edit(IDictionary context) {
                 // Edit and Detail load the record the same way, keyed by Mapping, and return the
                 // same context with the data added.
@@ -44,6 +60,9 @@ namespace Selberix.Controllers {
              /// <summary>
             /// 观察
             /// </summary>
+            [QueryData()]//使用Query的参数自定义
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
             protected IDictionary Detail(IDictionary context) {
                 GetAttribute getData = new GetAttribute();
                 getData.Key = Mapping;

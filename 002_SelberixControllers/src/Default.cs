@@ -3,7 +3,6 @@ using Ralvinex.View.Plugins;
 using System.Collections;
 using System.Collections.Generic;
 using Selberix.Controllers.Plugins;
-using PostSharp.Aspects;
 namespace Selberix.Controllers{
 	using Ralvinex.View.Plugins;
 	using System.Collections;

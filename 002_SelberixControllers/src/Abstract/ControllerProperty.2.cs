@@ -1,14 +1,9 @@
-using PostSharp.Laos.Aspects;
-using PostSharp.Laos.Aspects.MethodBoundary;
-using Ralvinex.DB;
 using Ralvinex.View.Plugins;
-using Ralvinex.DB.Extend;
 using System.Collections;
 using System.Collections.Generic;
-using Ralvinex.DB.TranMapper;
 using System.Web.UI;
 using Ralvinex;
-using Ralvinex.DB.WhereClip;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.Abstract
 {
@@ -21,6 +16,8 @@ namespace Selberix.Controllers.Abstract
         [BeforehandCommon(Key = "Mapping", StatementID = "Common_")]
         [ClearCache]
         [AfterwardCommon(ResultValue = "OK")]
+        [QueryData()]
+        [Selberix.Controllers.Plugins.MyLoginAttribute()]//使用加密验证
         protected IDictionary CommonNew_(IDictionary context)
         {
             // The body does no work of its own; the attributes supply the behaviour, so removing
@@ -33,6 +30,8 @@ namespace Selberix.Controllers.Abstract
         /// </summary>
         /// <param name="context">即時資料集合，會自動公用並輸出成JSON</param>
         [Get(Key = "Mapping", NoExistRedirect = true, StatementID = "Common_")]
+        [QueryData()]
+        [Selberix.Controllers.Plugins.MyLoginAttribute()]//使用加密验证
         protected IDictionary CommonDetail_(IDictionary context)
         {
             // The body only passes the context through; any lookup and redirect when the record
@@ -47,6 +46,11 @@ namespace Selberix.Controllers.Abstract
         BeforehandCommon,
         ClearCache,
         StatusValue("my_state")]
+        [UserLogger()] //用户操作日志
+        [GUID()]//使用GUID的特性
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [FormData()]//请求类型为POST
+        [MyRoleCheck()]//角色验证
         protected object NewAction(IDictionary context)
         {
             // Returns whatever the attributes left under "my_state"; if nothing was stored there,
@@ -62,6 +66,11 @@ namespace Selberix.Controllers.Abstract
         BeforehandCommon,
         ClearCache,
         StatusValue("my_state")]
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [LongID()]//使用LongID(10000000000~1000000000)
+        [FormData()]//提供POST数据的支持
+        [MyRoleCheck()]//系统角色验证验证
+        [UserLogger()]//操作日志
         protected object NewLongAction(IDictionary context)
         {
             // Same contract as NewAction, plus the Method attribute with InlineMethod set.

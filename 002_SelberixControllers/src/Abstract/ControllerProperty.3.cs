@@ -1,13 +1,7 @@
 using System.Collections.Generic;
-using Ralvinex.Model.Plugins;
 using Ralvinex.View.Plugins;
 using System.Web;
-using Ralvinex.Utility.Config;
-using PostSharp.Aspects;
-using Ralvinex.Core.Aop;
-using Ralvinex.Model;
-using Ralvinex.Model.Service;
-using Ralvinex.View;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.Abstract
 {
@@ -21,6 +15,10 @@ namespace Selberix.Controllers.Abstract
         /// </summary>
         /// <param name="context">MVC context</param>
         /// <returns></returns>
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [FormData()]//请求类型为POST
+        [MyRoleCheck()]//角色判断
+        [UserLogger()]//操作日志
         protected object EditAction(System.Collections.IDictionary context)
         {
             UpdateAttribute att = new UpdateAttribute()
@@ -46,6 +44,10 @@ namespace Selberix.Controllers.Abstract
         /// </summary>
         /// <param name="context">context</param>
         /// <returns></returns>
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [QueryData()]//删除为Query请求
+        [MyRoleCheck()]//角色判断
+        [UserLogger()]//操作日志
         protected object DeleteAction(System.Collections.IDictionary context)
         {
             DeleteAttribute att = new DeleteAttribute()
@@ -68,6 +70,8 @@ namespace Selberix.Controllers.Abstract
         /// </summary>
         /// <param name="context">MVC context</param>
         /// <returns></returns>
+        [MyRoleCheck()]//使用系统的角色验证
+        [UserLogger()]//操作日志
         protected object UploadImageAction(System.Collections.IDictionary context)
         {
             ImageUploadAttribute imageUploadAttribute = new ImageUploadAttribute();
@@ -88,6 +92,10 @@ namespace Selberix.Controllers.Abstract
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [QueryData()]//使用Query的参数自定义
+        [MyRoleCheck()]//角色判断
+        [UserLogger()]//操作日志
         protected virtual object OperatorAction(System.Collections.IDictionary context)
         {
             // Same as EditAction, but it runs the "Operator" statement of the mapping instead of

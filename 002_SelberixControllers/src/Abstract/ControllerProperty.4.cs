@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using System.Web;
-using Ralvinex.View;
-using Ralvinex.Core;
 using Ralvinex.View.Plugins;
 using System.Collections;
-using Ralvinex.DBAccess;
 using log4net;
-using Selberix.Services.Abstract;
-using Selberix.Models.Modules;
-using PostSharp.Laos;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.Abstract
 {
@@ -19,6 +14,12 @@ namespace Selberix.Controllers.Abstract
     {
         //保存数据
         [HasSession]
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [LongID()]//使用LongID(10000000000~1000000000)
+        [FormData()]//提供POST数据的支持
+        [MyRoleCheck()]//系统角色验证验证
+        [UserLogger()]//操作日志
+        [IP()]//IP限制
         protected object CommonNewLongAction(IDictionary context)
         {
             // Same insert as CommonNewAction but without PostInterval, so repeat posts are not
@@ -61,6 +62,12 @@ namespace Selberix.Controllers.Abstract
 
         //保存数据
         [HasSession]
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [GUID()]//使用GUID的特性
+        [FormData()]//请求类型为POST
+        [MyRoleCheck()]//角色验证
+        [UserLogger()]//操作日志
+        [IP()]//IP限制
         protected object CommonNewAction(IDictionary context)
         {
             // PostInterval 30 turns on throttling of repeat posts for this action only.
@@ -78,6 +85,8 @@ namespace Selberix.Controllers.Abstract
         #region 图片上传相关
 
         //图片文件上传
+        [MyRoleCheck()]//角色判断
+        [UserLogger()]//操作日志
         protected object UploadImageWidthAction(IDictionary context, int width)
         {
             ImageUploadAttribute imageUpload = new ImageUploadAttribute();

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using Ralvinex.Core.Resource;
-using Ralvinex.Core.Extension;
-using Ralvinex.Core.Extension.Encode;
 using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.Abstract
 {
@@ -19,6 +17,10 @@ namespace Selberix.Controllers.Abstract
         /// <param name="context"></param>
         /// <returns></returns>
         [Update(StatementID = "Common")]
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [FormData()]//请求类型为POST
+        [MyRoleCheck()]//角色判断
+        [UserLogger()]//操作日志
         protected object CommonEditAction(IDictionary context)
         {
             // The body only reads back "my_state"; the Update attribute is expected to run the
@@ -33,6 +35,10 @@ namespace Selberix.Controllers.Abstract
         /// <param name="context"></param>
         /// <returns></returns>
         [Delete(StatementID = "Common")]
+        [QueryData()]//删除为Query请求
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [MyRoleCheck()]//角色判断
+        [UserLogger()]//操作日志
         protected object CommonDeleteAction(IDictionary context)
         {
             return context["my_state"];
@@ -45,6 +51,10 @@ namespace Selberix.Controllers.Abstract
         /// <returns></returns>
         [HasSession]
         [Insert(PostInterval = 30, ValidateKey = "code", StatementID = "Common_")]
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [GUID()]//使用GUID的特性
+        [SelectApp()]//选择系统
+        [Data()]//使用URL传递的参数
         protected object CommonNewAction_(IDictionary context)
         {
             // HasSession and Insert gate this action: a logged-in session, 30 seconds since the

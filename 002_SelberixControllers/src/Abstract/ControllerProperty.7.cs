@@ -11,6 +11,11 @@ namespace Selberix.Controllers.Abstract
         /// <param name="context">上下文信息</param>
         /// <returns>返回对象</returns>
         [HasSession]
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [LongID()]//使用LongID(10000000000~1000000000)
+        [IP()]//IP限制
+        [SelectApp()]//选择系统
+        [Data()]//使用URL传递的参数
         protected object CommonNewLongAction_(IDictionary context)
         {
             // Unlike the two NotSession variants, this one runs under [HasSession] and also sets a
@@ -32,6 +37,11 @@ namespace Selberix.Controllers.Abstract
         /// </summary>
         /// <param name="context">上下文信息</param>
         /// <returns>返回对象</returns>
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [GUID()]//使用GUID的特性
+        [IP()]//IP限制
+        [SelectApp()]//选择系统
+        [Data()]//使用URL传递的参数
         protected object CommonNewNotSessionAction_(IDictionary context)
         {
             // No session requirement, interval or validation key here.
@@ -47,6 +57,11 @@ namespace Selberix.Controllers.Abstract
         /// </summary>
         /// <param name="context">上下文信息</param>
         /// <returns>返回对象</returns>
+        [BreakRomoteURL()]//解开远程URL的Base64编码
+        [LongID()]//使用LongID(10000000000~1000000000)
+        [IP()]//IP限制
+        [SelectApp()]//选择系统
+        [Data()]//使用URL传递的参数
         protected object CommonNewLongNotSessionAction_(IDictionary context)
         {
             InsertAttribute insert = new InsertAttribute();

@@ -1,15 +1,17 @@
 using log4net;
-using Ralvinex.View.AOP;
-using Ralvinex.View.OUT;
 using Ralvinex.View.Plugins;
 using System.Collections;
 using System.Collections.Generic;
 using System.Web;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.Abstract
 {
     public abstract partial class ControllerProperty
     {
+        [QueryData()]
+        [MyLoginAttribute()]//使用加密验证
+        [MyRoleCheck()]
         protected IDictionary CommonManageList(IDictionary context)
         {
             PaginationAttribute attribute = new PaginationAttribute();
@@ -20,11 +22,17 @@ namespace Selberix.Controllers.Abstract
             attribute.Beforehand(context);
             return context;
         }
+        [QueryData()]
+        [MyLoginAttribute()]//使用加密验证
+        [MyRoleCheck()]
         protected IDictionary CommonNew(IDictionary context)
         {
             // A new record needs no lookup, so the context passes through unchanged.
             return context;
         }
+        [QueryData()]
+        [MyLoginAttribute()]//使用加密验证
+        [MyRoleCheck()]
         protected IDictionary CommonEdit(IDictionary context)
         {
             GetAttribute attribute = new GetAttribute();
@@ -33,6 +41,9 @@ namespace Selberix.Controllers.Abstract
             attribute.Beforehand(context);
             return context;
         }
+        [QueryData()]//使用Query的参数自定义
+        [MyLoginAttribute()]//使用加密验证
+        [MyRoleCheck()]
         protected IDictionary CommonDetail(IDictionary context)
         {
             // Runs exactly the same lookup as CommonEdit.
@@ -42,6 +53,8 @@ namespace Selberix.Controllers.Abstract
             attribute.Beforehand(context);
             return context;
         }
+        [QueryData()]
+        [Selberix.Controllers.Plugins.MyLoginAttribute()]//使用加密验证
         protected IDictionary CommonManageList_(IDictionary context)
         {
             PaginationAttribute attribute = new PaginationAttribute();

@@ -6,8 +6,6 @@ using Ralvinex.View.Plugins;
 using Ralvinex.DALService.Map;
 using System.Web;
 using Ralvinex.Core.NVelocity;
-using Ralvinex.View.Secure;
-using Ralvinex.View.OAuth;
 using Ralvinex.Core;
 
 

@@ -5,7 +5,6 @@ using System.IO;
 
 using Ralvinex.View;
 using Ralvinex.View.Plugins;
-using Ralvinex.Core.Context;
 using Ralvinex.Core.Files;
 
 namespace Selberix.Controllers.Plugins

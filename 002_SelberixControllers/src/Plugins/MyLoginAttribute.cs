@@ -3,16 +3,9 @@ using System.Collections;
 using System.Reflection;
 using System.Web;
 using Ralvinex;
-using Ralvinex.Collections;
-using Ralvinex.DataAssistant;
-using Ralvinex.DataAssistant.Attribute;
-using Ralvinex.DataAssistant.DataProperty;
 using System.Web.Security;
-using Ralvinex.View;
-using Selberix.Models;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers;
-using JmDAL;
 
 namespace Selberix.Controllers.Plugins
 {
@@ -47,6 +40,14 @@ namespace Selberix.Controllers.Plugins
             ErrorHits = 0;
             HasSUO = false;
 #pragma warning restore 612,618
+        }
+
+        /// <summary>
+        /// 带登录模式的构造，验证方式与默认相同
+        /// </summary>
+        public MyLoginAttribute(string mode)
+            : this()
+        {
         }
         /// <summary>
         /// 在验证前的一些事件

@@ -7,11 +7,9 @@ using System.Web.Security;
 using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using Ralvinex.DALService.Map;
-using Ralvinex.Security;
 using Ralvinex.Core;
 using Ralvinex.DALService;
 using System.Security.Cryptography;
-using PostSharp.Laos;
 
 namespace Selberix.Controllers.Plugins
 {
@@ -21,6 +19,16 @@ namespace Selberix.Controllers.Plugins
         public MyRoleCheckAttribute()
             : base()
         {
+        }
+
+        /// <summary>
+        /// 指定角色，code为权限编号，message为无权限时的提示
+        /// </summary>
+        public MyRoleCheckAttribute(string role, int code = 0, string message = null)
+            : this()
+        {
+            Role = role;
+            NoCanViewMessage = message;
         }
 
         private string sSOGetSSIDApi = null;

@@ -1,9 +1,4 @@
 using System;
-using PostSharp;
-using PostSharp.Aspects;
-using PostSharp.Aspects.Internals;
-using PostSharp.Aspects.Advices;
-using PostSharp.Extensibility;
 
 namespace Selberix.Controllers.Plugins
 {
@@ -36,6 +31,25 @@ namespace Selberix.Controllers.Plugins
 
         public PostTypeAttribute()
         {
+        }
+
+        public PostTypeAttribute(long value)
+        {
+            Value = value;
+        }
+
+        public long PostType
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
+
+        /// <summary>
+        /// 在读取数据之前写入类型
+        /// </summary>
+        public override int Stage
+        {
+            get { return InputStage + 2; }
         }
     }
 }

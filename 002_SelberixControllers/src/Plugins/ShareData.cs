@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using log4net;
-using PostSharp.Aspects;
 using Ralvinex.View.Plugins;
 using Ralvinex.View;
 using Selberix.Controllers.Plugins.Class;

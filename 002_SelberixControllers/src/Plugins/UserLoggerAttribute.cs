@@ -4,10 +4,8 @@ using System.Collections;
 using System.Web;
 using System.Web.Security;
 using System.Net;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using Ralvinex.DALService.Map;
-using Ralvinex.Security;
 using Ralvinex.Core;
 using Ralvinex.DALService;
 using System.Security.Cryptography;
@@ -20,6 +18,26 @@ namespace Selberix.Controllers.Plugins
         public UserLoggerAttribute()
             : base()
         {
+        }
+
+        public UserLoggerAttribute(string table, string _fields, string _action)
+            : this()
+        {
+        }
+
+        public string Action { get; set; }
+        public string command { get; set; }
+        public string query { get; set; }
+        public ControllerExecType type { get; set; }
+        public string form { get; set; }
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 在数据读写之后记录
+        /// </summary>
+        public override int Stage
+        {
+            get { return BeforehandCommonAttribute.LastStage; }
         }
 
         public override void Proceed(IDictionary myContext)

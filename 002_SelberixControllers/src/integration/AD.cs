@@ -1,13 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using Ralvinex.View;
-using Selberix.Models;
-using SelbeRix_Project.Resource;
-using SelbeRix_Project.Util;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.Model;
 using Selberix.Controllers.Plugins;
-using Selberix.Util;
 
 namespace Selberix.Controllers.integration {
     public class AD : Abstract.ControllerProperty

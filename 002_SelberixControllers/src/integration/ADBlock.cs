@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Ralvinex.View.Plugins;
-using Ralvinex.View;
 using System.Collections;
-using PostSharp.Laos;
 
 namespace Selberix.Controllers.integration
 {

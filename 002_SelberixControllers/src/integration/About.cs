@@ -5,12 +5,8 @@ using System.Runtime.Remoting.Messaging;
 using System.Data.Common;
 using System.Web;
 
-using Ralvinex.View.Action;
 using Ralvinex.View.Plugins;
-using Ralvinex.Communication.Serialization;
 
-using Ralvinex.DALService.Core;
-using Ralvinex.Model;
 using Selberix.Controllers.Abstract;
 
 namespace Selberix.Controllers.integration

@@ -8,13 +8,10 @@ namespace Selberix.Controllers.integration
 {
     using Ralvinex;
     using Ralvinex.View.Plugins;
-    using Selberix.Utilities;
     using Selberix.Controllers.Abstract;
     using Selberix.Controllers.Plugins;
     using Selberix.Controllers.Plugins.Class;
     using Selberix.Controllers.Plugins.Tag;
-    using Selberix.Controllers.Models;
-    using Selberix.Exceptions;
 
     /// <summary>
     /// Each action only forwards to the ControllerProperty base; the attributes on the overrides

@@ -3,18 +3,9 @@ using System.Collections.Generic;
 using Ralvinex.View.Plugins;
 using System.Web;
 
-using Ralvinex.View;
 using Selberix.Controllers.Abstract;
 using Ralvinex.DALService;
-using Ralvinex.Core.Utility;
-using Selberix.Common;
-using Ralvinex.DALService.Utility;
-using Ralvinex.DALService.Services;
-using Ralvinex.Core.Permission;
-using Selberix.Configuration;
 using Selberix.Controllers.Plugins;
-using Ralvinex.Core.Extensions;
-using Ralvinex.Core.Module;
 namespace Selberix.Controllers.integration
 {
     public class Attachment : ControllerProperty

@@ -3,10 +3,6 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Ralvinex.View;
-using Ralvinex.Core;
-using Ralvinex.DAL.Service;
-using Ralvinex.DAL.Helper;
 
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Abstract;

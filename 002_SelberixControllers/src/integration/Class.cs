@@ -1,15 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Ralvinex.QueryObject;
-using Ralvinex.Object;
-using Ralvinex.Exception;
 using System.Collections;
 using Selberix.Controllers.Abstract;
-using Selberix.Controllers.Interface;
-using Selberix.Controllers.IntegrationService;
 using Selberix.Controllers.Plugins;
-using Selberix.Controllers.ControllersService;
-using Selberix.Controllers.ControllersService.domain;
 using Selberix.Controllers.Plugins.Class;
 using Ralvinex.View.Plugins;
 

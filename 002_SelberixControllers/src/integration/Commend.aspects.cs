@@ -1,9 +1,4 @@
 using System;
-using PostSharp;
-using PostSharp.Aspects;
-using PostSharp.Aspects.Internals;
-using PostSharp.Aspects.Advices;
-using PostSharp.Extensibility;
 
 namespace Selberix.Controllers.integration
 {

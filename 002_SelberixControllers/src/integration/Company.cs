@@ -2,13 +2,8 @@ using System;
 using System.Collections;
 using System.Web;
 using log4net;
-using Selberix.DALComponent;
-using Selberix.ServiceComponent;
-using Selberix.Core.File;
-using PostSharp.Laos;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Viewer;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins.Image;
 

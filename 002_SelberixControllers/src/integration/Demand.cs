@@ -3,20 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Web;
 
-using Ralvinex.Core;
-using Selberix.Controllers.Data;
-using Selberix.Controllers.Agent;
-using Ralvinex.DALService.Connection;
-using Ralvinex.DALService.Connection.Values;
-using Ralvinex.DALService.ORM.Generic;
-using Ralvinex.DALService.ORM.Caveat;
-using Ralvinex.DALService.ORM.Caveat.Rope;
-using Ralvinex.DALService.ORM.Caveat.Net;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
-using Selberix.Controllers.Plugins.Client;
-using Selberix.Controllers.Plugins.Category;
-using Selberix.Controllers.Plugins.Brand;
 using Selberix.Controllers.Plugins.Class;
 using Selberix.Controllers.Plugins.Topic;
 using Selberix.Controllers.Plugins.Tag;
@@ -24,7 +11,6 @@ using Selberix.Controllers.Plugins.Image;
 using Selberix.Controllers.Plugins.Post;
 using Selberix.Controllers.Plugins.Commend;
 using Selberix.Controllers.Plugins.Viewer;
-using PostSharp.Laos;
 using Selberix.Controllers.Plugins; 
 using Selberix.Controllers.Abstract;
 

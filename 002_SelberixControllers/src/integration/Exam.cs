@@ -4,7 +4,6 @@ using Ralvinex.View.Plugins;
 using System.Collections;
 using System.Collections.Generic;
 using Selberix.Controllers.Abstract;
-using PostSharp.Aspects;
 namespace Selberix.Controllers.integration{
 	using System;
 	using System.Collections;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Ralvinex;
 using Ralvinex.Core;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Abstract;
 using Selberix.Controllers.Plugins;

@@ -3,8 +3,6 @@ using log4net;
 using System.Collections;
 
 using Selberix.Controllers.Abstract;
-using Ralvinex.Core;
-using Ralvinex.View;
 using Ralvinex.DALService;
 
 namespace Selberix.Controllers.integration

@@ -2,33 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Web;
-using Ralvinex.Admin;
-using Ralvinex.DbOperate;
-using Ralvinex.DbOperate.Builders;
-using Ralvinex.DbOperate.Helpers;
-using Ralvinex.Author;
-using Ralvinex.Author.Admin;
-using Ralvinex.Web.and.Filter;
-using Ralvinex.Web.and.Filter.Security.so.Controllers;
-using Ralvinex.Web.and.Request;
-using Ralvinex.Web.and.Session;
-using Ralvinex.Plugins.Controllers;
-using Selberix.Controllers.API;
-using Selberix.Controllers.Business;
-using Ralvinex.Plugins.Extensions;
-using Ralvinex.Web.and.Filter.Security;
-using Ralvinex.Tag.Management;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
-using Ralvinex.Plugins.Tag;
-using Ralvinex.Plugins.Check;
 
 namespace Selberix.Controllers.integration
 {
-    using Ralvinex.View;
     using Selberix.Controllers.Abstract;
     using Selberix.Controllers.Plugins;
-    using PostSharp.Aspects;
 
     /// <summary>
     /// Serializable so that instances can be serialized, which PostSharp aspects and session-state

@@ -1,18 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Ralvinex.Core.Data.Information;
-using Selberix.Controllers.Attributes;
-using Selberix.Controllers.Annotations;
-using Ralvinex.View.Data.Extension;
 using Ralvinex.DALService.Map;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Class;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.Data.Extension.Converter;
 using Ralvinex.DALService;
 using Selberix.Controllers.Abstract;
-using Ralvinex.Core.Data.Command.Spec;
 
 namespace Selberix.Controllers.integration
 {

@@ -3,10 +3,7 @@ using System.Collections;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Abstract;
 
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
-using Ralvinex.Core;
-using Ralvinex.Core.JSON;
 
 namespace Selberix.Controllers.integration
 {

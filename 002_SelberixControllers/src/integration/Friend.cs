@@ -3,9 +3,7 @@ using System.Web;
 
 using log4net;
 
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
-using Ralvinex.Core;
 using Ralvinex.DALService.Map;
 
 using Selberix.Controllers.Plugins;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Ralvinex.DALService;
 using Ralvinex.DALService.Map;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers;
 using Selberix.Controllers.Abstract;

@@ -3,17 +3,8 @@ using System.Collections.Generic;
 using Ralvinex.View.Plugins;
 using System.Web;
 
-using Ralvinex.View;
 using Selberix.Controllers.Abstract;
 using Ralvinex.DALService;
-using Ralvinex.Core.Utility;
-using Selberix.Common;
-using Ralvinex.DALService.Utility;
-using Ralvinex.DALService.Services;
-using Ralvinex.Core.Permission;
-using Selberix.Configuration;
-using Ralvinex.Core.Extensions;
-using Ralvinex.Core.Module;
 using System.Data.Odbc;
 using System.Net.Mail;
 namespace Selberix.Controllers.integration

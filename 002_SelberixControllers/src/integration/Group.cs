@@ -1,9 +1,6 @@
 using System.Web;
-using Ralvinex.View;
 using System.Collections;
 using Ralvinex.View.Plugins;
-using Selberix.Common;
-using Selberix.Common.Plugins;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Abstract;
 

@@ -1,8 +1,3 @@
-using PostSharp;
-using PostSharp.Aspects;
-using PostSharp.Aspects.Internals;
-using PostSharp.Aspects.Advices;
-using PostSharp.Extensibility;
 
 namespace Selberix.Controllers.integration
 {

@@ -5,8 +5,13 @@ using Selberix.Controllers.Abstract;
 
 namespace Selberix.Controllers.integration
 {
-    public class Image : ControllerProperty
+    public partial class Image : ControllerProperty
     {
+        [Plugins.PostType]// 类型设置，被调用Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Uploader]
+        [Ralvinex.View.Plugins.FileInsert]
+        [Plugins.UserLogger]
         public virtual object UploadFileAction(IDictionary context)
         {
             object state = context["my_state"];
@@ -14,16 +19,25 @@ namespace Selberix.Controllers.integration
             return state;
         }
 
+        [Plugins.PostType]// 类型设置，添加页面
+        [Plugins.MyRoleCheck]
+        [Plugins.MyLogin]
+        [Ralvinex.View.Plugins.FileMemory]
+        [Ralvinex.View.Plugins.QueryData]
         public virtual IDictionary FileNewInBox(IDictionary context)
         {
             return context;
         }
 
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.BreakRomoteURL]
         public virtual object FileNewAction(IDictionary context)
         {
             return 1;
         }
 
+        [Plugins.PostType]// 类型设置，被调用Action
         public virtual object UploadImageAction(IDictionary context)
         {
             // The base upload runs first so that context["my_state"] holds its stored state before

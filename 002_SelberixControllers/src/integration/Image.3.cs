@@ -4,15 +4,24 @@ using Selberix.Controllers.Abstract;
 
 namespace Selberix.Controllers.integration {
     public partial class Image : ControllerProperty {
-        public virtual IDictionary GetImage(IDictionary context) {
-            // Hands back the same context object, so changes made to it are seen by the caller.
-            return context;
-        }
-
+        [Plugins.PostType]// 类型设置，添加页面
+        [Plugins.MyLogin]
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.FileMemory]
+        [Ralvinex.View.Plugins.QueryData]
+        [Plugins.Class.CommonClassTreePlugin]
         public virtual IDictionary AlbumNew(IDictionary context) {
             return context;
         }
 
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Ralvinex.View.Plugins.Insert]
+        [Ralvinex.View.Plugins.LongID]
+        [Ralvinex.View.Plugins.FormData]
+        [Ralvinex.View.Plugins.IP]
+        [Ralvinex.View.Plugins.BreakRomoteURL]
+        [Plugins.UserLogger]
+        [Plugins.MyRoleCheck]
         public virtual Object AlbumNewAction(IDictionary context) {
             // Returns whatever is stored under "my_state"; the dictionary indexer yields null when
             // the key is absent.

@@ -1,19 +1,9 @@
 using System.Data.SqlClient;
 using log4net;
-using Zenrevik.Orm;
-using Selberix.Service;
-using Zenrevik.Aop.Aspect.FlowHandler;
-using Zenrevik.Aop.Aspect.MemberHandler;
-using Zenrevik.Properties.Helper;
-using Selberix.Entity;
 using Zenrevik.Aop.Aspect.MethodHandler;
 using System.Collections;
 using System.Web;
-using Selberix.Entity.Image;
-using Selberix.Service.Query;
 using Selberix.Controllers.Abstract;
-using Selberix.Entity.User;
-using Selberix.Core.Util;
 namespace Selberix.Controllers.integration
 {
     public partial class Image:ControllerProperty
@@ -28,6 +18,13 @@ namespace Selberix.Controllers.integration
 	    [LoggingSubsystem("Film")]
     	[ReceiveMessage(FullFactor=Refuse.Null)]
     	[BenchMarking]
+    	[Plugins.PostType]// 类型设置，	添加Action
+    	[Plugins.MyLogin]
+    	[Plugins.MyRoleCheck]
+    	[Ralvinex.View.Plugins.Select]
+    	[Ralvinex.View.Plugins.FileMemory]
+    	[Ralvinex.View.Plugins.QueryData]
+    	[Plugins.Class.CommonClassTreePlugin]
     	public virtual IDictionary AlbumList(IDictionary context){
     		
     		// The same dictionary instance that came in is returned; nothing is added to it here.
@@ -43,6 +40,12 @@ namespace Selberix.Controllers.integration
 	    [LoggingSubsystem("Film")]
     	[ReceiveMessage(FullFactor=Refuse.Null)]
     	[BenchMarking]
+    	[Plugins.PostType]// 类型设置，	添加Action
+    	[Plugins.MyLogin]
+    	[Ralvinex.View.Plugins.Select]
+    	[Ralvinex.View.Plugins.QueryData]
+    	[Ralvinex.View.Plugins.Pagination]
+    	[Plugins.Class.CommonClassTreePlugin]
     	public virtual IDictionary PhotoList(IDictionary context){
 
     		

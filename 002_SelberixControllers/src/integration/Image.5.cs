@@ -5,12 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using Ralvinex.DALService;
-using Ralvinex.Core.File;
-using Ralvinex.Core.Image;
-using Ralvinex.Core.Log;
-using Ralvinex.View;
-using Ralvinex.Core.Monitor.Execute;
-using Ralvinex.DALService.Org_Ralvinex_People;
 using Selberix.Controllers.Abstract;
 
 namespace Selberix.Controllers.integration
@@ -25,6 +19,13 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Data]
+        [Ralvinex.View.Plugins.IP]
+        [Ralvinex.View.Plugins.Update]
+        [Ralvinex.View.Plugins.BreakRomoteURL]
+        [Plugins.UserLogger]
         public virtual object PhotoEditAction(IDictionary context)
         {
             // Reads the "my_state" entry straight from the request dictionary; a missing key gives
@@ -37,6 +38,10 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [Plugins.PostType]// 类型设置，添加页面
+        [Plugins.MyLogin]
+        [Ralvinex.View.Plugins.PowerPoint]
+        [Ralvinex.View.Plugins.QueryData]
         public virtual IDictionary MyPhoto(IDictionary context)
         {
             // Returns the same dictionary instance, not a copy, so changes the caller makes to the

@@ -7,13 +7,15 @@ using Selberix.Controllers.Abstract;
 using System.Collections;
 namespace Selberix.Controllers.integration
 {
-    public class Image : ControllerProperty
+    public partial class Image : ControllerProperty
     {
-        public override string Mapping
-        {
-            get { return "Image"; }
-        }
         [LogProfile("删除图片", "Image")]
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Get]
+        [Ralvinex.View.Plugins.QueryData]
+        [Ralvinex.View.Plugins.BreakRomoteURL]
+        [Plugins.Image.ImageTargetPowerPlugin]
         public virtual object CommonDeleteAction(IDictionary context)
         {
             var c = (IDictionary)context["Common"];
@@ -37,6 +39,10 @@ namespace Selberix.Controllers.integration
             return 0;
         }
         [LogProfile("图片选择", "Image")]
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Data]
+        [Ralvinex.View.Plugins.Insert]
         public virtual object TargetChoosePhotoAction(IDictionary context)
         {
             return context["my_state"];

@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Web.UI;
 using log4net;
-using Ralvinex.Core;
-using Ralvinex.View;
 using Selberix.Controllers.Abstract;
 using Ralvinex.DALService;
-using Ralvinex.MonoRPC;
 using Ralvinex.AOP.MonoRPC;
 using Ralvinex.AOP.Log;
 using Ralvinex.AOP.Exceptions;
@@ -15,7 +12,7 @@ namespace Selberix.Controllers.integration
     /// <summary>
     /// 图片控制器
     /// </summary>
-    public class Image : Selberix.Controllers.Abstract.ControllerProperty
+    public partial class Image : Selberix.Controllers.Abstract.ControllerProperty
     {
         /// <summary>
         /// 获取图片实体
@@ -24,6 +21,13 @@ namespace Selberix.Controllers.integration
         [Selberix.PostSharp.ActionMonitor]
         [LogDebugParametersAndReturnValue]
         [LogHandleExceptions, LogException]
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Data]
+        [Ralvinex.View.Plugins.IP]
+        [Ralvinex.View.Plugins.Update]
+        [Ralvinex.View.Plugins.BreakRomoteURL]
+        [Plugins.UserLogger]
         public virtual object TargetPhotoEditAction(IDictionary context)
         {
             // Hands back whatever the pipeline stored under "my_state", unchanged; the key string
@@ -41,6 +45,13 @@ namespace Selberix.Controllers.integration
         [Selberix.PostSharp.ActionMonitor]
         [LogDebugParametersAndReturnValue]
         [LogHandleExceptions, LogException]
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Data]
+        [Ralvinex.View.Plugins.IP]
+        [Ralvinex.View.Plugins.Delete]
+        [Ralvinex.View.Plugins.BreakRomoteURL]
+        [Plugins.UserLogger]
         public virtual object TargetDeleteAction(IDictionary context)
         {
             object returnInfo = context["my_state"];

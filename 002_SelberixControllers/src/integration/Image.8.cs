@@ -1,21 +1,23 @@
 using System.Collections;
 namespace Selberix.Controllers.integration
 {
-    using PostSharp.Serialization;
-    using PostSharp.Aspects;
-    using PostSharp.Extensibility;
     using Selberix.Controllers.share;
     using Selberix.Controllers.Abstract;
-    using PostSharp.Aspects.Advices;
     /// <summary>
     /// Title: Image
     /// </summary>
 
     [Provider("Exist","account")]
-    public class Image:ControllerProperty
+    public partial class Image:ControllerProperty
     {
         [Authorize]
         [Roles("user")]
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyLogin]
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.QueryData]
+        [Ralvinex.View.Plugins.Select]
+        [Ralvinex.View.Plugins.Pagination]
         public virtual System.Collections.IDictionary ChoosePhoto(System.Collections.IDictionary context)
         {
             // Hands back the same dictionary object without adding or removing entries.
@@ -24,6 +26,13 @@ namespace Selberix.Controllers.integration
         
         [Authorize]
         [Roles("user")]
+        [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyLogin]
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Select]
+        [Ralvinex.View.Plugins.FileMemory]
+        [Ralvinex.View.Plugins.QueryData]
+        [Plugins.Class.CommonClassTreePlugin]
         public virtual System.Collections.IDictionary ChooseAlbum(System.Collections.IDictionary context)
         {
             return context;
@@ -34,12 +43,14 @@ namespace Selberix.Controllers.integration
         /// </summary>
         [Authorize]
         [Roles("user")]
+        [Plugins.PostType]// 类型设置，	添加Action
         public System.Collections.IDictionary ChooseAlbum1(System.Collections.IDictionary context) { return this.ChooseAlbum(context); }
 	    /// <summary>
 	    /// Forwards to the virtual ChoosePhoto, so overrides apply here too.
 	    /// </summary>
 	    [Authorize]
         [Roles("user")]
+        [Plugins.PostType]// 类型设置，	添加Action
         public System.Collections.IDictionary ChoosePhoto1(System.Collections.IDictionary context) { return this.ChoosePhoto(context); }
     }
 }

@@ -1,17 +1,9 @@
 using System.Collections;
 using Ralvinex.NA.AOP.PostSharp.Log;
-using Ralvinex.View.UI.UITab.Navigator;
-using Ralvinex.View.UI.UITab;
-using Ralvinex.View.UI.ImageDrawer;
-using Selberix.Controllers.ControlHandle;
-using Ralvinex.DALService.Service.DataService.Table;
-using Ralvinex.DALService.Service.DataService;
 using Ralvinex.NA.AOP.PostSharp.Exception;
 using Ralvinex.NA.AOP.PostSharp.Trace;
 using System.Security.Permissions;
-using Ralvinex.View.UI.ImageDrawerWapperControl;
 using Selberix.Controllers.Abstract;
-using Ralvinex.Cache.Service.FlashCache.Application;
 using Selberix.Controllers.Transform;
 using Selberix.Controllers.ControlData;
 
@@ -26,6 +18,12 @@ namespace Selberix.Controllers.integration
         [RalvinexCatchExcepiton(Formatter = LogFormat.SkyWalking)]
         [RalvinexTrace(enableExitValue:false,enableInputParameterValue:false,enableNameSpace:false,Formatter =LogFormat.SkyWalking)]
         [RalvinexEncrypt]
+        [Plugins.PostType]// 类型设置，添加页面
+        [Plugins.MyLogin]
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.FileMemory]
+        [Ralvinex.View.Plugins.QueryData]
+        [Plugins.Class.CommonClassTreePlugin]
         public virtual IDictionary AlbumNewInBox(IDictionary context)
         {
             return context;
@@ -35,6 +33,7 @@ namespace Selberix.Controllers.integration
         [RalvinexCatchExcepiton(Formatter = LogFormat.SkyWalking)]
         [RalvinexTrace(enableExitValue: false, enableInputParameterValue: false, enableNameSpace: false, Formatter = LogFormat.SkyWalking)]
         [RalvinexEncrypt]
+        [Plugins.PostType]// 类型设置，	添加Action
         public  IDictionary TargetPhoto(IDictionary context)
         {
             // Target-photo requests go through the shared album-creation handler, not through
@@ -47,6 +46,7 @@ namespace Selberix.Controllers.integration
         [RalvinexCatchExcepiton(Formatter = LogFormat.SkyWalking)]
         [RalvinexTrace(enableExitValue: false, enableInputParameterValue: false, enableNameSpace: false, Formatter = LogFormat.SkyWalking)]
         [RalvinexEncrypt]
+        [Plugins.PostType]// 类型设置，	添加Action
         public IDictionary ReadyPhoto(IDictionary context)
         {
             return PhotoList(context);
@@ -59,6 +59,7 @@ namespace Selberix.Controllers.integration
         [RalvinexCatchExcepiton(Formatter = LogFormat.SkyWalking)]
         [RalvinexTrace(enableExitValue: false, enableInputParameterValue: false, enableNameSpace: false, Formatter = LogFormat.SkyWalking)]
         [RalvinexEncrypt]
+        [Plugins.PostType]// 类型设置，	添加Action
         public IDictionary ReadyPhoto1(IDictionary context)
         {
             return PhotoList(context);

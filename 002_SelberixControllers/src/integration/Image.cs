@@ -14,7 +14,7 @@ namespace Selberix.Controllers.integration
 	/// <summary>
 	/// Represents an Image.
 	/// </summary>
-    public class Image : Selberix.Controllers.Abstract.ControllerProperty
+    public partial class Image : Selberix.Controllers.Abstract.ControllerProperty
 	{
 		#region Properties
 
@@ -24,6 +24,7 @@ namespace Selberix.Controllers.integration
 		/// Get the Mapping.
         /// 图片的关系映射。
 		/// </summary>
+		[Plugins.PostType]// 类型设置，只读
 		public override string Mapping
 		{
 			get
@@ -36,11 +37,13 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [Plugins.PostType]// 类型设置，管理列表
         public virtual IDictionary ManageList(IDictionary context)
         {
             return base.ManageList(context);
         }
 
+        [Plugins.PostType]// 类型设置，添加页面
         public virtual IDictionary New(IDictionary context)
         {
             return base.New(context);
@@ -51,6 +54,7 @@ namespace Selberix.Controllers.integration
 		/// <remarks>you can override this function, Modify it.
 		/// </remarks>
 		#region INDQUERY
+		[Plugins.PostType]// 类型设置，	添加Action
 		public virtual object NewAction(IDictionary context)
 		{
              
@@ -65,6 +69,12 @@ namespace Selberix.Controllers.integration
         /// 删除图片记录，并删除对应的图片文件。
 		/// </remarks>
 		#region INDQUERY
+		[Plugins.PostType]// 类型设置，被调用Action
+		[Plugins.MyRoleCheck]
+		[Ralvinex.View.Plugins.Get]
+		[Ralvinex.View.Plugins.QueryData]
+		[Ralvinex.View.Plugins.BreakRomoteURL]
+		[Plugins.Image.ImageTargetPowerPlugin]
 		public virtual object DeleteAction(IDictionary context)
 		{
             IDictionary dic = (IDictionary)context["Images"];
@@ -100,6 +110,10 @@ namespace Selberix.Controllers.integration
         /// 上传图片到服务器上.
         /// </remarks>
         #region INDQUERY
+        [Plugins.PostType]// 类型设置，被调用Action
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.ImageUpload]
+        [Plugins.UserLogger]
         public virtual object UploadPhotoAction(IDictionary context)
         {
             context["ImageURL"] = context["my_state"];

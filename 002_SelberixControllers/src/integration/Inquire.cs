@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
-using Ralvinex.Core;
 using System.Collections;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Abstract;

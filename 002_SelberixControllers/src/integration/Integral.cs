@@ -1,18 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using Ralvinex.View.Plugins;
 using Selberix.Controllers.Abstract;
 using Selberix.Controllers.Plugins;
-using Selberix.Models;
-using Selberix.Models.Business;
-using Selberix.Controllers.Members;
-using Ralvinex.Core;
-using Selberix.Controllers.Resume;
-using Ralvinex.View;
-using Selberix.Model.Memory;
-using Ralvinex.DALService.Cached;
-using Ralvinex.View.Plugins.experiment;
-using Ralvinex.Extend;
 
 namespace Selberix.Controllers.integration
 {

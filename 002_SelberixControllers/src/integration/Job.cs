@@ -1,6 +1,5 @@
 using Selberix.Controllers.Abstract;
 using Selberix.Controllers.Plugins;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using System;
 using System.Collections;

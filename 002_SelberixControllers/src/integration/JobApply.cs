@@ -8,13 +8,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Selberix.Plugins;
-using Ralvinex.View.Plugins;
-using Ralvinex.DataIO;
-using Ralvinex.View;
 using Selberix.Controllers.Plugins;
-using Selberix.DAO.Entities;
-using Selberix.DAO.Service;
 using Ralvinex.DALService;
 using Ralvinex;
 

@@ -1,12 +1,9 @@
-using Ralvinex.Core;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using PostSharp.Aspects;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Class;
 using Ralvinex.View.Plugins;
-using Ralvinex.DALService.Mapping;
 using Selberix.Controllers.Abstract;
 using Selberix.Controllers.Plugins.Class;
 

@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Ralvinex.View;
-using Ralvinex.Core.Page;
 using Ralvinex.DALService;
-using Ralvinex.Core.Tool;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Class;
 using Ralvinex.View.Plugins;

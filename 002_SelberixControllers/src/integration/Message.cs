@@ -3,16 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
  using Selberix.Controllers.Abstract; 
 using Selberix.Controllers.Plugins;
-using Selberix.Models;
-using Selberix.Models.Business;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 
-using Selberix.Controllers.Members;
-using Ralvinex.Core;
-using Selberix.Controllers.Resume;
-using Ralvinex.DALService.Cached;
-using Ralvinex.Extend;
 namespace Selberix.Controllers.integration
 {
     /// <summary>

@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Selberix.Controllers.Abstract;
 using Selberix.Controllers.utils;
-using Ralvinex.Model.Entity;
-using Ralvinex.Model.Views.Helper;
-using Ralvinex.ScheduleService;
-using Selberix.Controllers.Aop;
-using Ralvinex.Security;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.integration
 {
@@ -18,6 +15,10 @@ namespace Selberix.Controllers.integration
 		/// Builds the adapter from the incoming context and returns its ContextFull, so the caller
 		/// gets the adapter's context rather than the one passed in.
 		/// </summary>
+		[UserCachePlugin]
+		[MyLogin]
+		[MyRoleCheck]
+		[QueryData]
 		public virtual IDictionary Redirect(IDictionary context)
 		{
 
@@ -35,11 +36,22 @@ namespace Selberix.Controllers.integration
 		/// <summary>
 		/// Returns the context unchanged.
 		/// </summary>
+		[MyLogin]
+		[TemplateFolder]
+		[InitPageHidden(ModelName = "run")]
+		[AuthorizePlugin]
+		[MyRoleCheck]
+		[QueryData]
 		public virtual IDictionary AuthList(IDictionary context)
 		{
 			return context;
 		}
 
+		[MyLogin]
+		[AuthorizePlugin]
+		[MyRoleCheck]
+		[QueryData]
+		[TemplateFolder]
 		public virtual IDictionary AuthExport(IDictionary context)
 		{
 			return context;

@@ -1,7 +1,8 @@
 using System.Collections;
-using PostSharp.Aspects;
 using Ralvinex;
 using Selberix.Controllers.Abstract;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.integration
 {
@@ -21,6 +22,11 @@ namespace Selberix.Controllers.integration
         [Log]
         [SoapLog]
         [Authorization(ExecuteMethod = "AuthSelect")]
+        [MyLogin]
+        [AuthorizePlugin]
+        [MyRoleCheck]
+        [TemplateFolder]
+        [QueryData]
         public virtual IDictionary AuthSelect(IDictionary context)
         {
 
@@ -39,6 +45,11 @@ namespace Selberix.Controllers.integration
         [Log]
         [SoapLog]
         [Authorization(ExecuteMethod = "AuthPrint")]
+        [MyLogin]
+        [AuthorizePlugin]
+        [MyRoleCheck]
+        [TemplateFolder]
+        [QueryData]
         public virtual IDictionary AuthPrint(IDictionary context)
         {
 
@@ -56,6 +67,11 @@ namespace Selberix.Controllers.integration
         [Log]
         [SoapLog]
         [Authorization(ExecuteMethod = "AuthNew")]
+        [MyLogin]
+        [TemplateFolder]
+        [AuthorizePlugin]
+        [MyRoleCheck]
+        [QueryData]
         public virtual IDictionary AuthNew(IDictionary context)
         {
 

@@ -1,9 +1,8 @@
 using Selberix.Controllers.Abstract;
-using Selberix.DAL;
-using Selberix.IService;
 using Ralvinex.View.Plugins;
 using System;
 using System.Collections;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.integration
 {
@@ -13,6 +12,12 @@ namespace Selberix.Controllers.integration
         /// HasSession is meant to require a logged-in session before this action runs.
         /// </summary>
         [HasSession]
+        [FormData]
+        [UserLogger]
+        [BreakRomoteURL]
+        [IP("HTTP_X_FORWARDED_FOR", new string[]{"*"})]
+        [AuthorizePlugin]
+        [MyRoleCheck]
         public virtual Object AuthNewAction(IDictionary context)
         {
             // Returns null when the context holds no "my_state" entry, since IDictionary indexers
@@ -24,6 +29,11 @@ namespace Selberix.Controllers.integration
         /// Hands back the same context object unchanged, so the edit form sees whatever the caller
         /// put in it.
         /// </summary>
+        [MyLogin]
+        [AuthorizePlugin]
+        [MyRoleCheck]
+        [QueryData]
+        [TemplateFolder]
         public virtual IDictionary AuthEdit(IDictionary context)
         {
             return context;

@@ -1,29 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using Ralvinex;
-using Ralvinex.Web;
-using Selberix.Models;
 using Selberix.Controllers.Abstract;
-using Selberix.View.Abstract;
-using Selberix.Common;
-using Ralvinex.DBConnection;
-using Ralvinex.IDataAccess;
-using Ralvinex.Cache;
-using Ralvinex.IDataAccess.ADO;
-using Ralvinex.DBConnection.Oracle;
-using Ralvinex.IO;
-using Model.Common.CMP;
 using System.Reflection;
-using Model.Common.PHO;
-using Ralvinex.Pager;
 using System.Web;
-using Selberix.View.Integration;
-using Ralvinex.DynamicUI.Server;
-using Ralvinex.DynamicUI;
-using Ralvinex.DynamicUI.Engine.Setting;
-using Ralvinex.DynamicUI.Engine;
-using Common.Statemachine;
-using Common.Controllers;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
 
 namespace Selberix.Controllers.integration
@@ -33,6 +15,12 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// Module 更新前検査
         /// </summary>
+        [FormData]
+        [UserLogger]
+        [BreakRomoteURL]
+        [IP("HTTP_X_FORWARDED_FOR", new string[]{"*"})]
+        [AuthorizePlugin]
+        [MyRoleCheck]
         public virtual object AuthEditAction(IDictionary context)
         {
             object result = null;
@@ -45,6 +33,11 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// Module 登録前検査
         /// </summary>
+        [Ralvinex.View.Plugins.Data]
+        [UserLogger]
+        [IP("HTTP_X_FORWARDED_FOR", new string[]{"*"})]
+        [AuthorizePlugin]
+        [MyRoleCheck]
         public virtual object AuthOptAction(IDictionary context)
         {
             object result = null;
@@ -56,6 +49,11 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// モジュール情報下表示の実装
         /// </summary>
+        [MyLogin]
+        [TemplateFolder]
+        [AuthorizePlugin]
+        [MyRoleCheck]
+        [QueryData]
         public virtual IDictionary AuthMinDetail(IDictionary context)
         {
             IDictionary result = null;

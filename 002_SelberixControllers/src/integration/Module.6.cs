@@ -1,14 +1,13 @@
-using Ralvinex.modules.integration;
 using System;
 using System.Collections.Generic;
 using System.Web;
-using Selberix.DaoDataHelper;
-using PostSharp.Aspects;
 using System.Collections;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.integration
 {
-    public class Module : Abstract.ControllerProperty
+    public partial class Module : Abstract.ControllerProperty
     {
 
         /// <summary>
@@ -16,6 +15,11 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [TemplateFolder]
+        [AuthorizePlugin]
+        [MyLogin]
+        [MyRoleCheck]
+        [QueryData]
         public virtual System.Collections.IDictionary AuthDetail(System.Collections.IDictionary context)
         {
             // Hands back the same dictionary instance unchanged, so whatever the caller put in it
@@ -28,6 +32,12 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [UserLogger]
+        [BreakRomoteURL]
+        [IP("HTTP_X_FORWARDED_FOR", new string[]{"*"})]
+        [AuthorizePlugin]
+        [Ralvinex.View.Plugins.Data]
+        [MyRoleCheck]
         public virtual object AuthDeleteAction(System.Collections.IDictionary context)
         {
             // Returns only the value stored under "my_state", not the whole context, so the key
@@ -40,9 +50,13 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [WholeCachePlugin]
+        [MyLogin]
+        [MyRoleCheck]
+        [QueryData]
         public virtual IDictionary ManageList(IDictionary context)
         {
-            return context;
+            return base.ManageList(context);
         }
 
         /// <summary>
@@ -50,7 +64,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
-        public override object UploadImageAction(IDictionary context)
+        public virtual object UploadImageAction(IDictionary context)
         {
             // Image uploads are handled entirely by the base controller.
             return base.UploadImageAction(context);

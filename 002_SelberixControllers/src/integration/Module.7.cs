@@ -10,14 +10,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using Ralvinex;
-using Ralvinex.View;
 using Ralvinex.DALService;
-using Ralvinex.Core;
 using Selberix.Controllers.Abstract;
 using Selberix.Controllers;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
-using Model = Selberix.Entity.integration.Module;
-using ModelManager = Selberix.Manager.integration.ModuleManager;
 
 namespace Selberix.Controllers.integration
 {
@@ -30,6 +28,7 @@ namespace Selberix.Controllers.integration
         /// result as is. Each member is virtual so a partial or derived class can override it
         /// without editing this regenerated file.
         /// </summary>
+        [WholeCachePlugin]
         public virtual System.Collections.IDictionary New(System.Collections.IDictionary context)
         {
             return base.New(context);
@@ -38,11 +37,16 @@ namespace Selberix.Controllers.integration
         /// New returns a dictionary and NewAction returns object, so the form step and the submit
         /// step keep separate result types; Edit and EditAction follow the same split.
         /// </summary>
+        [Filter]
         public virtual object NewAction(System.Collections.IDictionary context)
         {
             return base.NewAction(context);
         }
 
+        [MyLogin]
+        [MyRoleCheck]
+        [QueryData]
+        [Selberix.Controllers.Plugins.Module.ModulesPlugin]
         public virtual System.Collections.IDictionary ChooseActions(System.Collections.IDictionary context)
         {
             return base.ChooseActions(context);
@@ -50,10 +54,17 @@ namespace Selberix.Controllers.integration
 
 
 
+        [WholeCachePlugin]
+        [MyLogin]
+        [MyRoleCheck]
+        [QueryData]
+        [Ralvinex.View.Plugins.Select]
+        [Ralvinex.View.Plugins.Get]
         public virtual System.Collections.IDictionary Edit(System.Collections.IDictionary context)
         {
             return base.Edit(context);
         }
+        [Filter]
         public virtual object EditAction(System.Collections.IDictionary context)
         {
             return base.EditAction(context);

@@ -5,13 +5,15 @@ using Ralvinex.Core.Files;
 using Ralvinex.View;
 
 using Selberix.Controllers.Abstract;
+using Ralvinex.View.Plugins;
+using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.integration
 {
     /// <summary>
     /// 模块控制器
     /// </summary>
-    public class Module : ControllerProperty
+    public partial class Module : ControllerProperty
     {
 
         /// <summary>
@@ -24,9 +26,11 @@ namespace Selberix.Controllers.integration
 
 
 
+        [UserCachePlugin]
+        [WholeCachePlugin]
         protected override void clearCache(IDictionary context)
         {
-
+            base.clearCache(context);
         }
 
         /// <summary>
@@ -34,6 +38,9 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [MyLogin]
+        [MyRoleCheck]
+        [QueryData]
         public virtual IDictionary Package(IDictionary context)
         {
             // Concatenating with an empty string turns a null or missing entry into "".
@@ -70,6 +77,10 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [MyLogin]
+        [MyRoleCheck]
+        [QueryData]
+        [Ralvinex.View.Plugins.Select]
         public virtual IDictionary SetRole(IDictionary context)
         {
             return context;
@@ -80,6 +91,9 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [Ralvinex.View.Plugins.Update]
+        [Ralvinex.View.Plugins.Data]
+        [MyRoleCheck]
         public virtual IDictionary SetRoleAction(IDictionary context)
         {
             return context;

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 
 using System.Web;
-using Ralvinex.View.Context;
-using Ralvinex.ExceptionManager;
-using Selberix.Tools;
-using Ralvinex.View;
 using Selberix.Controllers.Abstract;
-using Ralvinex.View.Dal;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins;
 

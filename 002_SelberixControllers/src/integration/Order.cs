@@ -8,7 +8,6 @@ using System.Web.SessionState;
 using Selberix.Controllers.Abstract;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Product;
-using PostSharp.Aspects;
 using Ralvinex.DALService.Map;
 using Ralvinex.View.Plugins;
 

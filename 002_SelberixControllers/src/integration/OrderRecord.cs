@@ -1,17 +1,10 @@
 using System.Collections;
 using Selberix.Controllers.Abstract;
-using Ralvinex.Core.Utils.Http;
-using Ralvinex.Extensions;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Class;
-using Ralvinex.WebExt.Plugins.SerialNumber;
-using Selberix.Controllers.Repository;
-using Ralvinex.View.Core;
 using System.Collections.Generic;
-using Selberix.Controllers.Utils;
 using System;
-using Ralvinex.Support;
 
 namespace Selberix.Controllers.integration
 {

@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 using System.Web;
 using Selberix.Controllers.Abstract;
-using Selberix.Views;
 using Ralvinex.DALService;
 using Ralvinex.DALService.Map;
-using Ralvinex.Core;
-using Ralvinex.Views;
-using Ralvinex.Core.Helpers;
 
 using Selberix.Controllers;
-using Ralvinex.View.Controllers;
 using System.Collections;
-using Ralvinex.Core.Logger;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Module;

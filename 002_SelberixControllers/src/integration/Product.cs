@@ -44,7 +44,7 @@ namespace Selberix.Controllers.integration
 
         #region 列表页
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Class.ClassTree]
+        [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary ManageList(IDictionary context)
         {
             return base.ManageList(context);
@@ -56,14 +56,14 @@ namespace Selberix.Controllers.integration
         /// 新建页
         /// </summary>
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Class.ClassTree]
+        [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary New(IDictionary context)
         {
             return base.New(context);
         }
         [Selberix.Controllers.Plugins.PostType(Ralvinex.View.PostType.Json)]
         [Ralvinex.View.Plugins.Filter]
-        [Selberix.Controllers.Plugins.Tag.TagInsert]
+        [Selberix.Controllers.Plugins.Tag.TagInsertPlugin]
         public virtual Object NewAction(IDictionary context)
         {
             return base.NewAction(context);
@@ -71,7 +71,7 @@ namespace Selberix.Controllers.integration
 
         [Selberix.Controllers.Plugins.PostType(Ralvinex.View.PostType.Json)]
         [Ralvinex.View.Plugins.Filter]
-        [Selberix.Controllers.Plugins.Tag.TagInsert]
+        [Selberix.Controllers.Plugins.Tag.TagInsertPlugin]
         public virtual Object NewLongAction(IDictionary context)
         {
             return base.NewLongAction(context);
@@ -84,11 +84,11 @@ namespace Selberix.Controllers.integration
         #region 修改页
 
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Image.ImageSelect]
-        [Selberix.Controllers.Plugins.Info.Like(Key = "update")]
-        [Selberix.Controllers.Plugins.Info.Like(Key = "detail")]
-        [Selberix.Controllers.Plugins.Tag.TagSelect(Key = "detail")]
-        [Selberix.Controllers.Plugins.Class.ClassTree]
+        [Selberix.Controllers.Plugins.Image.ImageSelectPlugin]
+        [Selberix.Controllers.Plugins.Info.LikePlugin(Key = "update")]
+        [Selberix.Controllers.Plugins.Info.LikePlugin(Key = "detail")]
+        [Selberix.Controllers.Plugins.Tag.TagSelectPlugin(Key = "detail")]
+        [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary Edit(IDictionary context)
         {
             return base.Edit(context);
@@ -102,8 +102,8 @@ namespace Selberix.Controllers.integration
         [Selberix.Controllers.Plugins.MyRoleCheck(Roles = "'admin'")]
         [Ralvinex.View.Plugins.Update]
         [Ralvinex.View.Plugins.FormData]
-        [Selberix.Controllers.Plugins.Image.ImageInsert]
-        [Selberix.Controllers.Plugins.Tag.TagInsert]
+        [Selberix.Controllers.Plugins.Image.ImageInsertPlugin]
+        [Selberix.Controllers.Plugins.Tag.TagInsertPlugin]
         [Selberix.Controllers.Plugins.UserLogger(Description = "编辑产品")]
         [Ralvinex.View.Plugins.SaveRemoteImage(Base = "Products/Content", Key = "@Content", Width = 500)]
         [Ralvinex.View.Plugins.BreakRomoteURL(Key = "@BigImage", Base = "Products/BigImage")]
@@ -161,20 +161,20 @@ namespace Selberix.Controllers.integration
 
 
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Post.PostPagination]
-        [Selberix.Controllers.Plugins.Topic.TopicDetail]
-        [Selberix.Controllers.Plugins.Commend.CommendPagination]
-        [Selberix.Controllers.Plugins.Image.ImagePagination]
-        [Selberix.Controllers.Plugins.Tag.TagSelect(Key = "detail")]
-        [Selberix.Controllers.Plugins.Viewer.ViewerVistor]
-        [Selberix.Controllers.Plugins.Viewer.ViewerPagination]
+        [Selberix.Controllers.Plugins.Post.PostPaginationPlugin]
+        [Selberix.Controllers.Plugins.Topic.TopicDetailPlugin]
+        [Selberix.Controllers.Plugins.Commend.CommendPaginationPlugin]
+        [Selberix.Controllers.Plugins.Image.ImagePaginationPlugin]
+        [Selberix.Controllers.Plugins.Tag.TagSelectPlugin(Key = "detail")]
+        [Selberix.Controllers.Plugins.Viewer.ViewerVistorPlugin]
+        [Selberix.Controllers.Plugins.Viewer.ViewerPaginationPlugin]
         public virtual IDictionary Detail(IDictionary context)
         {
             return base.Detail(context);
         }
 
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Class.ClassTree]
+        [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary CommonNew(IDictionary context)
         {
             return base.CommonNew(context);
@@ -195,7 +195,7 @@ namespace Selberix.Controllers.integration
         /// 评论编辑页编辑
         /// </summary>
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Class.ClassTree]
+        [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary CommonEdit(IDictionary context)
         {
             return base.CommonEdit(context);
@@ -218,14 +218,14 @@ namespace Selberix.Controllers.integration
             return base.CommonDeleteAction(context);
         }
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Class.ClassTree]
+        [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary CommonManageList(IDictionary context)
         {
             return base.CommonManageList(context);
         }
 
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Class.ClassTree]
+        [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary CommonNew_(IDictionary context)
         {
             return base.CommonNew_(context);
@@ -250,9 +250,9 @@ namespace Selberix.Controllers.integration
 
 
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
-        [Selberix.Controllers.Plugins.Image.ImagePagination]
-        [Selberix.Controllers.Plugins.Tag.TagSelect(Key = "detail")]
-        [Selberix.Controllers.Plugins.Viewer.ViewerVistor]
+        [Selberix.Controllers.Plugins.Image.ImagePaginationPlugin]
+        [Selberix.Controllers.Plugins.Tag.TagSelectPlugin(Key = "detail")]
+        [Selberix.Controllers.Plugins.Viewer.ViewerVistorPlugin]
         public virtual IDictionary CommonDetail_(IDictionary context)
         {
             return base.CommonDetail_(context);

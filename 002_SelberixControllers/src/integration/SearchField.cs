@@ -5,9 +5,6 @@ using Ralvinex.View.Plugins;
 using Ralvinex.DALService.Map;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Class;
-using Ralvinex.Core;
-using PostSharp.Laos;
-using PostSharp.Extensibility;
 
 namespace Selberix.Controllers.integration
 {

@@ -1,8 +1,4 @@
-using Ralvinex.View;
 using Ralvinex.DALService.Map;
-using Ralvinex.View.Plugins;
-using Ralvinex.Core;
-using Ralvinex.View.Result;
 using Selberix.Controllers.Plugins;
 
 namespace Selberix.Controllers.integration

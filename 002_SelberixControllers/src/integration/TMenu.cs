@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using System.Collections;
 using log4net;

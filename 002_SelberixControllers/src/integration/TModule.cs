@@ -9,7 +9,6 @@ namespace Selberix.Controllers.integration
 
 
     using Ralvinex.DALService;
-    using Ralvinex.Core;
     using Selberix.Controllers.Abstract;
 
     using log4net;

@@ -1,6 +1,5 @@
 using Selberix.Controllers.Abstract;
 using Ralvinex.DALService.Map;
-using Ralvinex.View.Plugins;
 using System.Collections;
 using System.Web;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
-using Ralvinex.View;
 using Selberix.Controllers.Abstract;
-using Ralvinex.Core;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins;
 using Ralvinex.DALService.Map;
@@ -11,6 +9,8 @@ namespace Selberix.Controllers.integration
 {
     public class Template : ControllerProperty
     {
+        private const string MappingKey = "Jobmate.Admin_T_Templates";
+
         public virtual IDictionary ManageList(IDictionary context)
         {
             return base.ManageList(context);

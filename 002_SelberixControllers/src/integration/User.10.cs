@@ -3,11 +3,8 @@ using System.Collections;
 using System.Web.Security;
 using System.Security.Cryptography;
 using Ralvinex.DALService;
-using Ralvinex.DALService.Utils;
-using Ralvinex.DALService.Domain;
 using Ralvinex.DALService.Map;
 using Ralvinex.View;
-using Ralvinex.Core.Utils;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins;
 

@@ -5,13 +5,8 @@ using System.Data.SqlClient;
 
 using Ralvinex.DALService;
 using Ralvinex.Core;
-using Ralvinex.RecordSet;
-using Ralvinex.View;
-using Ralvinex.Component.RecordSet;
-using Ralvinex.Component.CommonLog;
 
 using Selberix.Controllers.Abstract;
-using SelbeRix.Extension;
 using System.Web;
 using Ralvinex.Aspect.Inject;
 

@@ -3,9 +3,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Ralvinex.DALService;
 using Ralvinex.DALService.Map;
-using Ralvinex.Web;
 using Ralvinex.Web.Aspect;
-using PostSharp.Aspects;
 using Ralvinex.Core;
 
 namespace Selberix.Controllers.integration

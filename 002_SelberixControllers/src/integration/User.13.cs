@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Ralvinex.Model;
 using Selberix.Controllers.Abstract;
 using Ralvinex.DALService;
-using com.lorrovia.net;
-using Selberix.Model;
 using Ralvinex.Aop.Aspect.Log4Net;
-using Ralvinex.Model.QueryFilter;
 
 namespace Selberix.Controllers.integration
 {
@@ -36,7 +32,7 @@ namespace Selberix.Controllers.integration
             return my_state;
         }
         [Log4NetExceptionAspect]
-        public override Object DeleteAction(IDictionary context)
+        public virtual Object DeleteAction(IDictionary context)
         {
             // The base handler does the delete and its state is returned unchanged.
             Object my_state = base.DeleteAction(context);

@@ -2,18 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Data.OracleClient;
-using Selberix.Sys;
-using Selberix.Controllers.DAL;
 using System.Data.SqlClient;
-using Ralvinex.DataProvider.MSSQL;
-using Ralvinex.DataProvider;
 using Ralvinex.View;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.Interface;
 using Selberix.Controllers.Plugins.Viewer;
-using Selberix.Controllers.Plugins.Pocket;
 using Selberix.Controllers.Plugins;
-using Selberix.Controllers.Plugins.Profile;
 
 namespace Selberix.Controllers.integration
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Ralvinex.Core;
 using Ralvinex.DALService.Map;
-using Ralvinex.DALService.SQLDB;
 using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Abstract;

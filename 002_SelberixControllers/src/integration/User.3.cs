@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using System.Web;
 using Selberix.Controllers.Abstract;
-using PostSharp.Laos;
-using Ralvinex.Cache;
 using Ralvinex.DA;
 
 namespace Selberix.Controllers.integration
 {
-  public class User : ControllerProperty
+  public partial class User : ControllerProperty
   {
     [ProcessModels]
     [ProcessParam]

@@ -1,15 +1,9 @@
-using Comm.Data;
 using Ralvinex.Core;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.Plugins.Data;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using Selberix.Controllers.Abstract;
-using PostSharp.Extensibility;
-using PostSharp.Aspects;
-using PostSharp.Aspects.Advices;
-using Ralvinex.Log;
 namespace Selberix.Controllers.integration
 {
     public partial class User : ControllerProperty
@@ -45,6 +39,7 @@ namespace Selberix.Controllers.integration
         /// <param name="context"></param>
         /// <returns></returns>
         [HasSession()]
+        [Plugins.SignIn]
         public virtual object LoginAction(IDictionary context)
         {
             

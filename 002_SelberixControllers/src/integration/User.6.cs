@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using Ralvinex.DALService.Map;
 using Selberix.Controllers.Abstract;
 using Ralvinex.Core;
-using Ralvinex.Core.Object;
-using Ralvinex.DALService.DataClient;
 using System.Collections;
 using Ralvinex.DALService;
-using Ralvinex.Security.SessionHandler;
-using Ralvinex.Core.Log;
 
 namespace Selberix.Controllers.integration
 {

@@ -3,11 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Web;
 
-using Ralvinex.Core.Utility;
-using Ralvinex.Logging;
 
-using Selberix.Controllers.Misc;
-using Selberix.Controllers.Authorized;
 using Selberix.Controllers.Abstract;
 
 namespace Selberix.Controllers.integration

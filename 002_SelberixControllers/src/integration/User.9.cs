@@ -6,7 +6,6 @@ namespace Selberix.Controllers.integration
 	using System.Collections;
 	using System.Collections.Generic;
 	using log4net;
-	using PostSharp.Laos;
 	using Ralvinex.DALService.Map;
 	using Selberix.Controllers.Abstract;
 	

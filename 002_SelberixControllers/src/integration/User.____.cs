@@ -3,16 +3,10 @@ using System.Collections.Generic;
 
 using System.Data.SqlClient;
 
-using Ralvinex.Aspect;
 using Ralvinex.DALService;
 using Ralvinex.Core;
-using Ralvinex.RecordSet;
-using Ralvinex.View;
-using Ralvinex.Component.RecordSet;
-using Ralvinex.Component.CommonLog;
 
 using Selberix.Controllers.Abstract;
-using SelbeRix.Extension;
 using System.Web;
 
 namespace Selberix.Controllers.integration

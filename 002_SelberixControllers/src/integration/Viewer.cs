@@ -1,8 +1,6 @@
 using System.Collections;
 using Ralvinex.DALService;
 using Ralvinex.DALService.Map;
-using Ralvinex.View;
-using Ralvinex.View.Plugins;
 using Selberix.Controllers;
 using Selberix.Controllers.Abstract;
 

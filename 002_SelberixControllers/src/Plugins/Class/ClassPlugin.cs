@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web;
 using Ralvinex.View.Plugins;
 using Ralvinex.DALService.Map;
-using PostSharp.Aspects;
 using Ralvinex.View;
 
 namespace Selberix.Controllers.Plugins.Class
@@ -35,6 +34,20 @@ namespace Selberix.Controllers.Plugins.Class
 
 
 		Type classType;
+
+		public ClassPlugin()
+		{
+		}
+
+		public ClassPlugin(string[] groupais, string[] keys, string mapping)
+		{
+		}
+
+		public string State { get; set; }
+		public string SearchFieldControls2 { get; set; }
+		public string SearchField2 { get; set; }
+		public string DataFieldControls2 { get; set; }
+		public string DataField2 { get; set; }
 
 
 		public override void Proceed(IDictionary myContext)

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 
-using Ralvinex.View;
-using Ralvinex.Core;
 using Ralvinex.DALService.Map;
 using Ralvinex.View.Plugins;
 

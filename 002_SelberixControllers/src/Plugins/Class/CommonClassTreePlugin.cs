@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Ralvinex.View.Plugins;
 using Ralvinex.DALService.Map;
 using Ralvinex.Core;
-using Ralvinex.Web;
 
 
 namespace Selberix.Controllers.Plugins.Class

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Ralvinex.View.Plugins;
-using Ralvinex.View;
 using Ralvinex.DALService.Map;
 
 namespace Selberix.Controllers.Plugins.Field

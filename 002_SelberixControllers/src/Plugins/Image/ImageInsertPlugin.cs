@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.ViewEngine;
 using Ralvinex.DALService.Map;
 
 namespace Selberix.Controllers.Plugins.Image

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.ViewEngine;
 using Ralvinex.DALService.Map;
-using Ralvinex.Core;
 
 namespace Selberix.Controllers.Plugins.Image
 {

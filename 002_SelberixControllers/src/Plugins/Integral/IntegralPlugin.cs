@@ -6,7 +6,6 @@ using System.Linq;
 using Ralvinex.DALService.Map;
 using Ralvinex.View;
 using Ralvinex.Core;
-using PostSharp.Laos;
 using System.Web;
 
 namespace Selberix.Controllers.Plugins.Integral

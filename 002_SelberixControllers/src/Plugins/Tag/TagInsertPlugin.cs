@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.ViewEngine;
 using Ralvinex.DALService.Map;
 using Ralvinex.Core;
 
@@ -32,6 +31,10 @@ namespace Selberix.Controllers.Plugins.Tag
             get { return targetIDKey; }
             set { targetIDKey = value; }
         }
+
+        public string InputName { get; set; }
+        public string MapName { get; set; }
+        public string TagID { get; set; }
 
         public override void Proceed(IDictionary myContext)
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 using Ralvinex.View.Plugins;
-using Ralvinex.View.ViewEngine;
 using Ralvinex.DALService.Map;
 
 namespace Selberix.Controllers.Plugins.Tag
@@ -11,6 +10,8 @@ namespace Selberix.Controllers.Plugins.Tag
     [Serializable]
     public class TagSelectPlugin : ProceedPlugin
     {
+        public string Key { get; set; }
+
         public override void Proceed(IDictionary myContext)
         {
             Map t = Map.GetMap("Jobmate.Tags");

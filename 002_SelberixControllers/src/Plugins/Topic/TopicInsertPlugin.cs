@@ -1,5 +1,3 @@
-using Ralvinex.Core.Module;
-using Ralvinex.View;
 using Ralvinex.View.Plugins;
 using System;
 using System.Collections;

@@ -1,0 +1,33 @@
+using System;
+using System.Collections;
+using System.Web;
+
+namespace Ralvinex.View.Plugins
+{
+    /// <summary>
+    /// 表单数据放入context
+    /// </summary>
+    [Serializable]
+    public class FormDataAttribute : BeforehandCommonAttribute
+    {
+        public string KeyDescription { get; set; }
+        public string AppKey { get; set; }
+        public string ValidateRule { get; set; }
+
+        public string MapKey
+        {
+            get { return Key; }
+            set { Key = value; }
+        }
+
+        public override int Stage
+        {
+            get { return InputStage; }
+        }
+
+        public override void Beforehand(IDictionary myContext)
+        {
+            QueryDataAttribute.Copy(HttpContext.Current.Request.Form, myContext, null);
+        }
+    }
+}

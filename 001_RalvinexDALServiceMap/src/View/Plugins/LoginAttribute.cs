@@ -1,0 +1,132 @@
+using System;
+using System.Collections;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Security;
+using Ralvinex.Core;
+
+namespace Ralvinex.View.Plugins
+{
+    /// <summary>
+    /// 登录验证：提交了用户名和密码时按MapKey的LoginKey语句登录，结果放入context[LoginState]（1成功，0失败）；
+    /// 已登录时用户ID放入context["userid"]、用户信息放入context[GetKey]；未登录时转向LoginUrl
+    /// </summary>
+    [Serializable]
+    public class LoginAttribute : BeforehandCommonAttribute
+    {
+        public const string LoginState = "LoginState";
+        public const string RedirectKey = "RedirectURL";
+
+        public string UserNameInput { get; set; }
+        public string PasswordInput { get; set; }
+        public string RememberInput { get; set; }
+        public string ValidateCodeInput { get; set; }
+        public string MapKey { get; set; }
+        public string GetKey { get; set; }
+        public string LoginKey { get; set; }
+        public bool HasMD5 { get; set; }
+        public string LoginUrl { get; set; }
+        public int ErrorHits { get; set; }
+        public bool HasSUO { get; set; }
+        public string SSOLoginApi { get; set; }
+        public bool IsPwdEncrypt { get; set; }
+        public bool HasValidateImage { get; set; }
+        public string ValidateFailed { get; set; }
+        public ActionType Action { get; set; }
+        public string KeyDescription { get; set; }
+
+        public override int Stage
+        {
+            get { return CheckStage + 1; }
+        }
+
+        public override void Beforehand(IDictionary myContext)
+        {
+            HttpRequest request = HttpContext.Current.Request;
+            string userName = (myContext[UserNameInput] ?? request.Form[UserNameInput]) + string.Empty;
+            object password = myContext[PasswordInput] ?? request.Form[PasswordInput];
+            if (userName.Length > 0 && password != null)
+            {
+                if (!tryLogin(myContext, userName, password + string.Empty))
+                {
+                    myContext[LoginState] = 0;
+                    return;
+                }
+                myContext[LoginState] = 1;
+                if (!string.IsNullOrEmpty(request["ReturnURL"]))
+                    myContext[RedirectKey] = request["ReturnURL"];
+            }
+            string userId = HttpContext.Current.User == null ? null : HttpContext.Current.User.Identity.Name;
+            if (string.IsNullOrEmpty(userId))
+            {
+                RedirectHandle.RedirectUrl(LoginUrl + "?ReturnURL=" + HttpUtility.UrlEncode(request.RawUrl));
+                return;
+            }
+            myContext["userid"] = userId;
+            myContext[GetKey] = CurrentUser(myContext, MapKey, GetKey);
+        }
+
+        private bool tryLogin(IDictionary myContext, string userName, string password)
+        {
+            HttpContext http = HttpContext.Current;
+            if (HasValidateImage && !string.Equals(http.Session[InsertAttribute.ValidateCodeSession] + string.Empty,
+                (myContext[ValidateCodeInput] ?? http.Request.Form[ValidateCodeInput]) + string.Empty, StringComparison.OrdinalIgnoreCase))
+                return false;
+            myContext[UserNameInput] = userName;
+            myContext[PasswordInput] = HasMD5 ? password.TMd5() : password;
+            IDictionary user = GetMap(MapKey).Get(LoginKey, myContext);
+            if (user == null)
+                return false;
+            string remember = (myContext[RememberInput] ?? http.Request.Form[RememberInput]) + string.Empty;
+            setSession(user["userid"], remember.Length > 0 && remember != "0" && remember != "false");
+            return true;
+        }
+
+        /// <summary>
+        /// 以用户ID登录
+        /// </summary>
+        public void SetSession(object userId)
+        {
+            setSession(userId, false);
+        }
+
+        private static void setSession(object userId, bool remember)
+        {
+            string id = userId + string.Empty;
+            FormsAuthentication.SetAuthCookie(id, remember);
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(id), new string[0]);
+        }
+
+        /// <summary>
+        /// 清除当前用户的缓存
+        /// </summary>
+        public void ClearMemberCache()
+        {
+            ClearMemberCache(HttpContext.Current.User.Identity.Name);
+        }
+
+        /// <summary>
+        /// 清除指定用户的缓存
+        /// </summary>
+        public void ClearMemberCache(string userId)
+        {
+            ViewUtility.ClearCacheByPrefix(UserCachePlugin.Scope(userId));
+        }
+
+        /// <summary>
+        /// 当前用户信息，按用户缓存
+        /// </summary>
+        internal static IDictionary CurrentUser(IDictionary myContext, string mapKey, string getKey)
+        {
+            string cacheKey = UserCachePlugin.Scope(myContext["userid"] + string.Empty) + mapKey + "|" + getKey;
+            IDictionary user = ViewUtility.GetCache(cacheKey) as IDictionary;
+            if (user == null)
+            {
+                user = GetMap(mapKey).Get(getKey, myContext);
+                if (user != null)
+                    ViewUtility.SaveCache(cacheKey, user);
+            }
+            return user;
+        }
+    }
+}

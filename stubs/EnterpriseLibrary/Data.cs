@@ -1,0 +1,139 @@
+// Stand-in for Microsoft Enterprise Library's Data Access Application Block (not served by any
+// package registry): only the members this project calls, written for it. A Database is made from
+// a connectionStrings entry and its ADO.NET provider (DbProviderFactories).
+using System.Configuration;
+using System.Data;
+using System.Data.Common;
+
+namespace Microsoft.Practices.EnterpriseLibrary.Data
+{
+    public static class DatabaseFactory
+    {
+        public static Database CreateDatabase(string name)
+        {
+            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[name];
+            if (settings == null)
+                throw new ConfigurationErrorsException("No connection string named " + name);
+            return new Database(settings.ConnectionString, DbProviderFactories.GetFactory(settings.ProviderName));
+        }
+    }
+
+    public class Database
+    {
+        private readonly string connectionString;
+        private readonly DbProviderFactory factory;
+
+        public Database(string connectionString, DbProviderFactory factory)
+        {
+            this.connectionString = connectionString;
+            this.factory = factory;
+        }
+
+        public virtual DbConnection CreateConnection()
+        {
+            DbConnection connection = factory.CreateConnection();
+            connection.ConnectionString = connectionString;
+            return connection;
+        }
+
+        public virtual DbCommand GetSqlStringCommand(string query)
+        {
+            return CreateCommand(query, CommandType.Text);
+        }
+
+        public virtual DbCommand GetStoredProcCommand(string storedProcedureName)
+        {
+            return CreateCommand(storedProcedureName, CommandType.StoredProcedure);
+        }
+
+        public virtual void AddInParameter(DbCommand command, string name, DbType dbType, object value)
+        {
+            AddParameter(command, name, dbType, ParameterDirection.Input, 0, value);
+        }
+
+        public virtual void AddOutParameter(DbCommand command, string name, DbType dbType, int size)
+        {
+            AddParameter(command, name, dbType, ParameterDirection.Output, size, null);
+        }
+
+        /// <summary>
+        /// The reader owns its connection: disposing the reader closes it.
+        /// </summary>
+        public virtual IDataReader ExecuteReader(DbCommand command)
+        {
+            DbConnection connection = CreateConnection();
+            connection.Open();
+            try
+            {
+                command.Connection = connection;
+                return command.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                connection.Close();
+                throw;
+            }
+        }
+
+        public virtual object ExecuteScalar(DbCommand command)
+        {
+            using (DbConnection connection = CreateConnection())
+            {
+                connection.Open();
+                command.Connection = connection;
+                return command.ExecuteScalar();
+            }
+        }
+
+        public virtual int ExecuteNonQuery(DbCommand command)
+        {
+            using (DbConnection connection = CreateConnection())
+            {
+                connection.Open();
+                command.Connection = connection;
+                return command.ExecuteNonQuery();
+            }
+        }
+
+        public virtual int ExecuteNonQuery(DbCommand command, DbTransaction transaction)
+        {
+            command.Connection = transaction.Connection;
+            command.Transaction = transaction;
+            return command.ExecuteNonQuery();
+        }
+
+        public virtual DataSet ExecuteDataSet(DbCommand command)
+        {
+            using (DbConnection connection = CreateConnection())
+            {
+                connection.Open();
+                command.Connection = connection;
+                DbDataAdapter adapter = factory.CreateDataAdapter();
+                adapter.SelectCommand = command;
+                DataSet dataSet = new DataSet();
+                adapter.Fill(dataSet);
+                return dataSet;
+            }
+        }
+
+        private DbCommand CreateCommand(string text, CommandType type)
+        {
+            DbCommand command = factory.CreateCommand();
+            command.CommandText = text;
+            command.CommandType = type;
+            return command;
+        }
+
+        private static void AddParameter(DbCommand command, string name, DbType dbType, ParameterDirection direction, int size, object value)
+        {
+            DbParameter parameter = command.CreateParameter();
+            parameter.ParameterName = name;
+            parameter.DbType = dbType;
+            parameter.Direction = direction;
+            if (size > 0)
+                parameter.Size = size;
+            parameter.Value = value;
+            command.Parameters.Add(parameter);
+        }
+    }
+}
