@@ -3,7 +3,7 @@
 #   start  lays out web/bin from the build, creates web/App_Data/backend.db from web/App_Data/*.sql when it is
 #          missing, starts fastcgi-mono-server4 and nginx on 127.0.0.1 and prints the address
 #   stop   stops both
-#   test   builds, starts the site, runs the tests against it, stops it
+#   test   builds, starts the site on a new database, runs the tests against it, stops it
 set -eu
 web=$(cd "$(dirname "$0")" && pwd)
 root=$(dirname "$web")
@@ -47,6 +47,8 @@ case "${1:-}" in
     stop) stop ;;
     test)
         dotnet build "$root/Backend.slnx"
+        stop
+        rm -f "$web/App_Data/backend.db"
         start
         status=0
         SITE="http://127.0.0.1:$port" dotnet test "$root/Backend.slnx" --no-build || status=$?

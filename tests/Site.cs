@@ -1,0 +1,85 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Web.Script.Serialization;
+
+namespace Tests
+{
+    /// <summary>
+    /// The started site (bash web/site.sh test, address in SITE) seen by one browser: requests share cookies
+    /// and are not redirected. Db reads the site's database directly.
+    /// </summary>
+    public class Site
+    {
+        public static readonly string Url = Environment.GetEnvironmentVariable("SITE") ?? "http://127.0.0.1:8080";
+        private static readonly string database = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "web", "App_Data", "backend.db");
+        private readonly HttpClient client;
+
+        public Site()
+        {
+            HttpClientHandler handler = new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false };
+            client = new HttpClient(handler) { BaseAddress = new Uri(Url) };
+        }
+
+        /// <summary>
+        /// A browser signed in as the seeded administrator.
+        /// </summary>
+        public static Site Admin()
+        {
+            Site site = new Site();
+            site.Post("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "admin123");
+            return site;
+        }
+
+        public HttpResponseMessage Get(string path)
+        {
+            return client.GetAsync(path).Result;
+        }
+
+        public HttpResponseMessage Post(string path, params string[] pairs)
+        {
+            List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
+            for (int i = 0; i < pairs.Length; i += 2)
+                form.Add(new KeyValuePair<string, string>(pairs[i], pairs[i + 1]));
+            return client.PostAsync(path, new FormUrlEncodedContent(form)).Result;
+        }
+
+        public string Text(string path)
+        {
+            return Get(path).Content.ReadAsStringAsync().Result;
+        }
+
+        public string PostText(string path, params string[] pairs)
+        {
+            return Post(path, pairs).Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>
+        /// The JSON a page answers with.
+        /// </summary>
+        public IDictionary Json(string path)
+        {
+            return (IDictionary)new JavaScriptSerializer().DeserializeObject(Text(path));
+        }
+
+        /// <summary>
+        /// First column of the first row of a query on the site's database.
+        /// </summary>
+        public static object Db(string sql)
+        {
+            DbProviderFactory factory = DbProviderFactories.GetFactory("Mono.Data.Sqlite");
+            using (DbConnection connection = factory.CreateConnection())
+            {
+                connection.ConnectionString = "Data Source=" + database;
+                connection.Open();
+                DbCommand command = connection.CreateCommand();
+                command.CommandText = sql;
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
