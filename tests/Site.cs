@@ -6,6 +6,10 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Web.Script.Serialization;
+using Xunit;
+
+// The tests share one site and database, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {

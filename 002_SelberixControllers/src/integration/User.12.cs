@@ -29,6 +29,7 @@ namespace Selberix.Controllers.integration
         }
 
         [InitController()]
+        [Ralvinex.View.Plugins.Data]
         public virtual object InitPasswordAction(IDictionary context)
         {
             string newPassword = RandomDigits(12);
@@ -42,6 +43,7 @@ namespace Selberix.Controllers.integration
         }
 
         [InitController()]
+        [Ralvinex.View.Plugins.QueryData, Ralvinex.View.Plugins.Update]
         public virtual object ActiveUserAction(IDictionary context)
         {
             return context["my_state"];

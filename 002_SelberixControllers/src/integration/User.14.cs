@@ -22,6 +22,8 @@ namespace Selberix.Controllers.integration
         [ViewerVistorPlugin]
         [Template("UserDetail")]
         [PostType(PostType = EntryPoint.Ajax)] 
+        [QueryData]
+        [Get(Key = "Mapping", NoExistRedirect = true, StatementID = "Common_")]
         public virtual IDictionary UserDetail(IDictionary context)
         {          
             // The member page is built by the shared detail routine, so changes there affect every

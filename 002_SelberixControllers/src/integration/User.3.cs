@@ -22,6 +22,7 @@ namespace Selberix.Controllers.integration
     [ProcessParam]
     [AccessControl]
     [ProcessWriter]
+    [Ralvinex.View.Plugins.QueryData]
     public virtual IDictionary My(IDictionary context)
     {
       if (context.Contains("OrgID"))

@@ -14,6 +14,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [Select(StatementID = "Onlines")]
         public virtual string Onlines(IDictionary context)
         {
             return StringFactory.ConvertJson((IList<IDictionary>)context["Onlines"]);
@@ -52,7 +53,8 @@ namespace Selberix.Controllers.integration
         }
         public virtual void SignOut(IDictionary context)
         {
-           
+            System.Web.Security.FormsAuthentication.SignOut();
+            Ralvinex.View.RedirectHandle.RedirectUrl(System.Web.Security.FormsAuthentication.LoginUrl);
         }
     }
 }

@@ -20,6 +20,7 @@ namespace Selberix.Controllers.integration
         public virtual object NewAction(IDictionary context)
         {
             context["_Pwd"] = StringFactory.TMd5(HttpContext.Current.Request.Form["Pwd"]);
+            Ralvinex.DALService.Map.Map.GetMap(Mapping).Update("Password", context);
             return base.NewAction(context);
         }
         public virtual IDictionary Edit(IDictionary context)

@@ -25,6 +25,7 @@ namespace Selberix.Controllers.integration
 
         #region 登录
         [HasSession()]
+        [Plugins.MyLogin]
         public virtual void TopLoginAction(IDictionary context)
         {
             int _status = Convert.ToInt32(context[LoginAttribute.LoginState]);

@@ -2,6 +2,7 @@ using System.Collections;
 using System.IO;
 using System.Net.Mail;
 using System.Text;
+using System.Web.Hosting;
 using Ralvinex.Core.NVelocity;
 
 namespace Ralvinex.View.Plugins
@@ -26,7 +27,13 @@ namespace Ralvinex.View.Plugins
                 message.IsBodyHtml = true;
                 message.BodyEncoding = Encoding.UTF8;
                 using (SmtpClient client = new SmtpClient())
+                {
+                    // 投递目录可写作站点内的 ~/ 路径
+                    if (client.PickupDirectoryLocation != null && client.PickupDirectoryLocation.StartsWith("~"))
+                        client.PickupDirectoryLocation = HostingEnvironment.MapPath(client.PickupDirectoryLocation);
+                    Directory.CreateDirectory(client.PickupDirectoryLocation);
                     client.Send(message);
+                }
             }
         }
     }
