@@ -30,8 +30,10 @@ namespace Ralvinex.View.Plugins
                 {
                     // 投递目录可写作站点内的 ~/ 路径
                     if (client.PickupDirectoryLocation != null && client.PickupDirectoryLocation.StartsWith("~"))
+                    {
                         client.PickupDirectoryLocation = HostingEnvironment.MapPath(client.PickupDirectoryLocation);
-                    Directory.CreateDirectory(client.PickupDirectoryLocation);
+                        Directory.CreateDirectory(client.PickupDirectoryLocation);
+                    }
                     client.Send(message);
                 }
             }
