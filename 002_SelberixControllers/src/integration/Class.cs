@@ -35,6 +35,9 @@ namespace Selberix.Controllers.integration
             // both the AppID list and the PostType list are dropped; if "PostType" is missing, the
             // key is just Mapping followed by an empty value.
             cc.Beforehand(context);
+            // ClassPlugin keys its trees as Mapping alone (PostType 0), Mapping+PostType,
+            // Mapping+AppID+PostType or Mapping+userid+PostType: drop every one of them.
+            Ralvinex.View.ViewUtility.ClearCacheByPrefix(Mapping);
         }
 
         /// <summary>
@@ -255,6 +258,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
+        [QueryData]
         [ClassTreePlugin]
         public virtual IDictionary SelectTreeValue(IDictionary context)
         {

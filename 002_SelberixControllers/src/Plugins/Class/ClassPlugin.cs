@@ -88,8 +88,7 @@ namespace Selberix.Controllers.Plugins.Class
                 // PostType in the caller's context is swapped for this plugin's value during the
                 // query and restored afterwards, so other steps keep their own value.
                 object oType = myContext["PostType"];
-                if(postType>0)
-                    myContext["PostType"] = PostType;
+                myContext["PostType"] = PostType;
                 
 				myContext[classKey] = classAppMap.Select("Class", myContext);
 				UnlimitedClassAttribute att = new UnlimitedClassAttribute();
