@@ -104,7 +104,7 @@ namespace Selberix.Controllers.integration
             return base.EditAction(context);
         }
 
-        [GenerateWidget]
+        [GenerateWidget(IsDelete = true)]
         [PostType]
         public virtual object DeleteAction(System.Collections.IDictionary context)
         {
