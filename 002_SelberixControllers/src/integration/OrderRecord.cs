@@ -49,7 +49,7 @@ namespace Selberix.Controllers.integration
 
         [Filter(Filter.FilterType.MetadataFilter)]
         [MyLogin, MyRoleCheck]
-        [Class(ClassType.DapperProperties), Data("INSERT_PARAM"), Insert("orderrecord", TableJoinType.InnerJoin)]
+        [Class(ClassType.DapperProperties), Data("INSERT_PARAM")]
         public virtual IDictionary New(IDictionary context)
         {
             return base.New(context);
@@ -66,7 +66,7 @@ namespace Selberix.Controllers.integration
 
         [Filter(Filter.FilterType.MetadataFilter, ReadType = TopLogLevel.EditView)]
         [MyLogin, MyRoleCheck]
-        [Class(ClassType.DapperProperties), Data("INSERT_PARAM"), Insert("orderrecord", TableJoinType.InnerJoin)]
+        [Class(ClassType.DapperProperties), Data("INSERT_PARAM")]
         public virtual IDictionary Edit(IDictionary context)
         {
             return base.Edit(context);
@@ -74,7 +74,7 @@ namespace Selberix.Controllers.integration
 
         [Filter(Filter.FilterType.MetadataFilter, ReadType = TopLogLevel.EditView)]
         [MyLogin, MyRoleCheck]
-        [Data, Insert("orderrecord"),BreakRomoteURL]
+        [Data, BreakRomoteURL]
         [UserLogger]
         public virtual object EditAction(IDictionary context)
         {
