@@ -148,7 +148,7 @@ namespace Selberix.Controllers.integration
         [PostType]
         public virtual object CommonDeleteAction(System.Collections.IDictionary context)
         {
-            new DeleteAttribute { Key = "Jobmate.Admin_Config", StatementID = "Common" }.Beforehand(context);
+            // The base method's [Delete(StatementID = "Common")] has already deleted the row.
             return context["my_state"];
         }
 
