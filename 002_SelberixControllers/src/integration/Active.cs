@@ -49,18 +49,18 @@ namespace Selberix.Controllers.integration
         }
 
         /// <summary>
-        /// Create is rejected unless userid is present and numeric; the Korean text is the field
-        /// label and the message shown on failure.
+        /// Create is rejected unless userid is present (user ids are GUIDs, never numeric); the
+        /// Korean text is the field label and the message shown on failure.
         /// </summary>
         [TagInsertPlugin(InputName = "tags", MapName = "inserttags"), ClassTreePlugin]
-        [Filter(MapName = "userid[noempty,numeric]:경제적여유:로그인을 해주세요.")]
+        [Filter(MapName = "userid[noempty]:경제적여유:로그인을 해주세요.")]
         public virtual Object NewAction(IDictionary context)
         {
             return base.NewAction(context);
         }
 
         [TagInsertPlugin(InputName = "tags", MapName = "inserttags"), ClassTreePlugin]
-        [Filter(MapName = "userid[noempty,numeric]:경제적여유:로그인을 해주세요.")]
+        [Filter(MapName = "userid[noempty]:경제적여유:로그인을 해주세요.")]
         public virtual Object NewLongAction(IDictionary context)
         {
             return base.NewLongAction(context);

@@ -25,6 +25,9 @@ namespace Selberix.Controllers.Plugins.Info
  
         public override void Proceed(IDictionary myContext)
         {
+            // Without ParentIDKey (Info.Edit gives none) there is no record to relate to.
+            if (string.IsNullOrEmpty(ParentIDKey))
+                return;
             // ParentIDKey must have the form "outer.inner"; the outer context entry must be a
             // dictionary, or the cast fails.
             string[] myKeys = ParentIDKey.Split('.');

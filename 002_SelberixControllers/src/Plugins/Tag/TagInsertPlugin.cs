@@ -34,7 +34,14 @@ namespace Selberix.Controllers.Plugins.Tag
 
         public string InputName { get; set; }
         public string MapName { get; set; }
-        public string TagID { get; set; }
+        /// <summary>
+        /// 标签输入的键（Info的表单为Tags_），同TagKey
+        /// </summary>
+        public string TagID
+        {
+            get { return TagKey; }
+            set { TagKey = value; }
+        }
 
         public override void Proceed(IDictionary myContext)
         {
