@@ -1,0 +1,7 @@
+-- 模块的列表字段：ModuleID为所属模块
+create table Admin_ListFields(
+  ID nvarchar(36) primary key,
+  ModuleID nvarchar(36),
+  FieldName nvarchar(100),
+  Sort int default 0
+);
