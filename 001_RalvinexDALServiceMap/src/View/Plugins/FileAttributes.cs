@@ -88,8 +88,9 @@ namespace Ralvinex.View.Plugins
             string folder = "~/upload/" + (Base ?? "remote") + "/";
             myContext[field] = System.Text.RegularExpressions.Regex.Replace(content, @"(<img\b[^>]*?\bsrc\s*=\s*[""']?)(https?://[^""'\s>]+)", match =>
             {
-                Uri uri = new Uri(match.Groups[2].Value);
-                if (string.Equals(uri.Host, http.Request.Url.Host, StringComparison.OrdinalIgnoreCase))
+                Uri uri;
+                if (!Uri.TryCreate(match.Groups[2].Value, UriKind.Absolute, out uri)
+                    || string.Equals(uri.Host, http.Request.Url.Host, StringComparison.OrdinalIgnoreCase))
                     return match.Value;
                 string extension = Path.GetExtension(uri.AbsolutePath);
                 string name = Guid.NewGuid().ToString("N") + (extension.Length > 1 && extension.Length <= 5 ? extension : ".jpg");
