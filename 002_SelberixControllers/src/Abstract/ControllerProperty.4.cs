@@ -90,8 +90,8 @@ namespace Selberix.Controllers.Abstract
         protected object UploadImageWidthAction(IDictionary context, int width)
         {
             ImageUploadAttribute imageUpload = new ImageUploadAttribute();
-            imageUpload.Beforehand(context);
             imageUpload.Width = width;
+            imageUpload.Beforehand(context);
             FileInsertAttribute insert = new FileInsertAttribute();//调用插入方法
             // Runs after the upload and shares its context.
             insert.Beforehand(context);

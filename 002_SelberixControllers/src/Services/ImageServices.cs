@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.IO;
 using System.Web;
@@ -37,7 +38,7 @@ namespace Selberix.Services
     public static class ResourceService
     {
         /// <summary>
-        /// 图片文件的物理路径：有主键时取其记录的ImageURL，否则取ResourceCode；文件不存在时为空串
+        /// 图片文件的物理路径：有主键时取其记录的ImageURL，否则取ResourceCode；文件不存在或不在上传目录（~/upload/）中时为空串
         /// </summary>
         public static string GetImageResource(IDictionary context)
         {
@@ -47,7 +48,8 @@ namespace Selberix.Services
                 IDictionary image = Map.GetMap("Jobmate.Images").Get("Images", context);
                 path = image == null ? null : HttpContext.Current.Server.MapPath(image["ImageURL"] + string.Empty);
             }
-            return path != null && File.Exists(path) ? path : string.Empty;
+            string root = Path.GetFullPath(HttpContext.Current.Server.MapPath("~/upload/")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return path != null && Path.GetFullPath(path).StartsWith(root, StringComparison.Ordinal) && File.Exists(path) ? path : string.Empty;
         }
     }
 }

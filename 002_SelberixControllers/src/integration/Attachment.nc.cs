@@ -87,14 +87,14 @@ namespace Selberix.Controllers.integration
         }
 
         /// <summary>
-        /// The body only returns AttachementKey, so all the allotting work happens in the QueryData
+        /// The body only returns my_state, so all the allotting work happens in the QueryData
         /// and Update attributes.
         /// </summary>
         [QueryData]
         [Update]
         public virtual object CommonAllotAction(System.Collections.IDictionary context)
         {
-            return context["AttachementKey"];
+            return context["my_state"];
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Selberix.Controllers.integration {
         }
 
         [Plugins.PostType]// 类型设置，	添加Action
-        [Ralvinex.View.Plugins.Insert]
+        [Ralvinex.View.Plugins.Insert(Key = "Jobmate.ImageAlbum")]
         [Ralvinex.View.Plugins.LongID]
         [Ralvinex.View.Plugins.FormData]
         [Ralvinex.View.Plugins.IP]

@@ -21,7 +21,7 @@ namespace Selberix.Controllers.integration
     	[Plugins.PostType]// 类型设置，	添加Action
     	[Plugins.MyLogin]
     	[Plugins.MyRoleCheck]
-    	[Ralvinex.View.Plugins.Select]
+    	[Ralvinex.View.Plugins.Select(Key = "Jobmate.ImageAlbum")]
     	[Ralvinex.View.Plugins.FileMemory]
     	[Ralvinex.View.Plugins.QueryData]
     	[Plugins.Class.CommonClassTreePlugin]

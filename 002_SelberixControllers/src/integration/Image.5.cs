@@ -42,6 +42,7 @@ namespace Selberix.Controllers.integration
         [Plugins.MyLogin]
         [Ralvinex.View.Plugins.PowerPoint]
         [Ralvinex.View.Plugins.QueryData]
+        [Ralvinex.View.Plugins.Get]
         public virtual IDictionary MyPhoto(IDictionary context)
         {
             // Returns the same dictionary instance, not a copy, so changes the caller makes to the

@@ -12,7 +12,7 @@ namespace Selberix.Controllers.integration
         [LogProfile("删除图片", "Image")]
         [Plugins.PostType]// 类型设置，	添加Action
         [Plugins.MyRoleCheck]
-        [Ralvinex.View.Plugins.Get]
+        [Ralvinex.View.Plugins.Get(StatementID = "Common")]
         [Ralvinex.View.Plugins.QueryData]
         [Ralvinex.View.Plugins.BreakRomoteURL]
         [Plugins.Image.ImageTargetPowerPlugin]
@@ -23,10 +23,7 @@ namespace Selberix.Controllers.integration
             var ImageURL = c["ImageURL"] + string.Empty;
             if (!string.IsNullOrEmpty(ImageURL))
             {
-                var deleteAttribute = new DeleteAttribute();
-                deleteAttribute.Key = Mapping;
-                deleteAttribute.StatementID = "Common";
-                deleteAttribute.Beforehand(context);
+                // 记录已由ControllerProperty.CommonDeleteAction的[Delete(StatementID = "Common")]在动作之前删除
                 var ID = context["my_state"];
                 if (Convert.ToInt32(ID)>0)
                 {

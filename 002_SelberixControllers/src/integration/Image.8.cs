@@ -29,7 +29,7 @@ namespace Selberix.Controllers.integration
         [Plugins.PostType]// 类型设置，	添加Action
         [Plugins.MyLogin]
         [Plugins.MyRoleCheck]
-        [Ralvinex.View.Plugins.Select]
+        [Ralvinex.View.Plugins.Select(Key = "Jobmate.ImageAlbum")]
         [Ralvinex.View.Plugins.FileMemory]
         [Ralvinex.View.Plugins.QueryData]
         [Plugins.Class.CommonClassTreePlugin]
@@ -44,13 +44,24 @@ namespace Selberix.Controllers.integration
         [Authorize]
         [Roles("user")]
         [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyLogin]
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.Select(Key = "Jobmate.ImageAlbum")]
+        [Ralvinex.View.Plugins.QueryData]
+        [Plugins.Class.CommonClassTreePlugin]
         public System.Collections.IDictionary ChooseAlbum1(System.Collections.IDictionary context) { return this.ChooseAlbum(context); }
 	    /// <summary>
-	    /// Forwards to the virtual ChoosePhoto, so overrides apply here too.
+	    /// Forwards to the virtual ChoosePhoto, so overrides apply here too; the plugins of ChoosePhoto are
+	    /// repeated, since a forwarded call runs none of them.
 	    /// </summary>
 	    [Authorize]
         [Roles("user")]
         [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyLogin]
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.QueryData]
+        [Ralvinex.View.Plugins.Select]
+        [Ralvinex.View.Plugins.Pagination]
         public System.Collections.IDictionary ChoosePhoto1(System.Collections.IDictionary context) { return this.ChoosePhoto(context); }
     }
 }

@@ -34,6 +34,10 @@ namespace Selberix.Controllers.integration
         [RalvinexTrace(enableExitValue: false, enableInputParameterValue: false, enableNameSpace: false, Formatter = LogFormat.SkyWalking)]
         [RalvinexEncrypt]
         [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyLogin]
+        [Plugins.MyRoleCheck]
+        [Ralvinex.View.Plugins.QueryData]
+        [Plugins.Class.CommonClassTreePlugin]
         public  IDictionary TargetPhoto(IDictionary context)
         {
             // Target-photo requests go through the shared album-creation handler, not through
@@ -47,6 +51,11 @@ namespace Selberix.Controllers.integration
         [RalvinexTrace(enableExitValue: false, enableInputParameterValue: false, enableNameSpace: false, Formatter = LogFormat.SkyWalking)]
         [RalvinexEncrypt]
         [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyLogin]
+        [Ralvinex.View.Plugins.Select]
+        [Ralvinex.View.Plugins.QueryData]
+        [Ralvinex.View.Plugins.Pagination]
+        [Plugins.Class.CommonClassTreePlugin]
         public IDictionary ReadyPhoto(IDictionary context)
         {
             return PhotoList(context);
@@ -60,6 +69,11 @@ namespace Selberix.Controllers.integration
         [RalvinexTrace(enableExitValue: false, enableInputParameterValue: false, enableNameSpace: false, Formatter = LogFormat.SkyWalking)]
         [RalvinexEncrypt]
         [Plugins.PostType]// 类型设置，	添加Action
+        [Plugins.MyLogin]
+        [Ralvinex.View.Plugins.Select]
+        [Ralvinex.View.Plugins.QueryData]
+        [Ralvinex.View.Plugins.Pagination]
+        [Plugins.Class.CommonClassTreePlugin]
         public IDictionary ReadyPhoto1(IDictionary context)
         {
             return PhotoList(context);
