@@ -250,6 +250,10 @@ namespace Ralvinex.View.Plugins
             {
                 return null;
             }
+            catch (ArgumentException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
