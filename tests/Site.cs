@@ -52,6 +52,18 @@ namespace Tests
             return client.PostAsync(path, new FormUrlEncodedContent(form)).Result;
         }
 
+        /// <summary>
+        /// A multipart form post with one file (field name, file name, content) and the given name/value pairs.
+        /// </summary>
+        public HttpResponseMessage PostFile(string path, string fieldName, string fileName, byte[] bytes, params string[] pairs)
+        {
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            for (int i = 0; i < pairs.Length; i += 2)
+                form.Add(new StringContent(pairs[i + 1]), pairs[i]);
+            form.Add(new ByteArrayContent(bytes), fieldName, fileName);
+            return client.PostAsync(path, form).Result;
+        }
+
         public string Text(string path)
         {
             return Get(path).Content.ReadAsStringAsync().Result;
