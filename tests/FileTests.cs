@@ -150,6 +150,8 @@ namespace Tests
             Site admin = Site.Admin();
             string fileUrl = Upload(admin, "/integration/image/UploadFileAction.aspx", "notes.txt", Encoding.ASCII.GetBytes("notes"));
             string fileID = admin.PostText("/integration/image/NewAction.aspx", "ImageURL", fileUrl);
+            string boxUrl = Upload(admin, "/integration/image/UploadFileAction.aspx", "box.txt", Encoding.ASCII.GetBytes("box"));
+            Assert.Equal("1", admin.PostText("/integration/image/FileNewAction.aspx", "ImageURL", boxUrl));
             string imageUrl = Upload(admin, "/integration/image/UploadImageAction.aspx", "i.png", Png(8, 8));
             string imageID = (string)Site.Db("select ID from Images where ImageURL = '" + imageUrl + "'");
             string photoID = Upload(admin, "/integration/image/UploadPhotoAction.aspx", "p.png", Png(9, 9));
@@ -160,6 +162,7 @@ namespace Tests
             Assert.Contains(fileUrl, urls);
             Assert.Contains(imageUrl, urls);
             Assert.Contains(photoUrl, urls);
+            Assert.Contains(boxUrl, urls);
             Assert.Equal(fileID, Site.Db("select ID from Images where ImageURL = '" + fileUrl + "' and PostType = '0'"));
 
             Site anonymous = new Site();

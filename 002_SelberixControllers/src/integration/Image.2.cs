@@ -32,6 +32,9 @@ namespace Selberix.Controllers.integration
         [Plugins.PostType]// 类型设置，	添加Action
         [Plugins.MyRoleCheck]
         [Ralvinex.View.Plugins.BreakRomoteURL]
+        [Ralvinex.View.Plugins.LongID]
+        [Ralvinex.View.Plugins.FormData]
+        [Ralvinex.View.Plugins.Insert]
         public virtual object FileNewAction(IDictionary context)
         {
             return 1;
