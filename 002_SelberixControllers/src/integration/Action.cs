@@ -51,7 +51,7 @@ namespace Selberix.Controllers.integration {
         /// <ResultKey>
         ///     ID:主键
         /// </ResultKey>
-        [MyLogin, MyRoleCheck, Pagination, Get, QueryData]
+        [MyLogin, MyRoleCheck, Get, Pagination, QueryData]
         public virtual IDictionary ManageList(IDictionary context) {
             return context;
         }

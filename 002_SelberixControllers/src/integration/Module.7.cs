@@ -40,6 +40,7 @@ namespace Selberix.Controllers.integration
         [Filter]
         public virtual object NewAction(System.Collections.IDictionary context)
         {
+            clearCache(context);
             return base.NewAction(context);
         }
 

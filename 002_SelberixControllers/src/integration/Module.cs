@@ -31,6 +31,8 @@ namespace Selberix.Controllers.integration
         protected override void clearCache(IDictionary context)
         {
             base.clearCache(context);
+            new UserCachePlugin { CacheKey = Mapping }.ClearCacheKey(context);
+            new WholeCachePlugin { CacheKey = Mapping }.ClearCacheKey(context);
         }
 
         /// <summary>
