@@ -35,11 +35,6 @@ namespace Ralvinex.View.Plugins
     }
 
     [Serializable]
-    public class AuthorizePlugin : Attribute
-    {
-    }
-
-    [Serializable]
     public class LevelSetAttribute : Attribute
     {
     }
