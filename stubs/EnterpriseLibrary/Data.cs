@@ -1,9 +1,13 @@
 // Stand-in for Microsoft Enterprise Library's Data Access Application Block (not served by any
 // package registry): only the members this project calls, written for it. A Database is made from
 // a connectionStrings entry and its ADO.NET provider (DbProviderFactories).
+// SQL Server's BACKUP DATABASE is done on SQLite: the one statement shape the program sends
+// (App.DatabaseOptionsAction: declare @p ... set @p='<file>' backup database [..] to disk=@p ...)
+// runs as VACUUM INTO '<file>'.
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 
 namespace Microsoft.Practices.EnterpriseLibrary.Data
 {
@@ -87,6 +91,9 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         public virtual int ExecuteNonQuery(DbCommand command)
         {
+            Match backup = Regex.Match(command.CommandText, @"^\s*declare @p as nvarchar\(\d+\)\s*set @p=('(?:[^']|'')*')\s*backup database \[", RegexOptions.IgnoreCase);
+            if (backup.Success)
+                command.CommandText = "vacuum into " + backup.Groups[1].Value;
             using (DbConnection connection = CreateConnection())
             {
                 connection.Open();

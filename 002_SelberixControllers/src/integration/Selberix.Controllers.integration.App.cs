@@ -42,6 +42,7 @@ namespace Selberix.Controllers.integration
             return context;
         }
         [Update]
+        [FormData]
         [MyRoleCheck]
         public object CMSGenerateAction(IDictionary context)
         {
@@ -143,8 +144,8 @@ namespace Selberix.Controllers.integration
         [MyRoleCheck]
         public virtual IDictionary DatabaseRestore(IDictionary context)
         {
-            IDictionary database = (IDictionary)ViewUtility.GetCache("DatabaseOption");
-            context["fileList"] = FileOpt.AllDirectoryFiles(database["output"].ToString());
+            IDictionary database = (IDictionary)context["Application"];
+            context["fileList"] = FileOpt.AllDirectoryFiles(HttpContext.Current.Server.MapPath(database["DatabaseBackupPath"] + string.Empty));
             return context;
         }
 
@@ -186,7 +187,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
-        [Select]
+        [Select(StatementID = "RemindModules")]
         [QueryData]
         [MyRoleCheck]
         public virtual object GetRemindAction(IDictionary context)
@@ -194,14 +195,14 @@ namespace Selberix.Controllers.integration
             return StringFactory.ConvertJson((IList<IDictionary>)context["RemindModules"]);
         }
         [QueryData]
-        [Select]
+        [Select(StatementID = "RemindModules")]
         [MyRoleCheck]
         public virtual IDictionary RemindManage(IDictionary context)
         {
             return context;
         }
 
-        [Delete]
+        [Delete(StatementID = "RemindModules")]
         [QueryData]
         [MyRoleCheck]
         public virtual IDictionary RemindDeleteAction(IDictionary context)
@@ -210,14 +211,14 @@ namespace Selberix.Controllers.integration
         }
 
         [QueryData]
-        [Get]
+        [Get(StatementID = "RemindModules")]
         [MyRoleCheck]
         public virtual IDictionary RemindEdit(IDictionary context)
         {
             return context;
         }
 
-        [Update]
+        [Update(StatementID = "RemindModules")]
         [FormData]
         [MyRoleCheck]
         public virtual IDictionary RemindEditAction(IDictionary context)
@@ -225,7 +226,8 @@ namespace Selberix.Controllers.integration
             return context;
         }
 
-        [Insert]
+        [Insert(StatementID = "RemindModules")]
+        [Select(StatementID = "RemindModules")]
         [FormData]
         [MyRoleCheck]
         public virtual object ActionRemindAction(IDictionary context)
@@ -239,6 +241,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context"></param>
         [QueryData]
+        [Pagination(StatementID = "Apps")]
         [MyLogin]
         [MyRoleCheck]
         public virtual IDictionary ManageList(IDictionary context)
@@ -252,6 +255,7 @@ namespace Selberix.Controllers.integration
         }
         public virtual object NewAction(IDictionary context)
         {
+            clearCache(context);
             return base.NewAction(context);
         }
         public virtual IDictionary Edit(IDictionary context)
