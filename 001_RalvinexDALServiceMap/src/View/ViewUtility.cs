@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Security.Cryptography;
+using System.Text;
 using System.Web;
 
 namespace Ralvinex.View
@@ -60,11 +62,32 @@ namespace Ralvinex.View
         }
 
         /// <summary>
+        /// 目录加密用的DES密钥，每次启动随机生成：目录编号只在本次运行中有效
+        /// </summary>
+        private static readonly DESCryptoServiceProvider des = new DESCryptoServiceProvider();
+
+        /// <summary>
+        /// 加密目录，得到可放在查询串中的目录编号（十六进制）
+        /// </summary>
+        public static string GetDESEPath(string path)
+        {
+            byte[] data = Encoding.UTF8.GetBytes(path);
+            lock (des)
+                data = des.CreateEncryptor().TransformFinalBlock(data, 0, data.Length);
+            return BitConverter.ToString(data).Replace("-", string.Empty);
+        }
+
+        /// <summary>
         /// 解出加密的目录
         /// </summary>
         public static string GetDESDPath(string encryptedPath)
         {
-            throw new NotImplementedException();
+            byte[] data = new byte[encryptedPath.Length / 2];
+            for (int i = 0; i < data.Length; i++)
+                data[i] = Convert.ToByte(encryptedPath.Substring(i * 2, 2), 16);
+            lock (des)
+                data = des.CreateDecryptor().TransformFinalBlock(data, 0, data.Length);
+            return Encoding.UTF8.GetString(data);
         }
     }
 }

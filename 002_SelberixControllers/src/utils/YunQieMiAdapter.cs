@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Web;
 
@@ -9,6 +10,7 @@ namespace Selberix.Controllers.utils
     public class YunQieMiAdapter
     {
         private readonly IDictionary context;
+        private readonly string cryptoFlag = Guid.NewGuid().ToString("N");
 
         public YunQieMiAdapter(IDictionary context)
         {
@@ -16,11 +18,11 @@ namespace Selberix.Controllers.utils
         }
 
         /// <summary>
-        /// 跳转标志：当前会话的标识
+        /// 跳转标志：每次跳转新生成的随机串（存入会话，并随跳转数据交给对接的系统）
         /// </summary>
         public object CryptoFlag
         {
-            get { return HttpContext.Current.Session.SessionID; }
+            get { return cryptoFlag; }
         }
 
         /// <summary>
@@ -35,9 +37,17 @@ namespace Selberix.Controllers.utils
             }
         }
 
+        /// <summary>
+        /// 跳转数据：context加上跳转标志CryptoFlag
+        /// </summary>
         public IDictionary ContextFull
         {
-            get { return context; }
+            get
+            {
+                IDictionary full = new Hashtable(context, StringComparer.OrdinalIgnoreCase);
+                full["CryptoFlag"] = cryptoFlag;
+                return full;
+            }
         }
     }
 

@@ -11,7 +11,7 @@ namespace Ralvinex.Core.Files
     public static class FileOpt
     {
         /// <summary>
-        /// 子目录列表：Name、Path
+        /// 子目录列表：Name、Path、ID（加密的目录，ViewUtility.GetDESDPath解出）
         /// </summary>
         public static object AllDirectory(string path)
         {
@@ -19,7 +19,7 @@ namespace Ralvinex.Core.Files
             if (Directory.Exists(path))
             {
                 foreach (string directory in Directory.GetDirectories(path))
-                    list.Add(new Hashtable { { "Name", Path.GetFileName(directory) }, { "Path", directory } });
+                    list.Add(new Hashtable { { "Name", Path.GetFileName(directory) }, { "Path", directory }, { "ID", Ralvinex.View.ViewUtility.GetDESEPath(directory) } });
             }
             return list;
         }
