@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Configuration;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text;
 using System.Web.Hosting;
@@ -28,6 +30,13 @@ namespace Ralvinex.View.Plugins
                 message.BodyEncoding = Encoding.UTF8;
                 using (SmtpClient client = new SmtpClient())
                 {
+                    // Mono的SmtpClient不读取配置中的投递方式与投递目录
+                    SmtpSection smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                    if (smtp != null && smtp.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                    {
+                        client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                        client.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                    }
                     // 投递目录可写作站点内的 ~/ 路径
                     if (client.PickupDirectoryLocation != null && client.PickupDirectoryLocation.StartsWith("~"))
                     {
