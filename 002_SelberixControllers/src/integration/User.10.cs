@@ -22,6 +22,7 @@ namespace Selberix.Controllers.integration
 		/// </summary>
 		/// <param name="context">当前请求传递对象</param>
 		/// <returns></returns>
+		[FormData, TryLogin, Update ( StatementID = "UserProfile" )]
 		public virtual object UserProfileAction ( System.Collections.IDictionary context )
 		{
 			#region item
@@ -36,13 +37,13 @@ namespace Selberix.Controllers.integration
 		/// </summary>
 		/// <param name="context">当前请求传递对象</param>
 		/// <returns></returns>
+		[QueryData, Update ( StatementID = "Verify" )]
 		public System.Collections.IDictionary RegVerify ( System.Collections.IDictionary context )
 		{
 			#region item
-			// Only a my_state of exactly -1 counts as a failed check. Convert.ToInt32 turns a
-			// missing (null) value into 0, so a request without my_state takes the verified
-			// branch.
-			if ( Convert.ToInt32 ( context["my_state"] ) == -1 )
+			// my_state is the number of records the Verify update marked verified; none means the
+			// user or its verify code is wrong.
+			if ( Convert.ToInt32 ( context["my_state"] ) < 1 )
 			{
 				RedirectHandle.RedirectUrl ( "Register.aspx" , "验证失败，请确认注册用户是否正确！" );
 			}

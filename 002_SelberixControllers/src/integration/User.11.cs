@@ -20,6 +20,8 @@ namespace Selberix.Controllers.integration
         /// <param name="context"></param>
         /// <returns></returns>
         [HandleException]
+        [Ralvinex.View.Plugins.FormData, Ralvinex.View.Plugins.TryLogin, Ralvinex.View.Plugins.SelectApp]
+        [Ralvinex.View.Plugins.Insert(Key = "Jobmate.Admin_Employee.JoinEmployee")]
        public object JoinEmployeeAction (IDictionary context)
         {
             object ret=  context["my_state"];

@@ -41,17 +41,21 @@ namespace Selberix.Controllers.integration
 				SendMailAttribute.SendByTemplate(context, "注册验证", string.Concat(context[emailKey], string.Empty), string.Concat(Const.TemplatePath, "/layout/system/SendMail.shtml"));
 			}
 		}
+		[QueryData]
 		public virtual IDictionary RegComplete(IDictionary context)
 		{
 			context["mailType"] = Utility.GetMailType(string.Concat(context["mail"], string.Empty));
 			return context;
 		}
+		[QueryData]
 		public virtual void RegMailSubmit(IDictionary query)
 		{
 			if (query.Contains("ip"))
 			{
 				Map map = Map.GetMap(Mapping);
 				IDictionary info = map.Get("MemberMailInfo", query);
+				if (info != null)
+					sendmail(info);
 				RedirectHandle.RedirectUrl(string.Concat("RegComplete.aspx?mail=", query["mail"])); //重定向页面
 			}
 			else

@@ -21,6 +21,7 @@ namespace Selberix.Controllers.integration
         [SetSession]
         [ParameterAspect(ParameterAspect.ContextProperty)]
         [SendByTemplate("WebName", "提醒您，取回密码！", "sms/ForgetAction.shtml")]
+        [FormData, SelectApp]
         public virtual object ForgetAction(IDictionary context)
         {
             string my_question = context["Question"] + string.Empty;

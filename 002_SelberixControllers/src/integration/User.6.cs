@@ -51,6 +51,7 @@ namespace Selberix.Controllers.integration
 		/// <summary>
         /// 填写密保答案(控制跳转)
 		/// </summary>
+		[Ralvinex.View.Plugins.FormData, Ralvinex.View.Plugins.TryLogin]
 		public virtual object MyAnswerAction(System.Collections.IDictionary context) {
 			object result = null;
             String key;

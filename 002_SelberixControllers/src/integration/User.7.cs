@@ -21,6 +21,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context">变量组</param>
         /// <returns>状态信息</returns>
+        [Ralvinex.View.Plugins.FormData, Ralvinex.View.Plugins.TryLogin]
         public virtual object MyAnswerUpdateAction(IDictionary context)
         {
             string sOther;
@@ -52,6 +53,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context">输入参数</param>
         /// <returns>当前会员设置信息</returns>
+        [Ralvinex.View.Plugins.TryLogin, Ralvinex.View.Plugins.Get(StatementID = "Setting")]
         public virtual IDictionary Setting(IDictionary context)
         {
             return context;

@@ -10,6 +10,7 @@ namespace Selberix.Controllers.integration
 {
     public partial class User : ControllerProperty
     {
+        [Ralvinex.View.Plugins.FormData, Ralvinex.View.Plugins.TryLogin, Ralvinex.View.Plugins.Update(StatementID = "Setting")]
         public virtual object SettingAction(IDictionary context)
         {
             // Cached data is cleared before "my_state" is read.
@@ -18,6 +19,7 @@ namespace Selberix.Controllers.integration
             return context["my_state"];
         }
 
+        [Ralvinex.View.Plugins.QueryData, Ralvinex.View.Plugins.Get(StatementID = "UserReady")]
         public virtual bool UserReady(IDictionary context)
         {
             // True when there is no "UserReady" entry or its "total" is zero or negative. The
@@ -25,6 +27,7 @@ namespace Selberix.Controllers.integration
             return context["UserReady"] == null || Convert.ToInt32(((IDictionary)context["UserReady"])["total"]) <= 0 ? true : false;
         }
 
+        [Ralvinex.View.Plugins.QueryData, Ralvinex.View.Plugins.Get(Key = "Jobmate.Admin_Employee.EmployeeExsit")]
         public bool EmployeeNOExsitAction(IDictionary context)
         {
             return context["EmployeeExsit"] == null || Convert.ToInt32(((IDictionary)context["EmployeeExsit"])["total"]) <= 0 ? true : false;

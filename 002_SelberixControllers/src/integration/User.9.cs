@@ -51,6 +51,7 @@ namespace Selberix.Controllers.integration
 		/// </summary>
 		/// <param name="context">context</param>
 		/// <returns>object</returns>
+		[Ralvinex.View.Plugins.QueryData, Ralvinex.View.Plugins.Get(StatementID = "UserReady")]
 		public object UserNotReady(IDictionary context)
 		{
 			return !UserReady(context);
@@ -61,6 +62,7 @@ namespace Selberix.Controllers.integration
 		/// </summary>
 		/// <param name="context">context</param>
 		/// <returns>object</returns>
+		[Ralvinex.View.Plugins.QueryData, Ralvinex.View.Plugins.TryLogin, Ralvinex.View.Plugins.Pagination(StatementID = "UserLogs")]
 		public virtual IDictionary UserLogs(IDictionary context)
 		{
 			return context;
@@ -71,6 +73,7 @@ namespace Selberix.Controllers.integration
 		/// </summary>
 		/// <param name="context">context</param>
 		/// <returns>object</returns>
+		[Ralvinex.View.Plugins.TryLogin, Ralvinex.View.Plugins.Get(StatementID = "UserProfile")]
 		public virtual IDictionary UserProfile(IDictionary context)
 		{
 			return context;

@@ -50,11 +50,13 @@ namespace Selberix.Controllers.integration
 
 
         [HasSession()]
+        [Data, GUID, SelectApp]
         public virtual object RegisterAction(IDictionary context)
         {
             context.Add("verifycode", Guid.NewGuid());
             context.Add("_PwdConfirm", (System.Web.HttpContext.Current.Request.Form["PwdConfirm"] + string.Empty).TMd5());
-            object ret = this.CommonNewAction_(context);
+            // CommonNewAction_的新增由特性完成，被调用时不执行；CommonNewLongAction_在方法内新增
+            object ret = this.CommonNewLongAction_(context);
             if (ret == null) return ret;
             else if (ret + string.Empty == "-404")
                 return ret;
@@ -64,6 +66,7 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// 是否已经存在用户ID
         /// </summary>
+        [QueryData, Get(StatementID = "UserIDReady")]
         public virtual bool UserIDReady(IDictionary context)
         {
             return context["UserIDReady"] == null ? false : Convert.ToInt32(((IDictionary)context["UserIDReady"])["total"]) > 0 ? true : false;
