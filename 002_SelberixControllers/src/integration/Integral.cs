@@ -66,6 +66,14 @@ namespace Selberix.Controllers.integration
 		{
 			return base.CommonManageList(context);
 		}
+
+		/// <summary>
+		/// 清除积分插件缓存的规则
+		/// </summary>
+		protected override void clearCache(IDictionary context)
+		{
+			clearCache(context, Plugins.Integral.IntegralPlugin.CacheKey);
+		}
 		#endregion
 	}
 }

@@ -10,16 +10,17 @@ namespace Selberix.Controllers.integration
     public partial class User : ControllerProperty
     {
         [Log4NetExceptionAspect]
+        [Ralvinex.View.Plugins.FormData, Ralvinex.View.Plugins.Insert(Key = "Jobmate.Admin_User.Recharge")]
         public virtual Object RechargeAction(IDictionary context)
         {
-            // The state is only read from the context, never set here, so a missing key yields
-            // whatever the dictionary gives for an absent entry.
+            // The state is what the Recharge insert left: the id of the recharged user.
             object my_state = context["my_state"];
 
             return my_state;
         }
 
         [Log4NetExceptionAspect]
+        [Ralvinex.View.Plugins.TryLogin, Plugins.Integral.IntegralPlugin]
         public virtual Object AddIntegralAction(IDictionary context)
         {
            

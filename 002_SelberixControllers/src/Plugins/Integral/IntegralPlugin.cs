@@ -18,9 +18,9 @@ namespace Selberix.Controllers.Plugins.Integral
     {
 
         /// <summary>
-        /// 缓存key
+        /// 缓存key：积分规则的映射，规则新增、修改、删除时清除
         /// </summary>
-        public const string CacheKey = "IntegralPlugin";
+        public const string CacheKey = "Jobmate.IntegralRules";
         private string userKey = "userid";
         public string UserKey { get { return userKey; } set { userKey = value; } }
         private string targetKey;
@@ -137,7 +137,7 @@ namespace Selberix.Controllers.Plugins.Integral
                             // description.
                             if (!myContext.Contains("Reason"))
                             myContext["Reason"] = rule["Descript"];
-                            map.Insert("IntegralLogs", myContext);
+                            myContext["my_state"] = map.Insert("IntegralLogs", myContext);
                         }
 
                     }
