@@ -30,25 +30,14 @@ namespace Selberix.Controllers.integration
         [UserLogger]
         [GUID()]
         [BreakRomoteURL()]
+        // Loads the friend's configured fields before the insert, so they are already in the
+        // context when the insert (the base NewAction's Insert attribute) runs. Reads the user id
+        // from "FriendID" instead of the default "userid".
+        [UserConfigPlugin(IsHashtable = true, UserKey = "FriendID")]
         public virtual object NewAction(System.Collections.IDictionary context)
         {
-            // Loads the user's configured fields before the insert, so they are already in the
-            // context when the insert runs. Reads the user id from "FriendID" instead of the
-            // default "userid".
-            UserConfigPlugin user = new UserConfigPlugin();
-            user.IsHashtable = true;
-            user.UserKey = "FriendID";
-            user.Proceed(context);
-
-            InsertAttribute insertAttribute = new InsertAttribute()
-            {
-                Key = this.Mapping
-            };
-
             // The insert reads everything it needs from the shared context. The result is then
             // taken from context["my_state"], not from a return value.
-            insertAttribute.Beforehand(context);
-
             object redirectView = context["my_state"];
 
             return redirectView;

@@ -77,7 +77,7 @@ namespace Selberix.Controllers.integration {
 		}
 
 		[MyRoleCheck]
-		[Insert]
+		[Insert(Key = "Jobmate.GroupUsers")]
 		[LongID]
 		[Data]
 		public virtual object ApplyAction(IDictionary context) {
@@ -88,7 +88,7 @@ namespace Selberix.Controllers.integration {
 
 		[MyLogin]
 		[MyRoleCheck]
-		[Update]
+		[Update(Key = "Jobmate.GroupUsers")]
 		[LongID]
 		[Data]
 		public virtual IDictionary Join(IDictionary context) {

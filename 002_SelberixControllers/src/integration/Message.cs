@@ -25,6 +25,7 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// 收件箱
         /// </summary>
+        [QueryData, MyLogin, MyRoleCheck]
         public virtual IDictionary Inbox(IDictionary context)
         {
             return CommonManageList(context);
@@ -102,6 +103,7 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// Same detail view without clearing any member cache.
         /// </summary>
+        [QueryData, MyLogin, MyRoleCheck]
         public virtual IDictionary CommonDetail1(IDictionary context)
         {
 
@@ -113,6 +115,7 @@ namespace Selberix.Controllers.integration
 
         #region 发件箱
 
+        [QueryData, MyLogin, MyRoleCheck, Filter(Key = "SendBox", Value = "1")]
         public virtual IDictionary SendBox(IDictionary context)
         {
             return CommonManageList(context);
@@ -122,6 +125,7 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// Delete for the outbox that skips clearing member caches.
         /// </summary>
+        [Delete(StatementID = "Common"), QueryData, BreakRomoteURL, MyRoleCheck, UserLogger]
         public virtual object CommonDeleteAction1(IDictionary context)
         {
             return base.CommonDeleteAction(context);
@@ -129,7 +133,7 @@ namespace Selberix.Controllers.integration
         }
         #endregion
         #region 用户查看系统消息
-        [MyRoleCheck("用户查看系统消息", 1001601), MyLogin]
+        [MyRoleCheck("用户查看系统消息", 1001601), MyLogin, Get(StatementID = "MessageTotal")]
         public virtual object GetMessage(IDictionary context)
         {
             // MessageTotal is expected to be set by the attributes before this runs; the action
@@ -137,7 +141,7 @@ namespace Selberix.Controllers.integration
             return context["MessageTotal"];
         }
 
-        [Select(IsShowAll = true, PageSize = 10), MyRoleCheck("用户查看系统消息", 1001601), MyLogin]
+        [Select(IsShowAll = true, PageSize = 10, StatementID = "UserMessages"), MyRoleCheck("用户查看系统消息", 1001601), MyLogin]
         public virtual object GetMessages(IDictionary context)
         {
             // UserMessages must be an IList of IDictionary filled by the Select attribute, ten per
