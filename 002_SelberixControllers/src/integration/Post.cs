@@ -159,10 +159,9 @@ namespace Selberix.Controllers.integration
         [HasSessionAttribute]
         public virtual object CommonNewAction_(IDictionary context)
         {
-            // Routes to CommonNewLongAction_, not to a base CommonNewAction_. Callers get the
-            // long-action path, but only after the ID filter, login check and session attribute
-            // have run.
-            return CommonNewLongAction_(context);
+            // The base CommonNewAction_'s Insert already ran as a plugin; inserting again here
+            // would only hit its 30-second post interval.
+            return base.CommonNewAction_(context);
         }
         /// <summary>
         /// Common method for ManageList.
