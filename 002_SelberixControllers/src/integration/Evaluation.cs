@@ -10,6 +10,7 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// 企业评价
         /// </summary>
+        [QueryData]
         public IDictionary B2CEval(IDictionary context)
         {
             CommonNew(context);
@@ -24,6 +25,7 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// 个人评价
         /// </summary>
+        [QueryData]
         public IDictionary C2BEval(IDictionary context)
         {
             // C2BEval differs from B2CEval only by this flag; Add throws if the context already
@@ -43,6 +45,7 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// 购买者评价
         /// </summary>
+        [QueryData]
         public IDictionary BuyEvaluation(IDictionary context)
         {
             // The indexer overwrites any existing flag, so BuyEvaluation may run on a context that
@@ -51,6 +54,7 @@ namespace Selberix.Controllers.integration
             return SaleEvaluation(context);
         }
 
+        [QueryData]
         public IDictionary SaleEvaluation(IDictionary context)
         {
             CommonManageList(context);

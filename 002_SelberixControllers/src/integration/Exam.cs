@@ -13,7 +13,7 @@ namespace Selberix.Controllers.integration{
 		public override string Mapping{
 			get{ return "Jobmate.Exam_Questions";}
 		}
-		[Select][MyLogin][Data]
+		[Select(StatementID = "Common_")][MyLogin][Data]
 		public virtual string CompleteExamAction(IDictionary context){
 			StringBuilder sb = new StringBuilder();
 			bool justOne	 = false;
