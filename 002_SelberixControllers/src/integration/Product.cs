@@ -85,8 +85,8 @@ namespace Selberix.Controllers.integration
 
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
         [Selberix.Controllers.Plugins.Image.ImageSelectPlugin]
-        [Selberix.Controllers.Plugins.Info.LikePlugin(Key = "update")]
-        [Selberix.Controllers.Plugins.Info.LikePlugin(Key = "detail")]
+        [Selberix.Controllers.Plugins.Info.LikePlugin(Key = "Zenrilia.Products.update")]
+        [Selberix.Controllers.Plugins.Info.LikePlugin(Key = "Zenrilia.Products.detail")]
         [Selberix.Controllers.Plugins.Tag.TagSelectPlugin(Key = "detail")]
         [Selberix.Controllers.Plugins.Class.ClassTreePlugin]
         public virtual IDictionary Edit(IDictionary context)

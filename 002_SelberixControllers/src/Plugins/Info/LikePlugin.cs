@@ -25,10 +25,10 @@ namespace Selberix.Controllers.Plugins.Info
  
         public override void Proceed(IDictionary myContext)
         {
-            // ParentIDKey must have the form "outer.inner"; the outer context entry must be a
-            // dictionary, or the cast fails.
-            string[] myKeys = ParentIDKey.Split('.');
-            myContext["LikeID"] = ((IDictionary)myContext[myKeys[0]])[myKeys[1]];
+            // ParentIDKey has the form "outer.inner" (the outer context entry must be a
+            // dictionary); without it the record's own "ID" is used.
+            string[] myKeys = (ParentIDKey ?? "ID").Split('.');
+            myContext["LikeID"] = myKeys.Length > 1 ? ((IDictionary)myContext[myKeys[0]])[myKeys[1]] : myContext[myKeys[0]];
             // Key needs three dot-separated parts: the first two name the map, the third names
             // both the statement and the result key.
             string[] mapKeys = Key.Split('.');
