@@ -30,7 +30,7 @@ start() {
     if [ ! -f "$web/App_Data/backend.db" ]; then
         cat "$web"/App_Data/*.sql | sqlite3 "$web/App_Data/backend.db"
     fi
-    (cd "$web" && nohup fastcgi-mono-server4 /applications=/:"$web" /socket=tcp:127.0.0.1:"$fastcgi" \
+    (cd "$web"; nohup fastcgi-mono-server4 /applications=/:"$web" /socket=tcp:127.0.0.1:"$fastcgi" \
         > "$run/fastcgi.log" 2>&1 & echo $! > "$run/fastcgi.pid")
     sed -e "s#@WEB@#$web#g" -e "s#@RUN@#$run#g" -e "s#@PORT@#$port#g" -e "s#@FASTCGI@#$fastcgi#g" "$web/nginx.conf" > "$run/nginx.conf"
     nginx -e "$run/nginx-error.log" -c "$run/nginx.conf" -p "$run"
