@@ -16,14 +16,14 @@ namespace Selberix.Controllers.integration
             }
         }
         /// <summary>
-        /// Only signed-in sessions may create tasks; the work is passed on to CommonNewLongAction_
-        /// using this Mapping.
+        /// Only signed-in sessions may create tasks; the insert is done by the Insert attribute of the
+        /// base CommonNewAction_ using this Mapping.
         /// </summary>
         [HasSessionAttribute]
         public virtual object CommonNewAction_(IDictionary context)
         {
             object result = null;
-            return result =CommonNewLongAction_(context);
+            return result =base.CommonNewAction_(context);
         }
     }
 }
