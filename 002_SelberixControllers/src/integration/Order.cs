@@ -39,6 +39,7 @@ namespace Selberix.Controllers.integration
         /// <param name="context">ceontext = {...}</param>
         /// <returns></returns>
         [PostType]
+        [QueryData, MyLogin, MyRoleCheck]
         public virtual IDictionary SaleManageList(IDictionary context)
         {
             return this.CommonManageList(context);
@@ -50,6 +51,7 @@ namespace Selberix.Controllers.integration
         /// <param name="context">ceontext = {...}</param>
         /// <returns></returns>
         [PostType]
+        [QueryData, MyLogin, MyRoleCheck]
         public virtual IDictionary BuyManageList(IDictionary context)
         {
             // Flag is set before the shared list query so it can tell a buy list from a sale list.
@@ -108,11 +110,11 @@ namespace Selberix.Controllers.integration
                                     productItemList = new List<IDictionary>();
                                     dict["Products"] = productItemList;
                                 }
-                                // The product dictionary itself is written to and shared; if two
-                                // orders hold the same cart id, both lists reference one item and
-                                // its Amount ends up as the last order's value.
-                                item["Amount"] = amoutArray[i];
-                                productItemList.Add(item);
+                                // Each order gets its own copy of the product, so two orders
+                                // holding the same cart id keep their own Amount.
+                                IDictionary product = new Hashtable(item);
+                                product["Amount"] = amoutArray[i];
+                                productItemList.Add(product);
                             }
                         }
                     }
@@ -151,6 +153,7 @@ namespace Selberix.Controllers.integration
         /// <param name="context">context = { ... }</param>
         /// <returns></returns>
         [PostType]
+        [QueryData, MyLogin, MyRoleCheck]
         public virtual IDictionary Payment(IDictionary context)
         {
             return this.CommonEdit(context);
