@@ -1,4 +1,4 @@
--- 用户（Jobmate与Zenrilia共用）：Pwd、Question、Answer为MD5；Roles为逗号分隔的角色
+-- 用户（Jobmate与Zenrilia共用）：Pwd、Question、Answer为MD5；Roles为逗号分隔的角色；TemplateID为企业站点所选的模板
 create table Admin_User(
   ID nvarchar(36) primary key,
   UserName nvarchar(100) not null,
@@ -16,6 +16,7 @@ create table Admin_User(
   Money decimal(18,2) default 0,
   EmployeeNO int,
   Avatar nvarchar(200),
+  TemplateID nvarchar(36),
   LoginTime datetime,
   CreateTime datetime default (datetime('now', 'localtime'))
 );

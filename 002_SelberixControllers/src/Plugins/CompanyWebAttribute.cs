@@ -30,7 +30,7 @@ namespace Selberix.Controllers.Plugins
             var map = Map.GetMap("Jobmate.Admin_T_Templates");
             IDictionary template = map.Get("Template", context);
             string subHost = context["username"] + "";
-            if (subHost == HttpContext.Current.Request.Url.Authority.Substring(0, subHost.Length))
+            if (HttpContext.Current.Request.Url.Authority.StartsWith(subHost, StringComparison.Ordinal))
             {
                 context["companyURL"] = "http://" + HttpContext.Current.Request.Url.Authority + ViewUtility.ApplicationUrl;
                 context["applicationPath"] = "http://www." + HttpContext.Current.Request.Url.Authority.Substring(subHost.Length + 1) + ViewUtility.ApplicationUrl;
@@ -80,7 +80,7 @@ namespace Selberix.Controllers.Plugins
                     IList<object> listmodule = new List<object>();
                     foreach (IDictionary temp in todos)
                     {
-                        keylist.Add(temp["ModuleKey"], true);
+                        keylist[temp["ModuleKey"]] = true;
                         listmodule.Add(temp["ModuleKey"]);
                     }
                     template[location] = listmodule;

@@ -36,7 +36,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         [QueryDataAttribute]
         [MyLoginAttribute]
-        [PaginationAttribute]
+        [PaginationAttribute(Key = "Jobmate.Admin_T_Templates.Products")]
         [CompanyWebAttribute]
         public void ProductList (IDictionary context)
         {
@@ -46,7 +46,7 @@ namespace Selberix.Controllers.integration
         /// Only ProductDetail carries image paging and visitor counting. GetAttribute appears only
         /// on the single-item actions.
         /// </summary>
-        [GetAttribute]
+        [GetAttribute(Key = "Jobmate.Admin_T_Templates.Products")]
         [QueryDataAttribute]
         [MyLoginAttribute]
         [ImagePaginationPlugin]
@@ -72,13 +72,13 @@ namespace Selberix.Controllers.integration
         //新闻
         [ QueryDataAttribute]
         [MyLoginAttribute]
-        [PaginationAttribute]
+        [PaginationAttribute(Key = "Jobmate.Admin_T_Templates.News")]
         [CompanyWebAttribute]
         public void NewsList(IDictionary context)
         {
         }
 
-        [GetAttribute]
+        [GetAttribute(Key = "Jobmate.Admin_T_Templates.News")]
         [QueryDataAttribute]
         [MyLoginAttribute]
         [CompanyWebAttribute]
@@ -89,14 +89,14 @@ namespace Selberix.Controllers.integration
         //买家供求
         [QueryDataAttribute]
         [MyLoginAttribute]
-        [PaginationAttribute]
+        [PaginationAttribute(Key = "Jobmate.Admin_T_Templates.Demands")]
         [CompanyWebAttribute]
         public void DemandList(IDictionary context)
         {
 
         }
 
-        [GetAttribute]
+        [GetAttribute(Key = "Jobmate.Admin_T_Templates.Demands")]
         [QueryDataAttribute]
         [MyLoginAttribute]
         [CompanyWebAttribute]
@@ -112,13 +112,13 @@ namespace Selberix.Controllers.integration
         /// </summary>
         [QueryDataAttribute]
         [MyLoginAttribute]
-        [PaginationAttribute]
+        [PaginationAttribute(Key = "Jobmate.Admin_T_Templates.Topics")]
         [CompanyWebAttribute]
         public void Topics(IDictionary context)
         {
         }
 
-        [GetAttribute]
+        [GetAttribute(Key = "Jobmate.Admin_T_Templates.Topics")]
         [QueryDataAttribute]
         [MyLoginAttribute]
         [CompanyWebAttribute]
@@ -127,7 +127,7 @@ namespace Selberix.Controllers.integration
         }
         [QueryDataAttribute]
         [MyLoginAttribute]
-        [PaginationAttribute]
+        [PaginationAttribute(Key = "Jobmate.Admin_T_Templates.Qualifications")]
         [CompanyWebAttribute]
         public void QualificationList(IDictionary context)
         {

@@ -17,7 +17,7 @@ namespace Selberix.Controllers.integration
         }
 
         [MyRoleCheck(IsDefaultChecked = false)]
-        [Pagination(MapKey = MappingKey + ".Template")]
+        [Pagination(MapKey = MappingKey + ".Templates")]
         [Get(MapKey = MappingKey + ".Template")]
         [QueryData(MapKey = MappingKey + ".Template", QueryBy = QueryByKind.getList, AppKey = "*", KeyDescription = Attributes.RequestData)]
         [MyLogin]
