@@ -18,6 +18,7 @@ stop() {
             pid=$(cat "$run/$name.pid")
             kill "$pid" 2>/dev/null || true
             for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+            kill -9 "$pid" 2>/dev/null || true
             rm -f "$run/$name.pid"
         fi
     done
