@@ -246,7 +246,7 @@ namespace Tests
             Assert.Equal("child", ((IDictionary)((object[])tree.First(c => (string)c["ID"] == cls)["Children"])[0])["ClassName"]);
             string id = admin.PostText("/integration/product/NewAction.aspx", "ClassID", cls, "ProductName", name, "Price", "12.50", "Tags", "red,big");
             string other = admin.PostText("/integration/product/NewLongAction.aspx", "ClassID", cls, "ProductName", name + "b");
-            Assert.Equal(12.5m, Assert.Single(Rows(admin, "/integration/product/ManageList.aspx?ProductName=" + name + "&ClassID=" + cls, "Products").Where(p => (string)p["ID"] == id))["Price"]);
+            Assert.Equal(12.5m, Assert.Single(Rows(admin, "/integration/product/ManageList.aspx?ProductName=" + name + "&ClassID=" + cls, "Products"), p => (string)p["ID"] == id)["Price"]);
             IDictionary edit = admin.Json("/integration/product/Edit.aspx?ID=" + id);
             Assert.Equal(name, ((IDictionary)edit["Products"])["ProductName"]);
             Assert.Equal("red,big", string.Join(",", ((object[])edit["Tags"]).Cast<IDictionary>().Select(t => t["TagName"])));

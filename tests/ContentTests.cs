@@ -189,14 +189,15 @@ namespace Tests
         {
             string userid;
             Site member = Member("企业", out userid);
-            string remote = Site.Url.Replace("127.0.0.1", "localhost") + "/Templates/Default/Index.shtml";
+            byte[] png = FileTests.Png(8, 8);
+            string remote = Site.Url.Replace("127.0.0.1", "localhost") + FileTests.Upload(member, "/integration/user/UploadImageAction.aspx", "r.png", png);
             string content = "<img src=\"/a.png\"><img alt=\"r\" src=\"" + remote + "\">";
             string id = (string)((IDictionary)new System.Web.Script.Serialization.JavaScriptSerializer().DeserializeObject(
                 member.PostText("/integration/info/NewAction.aspx", "Title", "img", "Content", content)))["my_state"];
             string saved = (string)Db("select Content from Infos where ID = '" + id + "'");
-            Assert.StartsWith("<img src=\"/a.png\"><img alt=\"r\" src=\"/upload/remote/", saved);
+            Assert.StartsWith("<img src=\"/a.png\"><img alt=\"r\" src=\"/upload/users/" + userid + "/", saved);
             string file = saved.Substring(saved.IndexOf("/upload/"), saved.Length - saved.IndexOf("/upload/") - 2);
-            Assert.Contains("<h1>$!Application.WebName</h1>", member.Text(file));
+            Assert.Equal(png, member.Get(file).Content.ReadAsByteArrayAsync().Result);
         }
 
         [Fact]

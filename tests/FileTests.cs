@@ -29,7 +29,7 @@ namespace Tests
         /// <summary>
         /// A red PNG of the given size.
         /// </summary>
-        private static byte[] Png(int width, int height)
+        internal static byte[] Png(int width, int height)
         {
             using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height))
             using (MemoryStream stream = new MemoryStream())
@@ -54,7 +54,7 @@ namespace Tests
             return Encoding.ASCII.GetBytes("{\\rtf1\\ansi " + words + "}");
         }
 
-        private static string Upload(Site site, string path, string fileName, byte[] bytes, params string[] pairs)
+        internal static string Upload(Site site, string path, string fileName, byte[] bytes, params string[] pairs)
         {
             return site.PostFile(path, "upfile", fileName, bytes, pairs).Content.ReadAsStringAsync().Result;
         }
