@@ -197,7 +197,7 @@ namespace Tests
             string saved = (string)Db("select Content from Infos where ID = '" + id + "'");
             Assert.StartsWith("<img src=\"/a.png\"><img alt=\"r\" src=\"/upload/users/" + userid + "/", saved);
             string file = saved.Substring(saved.IndexOf("/upload/"), saved.Length - saved.IndexOf("/upload/") - 2);
-            Assert.Equal(png, member.Get(file).Content.ReadAsByteArrayAsync().Result);
+            Assert.Equal(png, member.Bytes(file));
         }
 
         [Fact]

@@ -68,7 +68,7 @@ namespace Tests
             Assert.StartsWith("/upload/users/" + AdminID + "/", avatar);
             Assert.EndsWith(".png", avatar);
             Assert.Equal(png, File.ReadAllBytes(OnDisk(avatar)));
-            Assert.Equal(png, admin.Get(avatar).Content.ReadAsByteArrayAsync().Result);
+            Assert.Equal(png, admin.Bytes(avatar));
 
             string banner = Upload(admin, "/integration/ad/UploadImageAction.aspx", "banner.png", png);
             Assert.StartsWith("/upload/users/" + AdminID + "/", banner);
@@ -166,7 +166,7 @@ namespace Tests
             Assert.Equal(fileID, Site.Db("select ID from Images where ImageURL = '" + fileUrl + "' and PostType = '0'"));
 
             Site anonymous = new Site();
-            Assert.Equal(File.ReadAllBytes(OnDisk(photoUrl)), anonymous.Get("/integration/image/GetImage.aspx?ID=" + photoID).Content.ReadAsByteArrayAsync().Result);
+            Assert.Equal(File.ReadAllBytes(OnDisk(photoUrl)), anonymous.Bytes("/integration/image/GetImage.aspx?ID=" + photoID));
             Assert.Equal("notes", anonymous.Text("/integration/image/GetImage.aspx?FilePath=" + fileUrl));
             Assert.Equal(HttpStatusCode.InternalServerError, anonymous.Get("/integration/image/GetImage.aspx?FilePath=~/App_Data/backend.db").StatusCode);
             Assert.Equal(HttpStatusCode.InternalServerError, anonymous.Get("/integration/image/GetImage.aspx?FilePath=~/Web.config").StatusCode);

@@ -69,6 +69,11 @@ namespace Tests
             return Get(path).Content.ReadAsStringAsync().Result;
         }
 
+        public byte[] Bytes(string path)
+        {
+            return Get(path).Content.ReadAsByteArrayAsync().Result;
+        }
+
         public string PostText(string path, params string[] pairs)
         {
             return Post(path, pairs).Content.ReadAsStringAsync().Result;
