@@ -12,21 +12,6 @@ namespace Tests
     /// </summary>
     public class CommunityTests
     {
-        private static string Mark()
-        {
-            return Guid.NewGuid().ToString("N").Substring(0, 12);
-        }
-
-        private static IDictionary Row(Site site, string path, string key)
-        {
-            return (IDictionary)site.Json(path)[key];
-        }
-
-        private static IDictionary[] Rows(Site site, string path, string key)
-        {
-            return ((object[])site.Json(path)[key]).Cast<IDictionary>().ToArray();
-        }
-
         private static object Column(string table, string column, string id)
         {
             return Site.Db("select " + column + " from " + table + " where ID = '" + id + "'");
@@ -37,11 +22,7 @@ namespace Tests
         /// </summary>
         private static Site Member(out string id)
         {
-            string name = "m" + Mark();
-            id = Site.Admin().PostText("/integration/user/NewAction.aspx", "UserName", name, "Pwd", "secret", "Roles", "AdminManager");
-            Site site = new Site();
-            site.Post("/integration/user/LoginAction.aspx", "userName", name, "pwd", "secret");
-            return site;
+            return Site.Member(Site.Unique("m"), out id, "Roles", "AdminManager");
         }
 
         /// <summary>
@@ -50,12 +31,12 @@ namespace Tests
         private static void Manage(string controller, string table, string name, string flag)
         {
             Site admin = Site.Admin();
-            string path = "/integration/" + controller + "/", mark = Mark();
+            string path = "/integration/" + controller + "/", mark = Site.Unique("");
             Assert.Equal(HttpStatusCode.OK, admin.Get(path + "New.aspx").StatusCode);
             string id = admin.PostText(path + "NewAction.aspx", name, mark, "Content", "new");
-            Assert.Equal(mark, Row(admin, path + "Edit.aspx?ID=" + id, table)[name]);
+            Assert.Equal(mark, admin.Row(path + "Edit.aspx?ID=" + id, table)[name]);
             Assert.Equal("1", admin.PostText(path + "EditAction.aspx", "ID", id, "Content", "edited"));
-            Assert.Equal("edited", Assert.Single(Rows(admin, path + "ManageList.aspx?" + name + "=" + mark, table))["Content"]);
+            Assert.Equal("edited", Assert.Single(admin.Rows(path + "ManageList.aspx?" + name + "=" + mark, table))["Content"]);
             if (flag != null)
             {
                 Assert.Equal("1", admin.Text(path + "OperatorAction.aspx?ID=" + id + "&" + flag + "=1"));
@@ -70,14 +51,14 @@ namespace Tests
         /// </summary>
         private static string Mine(string controller, string table, string name, string newAction)
         {
-            string userId, path = "/integration/" + controller + "/", mark = Mark();
+            string userId, path = "/integration/" + controller + "/", mark = Site.Unique("");
             Site member = Member(out userId);
             Assert.Equal(HttpStatusCode.OK, member.Get(path + "CommonNew.aspx").StatusCode);
             string id = member.PostText(path + newAction, name, mark);
             Assert.Equal(userId, Column(table, "UserID", id));
-            Assert.Equal(mark, Row(member, path + "CommonEdit.aspx?ID=" + id, "Common")[name]);
+            Assert.Equal(mark, member.Row(path + "CommonEdit.aspx?ID=" + id, "Common")[name]);
             Assert.Equal("1", member.PostText(path + "CommonEditAction.aspx", "ID", id, "Content", "edited"));
-            Assert.Equal("edited", Assert.Single(Rows(member, path + "CommonManageList.aspx", "Common"))["Content"]);
+            Assert.Equal("edited", Assert.Single(member.Rows(path + "CommonManageList.aspx", "Common"))["Content"]);
             Assert.Equal("1", member.Text(path + "CommonDeleteAction.aspx?ID=" + id));
             Assert.Equal(0L, Site.Db("select count(*) from " + table + " where ID = '" + id + "'"));
             return id;
@@ -99,7 +80,7 @@ namespace Tests
         public void AdministratorManagesPosts()
         {
             Manage("post", "Posts", "Title", "IsTop");
-            long id = long.Parse(Site.Admin().PostText("/integration/post/NewLongAction.aspx", "Title", Mark()));
+            long id = long.Parse(Site.Admin().PostText("/integration/post/NewLongAction.aspx", "Title", Site.Unique("")));
             Assert.Equal(1L, Site.Db("select count(*) from Posts where ID = '" + id + "'"));
         }
 
@@ -112,12 +93,12 @@ namespace Tests
         [Fact]
         public void PublicThreadsAndQuickPost()
         {
-            string thread = Mark(), userId;
+            string thread = Site.Unique(""), userId;
             Site member = Member(out userId);
             string id = member.PostText("/integration/post/CommonNewAction_.aspx", "TargetID", thread, "Title", "quick", "Content", "first!");
             Assert.Equal(userId, Column("Posts", "UserID", id));
             Assert.Equal(1L, Site.Db("select count(*) from Posts where TargetID = '" + thread + "'"));
-            Assert.Equal("first!", Assert.Single(Rows(member, "/integration/post/CommonManageList_.aspx?TargetID=" + thread, "Common_"))["Content"]);
+            Assert.Equal("first!", Assert.Single(member.Rows("/integration/post/CommonManageList_.aspx?TargetID=" + thread, "Common_"))["Content"]);
             Assert.Contains("quick: first!", member.Text("/integration/post/GetThreads.aspx"));
         }
 
@@ -131,10 +112,10 @@ namespace Tests
         public void MemberManagesOwnTopics()
         {
             Mine("topics", "Topics", "Title", "CommonNewAction.aspx");
-            string userId, mark = Mark();
+            string userId, mark = Site.Unique("");
             Site member = Member(out userId);
             string id = member.PostText("/integration/topics/CommonNewNotSessionAction.aspx", "Title", mark);
-            Assert.Equal(mark, Row(member, "/integration/topics/CommonDetail.aspx?ID=" + id, "Common")["Title"]);
+            Assert.Equal(mark, member.Row("/integration/topics/CommonDetail.aspx?ID=" + id, "Common")["Title"]);
         }
 
         [Fact]
@@ -152,32 +133,32 @@ namespace Tests
         [Fact]
         public void EvaluateACompanyOrAPerson()
         {
-            string target = Mark();
+            string target = Site.Unique("");
             Site admin = Site.Admin();
-            Assert.Equal(0, Row(admin, "/integration/evaluation/B2CEval.aspx?TargetID=" + target, "Common")["Total"]);
+            Assert.Equal(0, admin.Row("/integration/evaluation/B2CEval.aspx?TargetID=" + target, "Common")["Total"]);
             string id = admin.PostText("/integration/evaluation/CommonNewAction.aspx", "TargetID", target, "Score", "4", "Content", "fine");
             Site.Admin().PostText("/integration/evaluation/CommonNewAction.aspx", "TargetID", target, "Score", "2", "BuyEvaluate", "1");
             Assert.Equal(Site.Db("select ID from Admin_User where UserName = 'admin'"), Column("Evaluations", "UserID", id));
-            IDictionary company = Row(admin, "/integration/evaluation/B2CEval.aspx?TargetID=" + target, "Common");
-            IDictionary person = Row(admin, "/integration/evaluation/C2BEval.aspx?TargetID=" + target, "Common");
+            IDictionary company = admin.Row("/integration/evaluation/B2CEval.aspx?TargetID=" + target, "Common");
+            IDictionary person = admin.Row("/integration/evaluation/C2BEval.aspx?TargetID=" + target, "Common");
             Assert.Equal(new object[] { 1, 4, 1, 2 }, new[] { company["Total"], company["Score"], person["Total"], person["Score"] });
         }
 
         [Fact]
         public void ViewEvaluationsAsBuyerAndAsSeller()
         {
-            string target = Mark();
+            string target = Site.Unique("");
             Site.Admin().PostText("/integration/evaluation/CommonNewAction.aspx", "TargetID", target, "Score", "5", "Content", "seller");
             Site.Admin().PostText("/integration/evaluation/CommonNewAction.aspx", "TargetID", target, "Score", "1", "Content", "buyer", "BuyEvaluate", "1");
             Site site = new Site();
-            Assert.Equal("seller", Assert.Single(Rows(site, "/integration/evaluation/SaleEvaluation.aspx?TargetID=" + target, "Common"))["Content"]);
-            Assert.Equal("buyer", Assert.Single(Rows(site, "/integration/evaluation/BuyEvaluation.aspx?TargetID=" + target, "Common"))["Content"]);
+            Assert.Equal("seller", Assert.Single(site.Rows("/integration/evaluation/SaleEvaluation.aspx?TargetID=" + target, "Common"))["Content"]);
+            Assert.Equal("buyer", Assert.Single(site.Rows("/integration/evaluation/BuyEvaluation.aspx?TargetID=" + target, "Common"))["Content"]);
         }
 
         [Fact]
         public void TakeAnExamAndGetItGraded()
         {
-            string exam = Mark();
+            string exam = Site.Unique("");
             Site.Db("insert into Exam_Questions(ID, ExamID, Question, OptionAnswer, Sort) values('" + exam + "2', '" + exam + "', 'b', 'C', 2), ('" + exam + "1', '" + exam + "', 'a', 'A', 1), ('" + exam + "3', '" + exam + "', 'c', 'D', 3)");
             string path = "/integration/exam/CompleteExamAction.aspx";
             Assert.Equal("{answers:[\"A\",\"C\",\"D\"],msg:\"总计：3题，答对2题\"}", Site.Admin().PostText(path, "ExamID", exam, "OptionAnswer1", "A", "OptionAnswer2", "B", "OptionAnswer3", "D"));
@@ -193,10 +174,10 @@ namespace Tests
         [Fact]
         public void AdministratorManagesGuestbook()
         {
-            string target = Mark(), id = Sign(new Site(), target, "hello");
+            string target = Site.Unique(""), id = Sign(new Site(), target, "hello");
             Site admin = Site.Admin();
-            Assert.Equal("hello", Assert.Single(Rows(admin, "/integration/guestbook/ManageList.aspx?TargetID=" + target, "GuestBooks"))["Title"]);
-            Assert.Equal("hello text", Row(admin, "/integration/guestbook/Edit.aspx?ID=" + id, "GuestBooks")["Content"]);
+            Assert.Equal("hello", Assert.Single(admin.Rows("/integration/guestbook/ManageList.aspx?TargetID=" + target, "GuestBooks"))["Title"]);
+            Assert.Equal("hello text", admin.Row("/integration/guestbook/Edit.aspx?ID=" + id, "GuestBooks")["Content"]);
             Assert.Equal("1", admin.PostText("/integration/guestbook/EditAction.aspx", "ID", id, "Reply", "noted"));
             Assert.Equal("noted", Column("GuestBooks", "Reply", id));
             Assert.Equal("1", admin.Text("/integration/guestbook/DeleteAction.aspx?ID=" + id));
@@ -209,8 +190,8 @@ namespace Tests
             string userId;
             Site member = Member(out userId);
             string id = Sign(new Site(), userId, "question");
-            Assert.Equal("question", Assert.Single(Rows(member, "/integration/guestbook/CommonManageList.aspx", "Common"))["Title"]);
-            Assert.Equal("question text", Row(member, "/integration/guestbook/CommonEdit.aspx?ID=" + id, "Common")["Content"]);
+            Assert.Equal("question", Assert.Single(member.Rows("/integration/guestbook/CommonManageList.aspx", "Common"))["Title"]);
+            Assert.Equal("question text", member.Row("/integration/guestbook/CommonEdit.aspx?ID=" + id, "Common")["Content"]);
             Assert.Equal("1", member.PostText("/integration/guestbook/CommonEditAction.aspx", "ID", id, "Reply", "answer"));
             Assert.Equal("answer", Column("GuestBooks", "Reply", id));
             Assert.Equal("1", member.Text("/integration/guestbook/CommonDeleteAction.aspx?ID=" + id));
@@ -220,7 +201,7 @@ namespace Tests
         [Fact]
         public void PublicGuestbookSignReadList()
         {
-            string target = Mark();
+            string target = Site.Unique("");
             Site admin = Site.Admin();
             Assert.Contains("value=\"" + target + "\"", admin.Text("/integration/guestbook/CommonNew_.aspx?TargetID=" + target));
             string id = Sign(new Site(), target, "first");
@@ -238,15 +219,15 @@ namespace Tests
         [Fact]
         public void AdministratorManagesProducts()
         {
-            string cls = Mark(), name = Mark();
+            string cls = Site.Unique(""), name = Site.Unique("");
             Site.Db("insert into Classes(ID, ParentID, ClassName, PostType) values('" + cls + "', null, 'top', 1), ('" + cls + "c', '" + cls + "', 'child', 1)");
             Site admin = Site.Admin();
-            Assert.NotEmpty(Rows(admin, "/integration/product/New.aspx", "ClassTree"));
-            IDictionary[] tree = Rows(admin, "/integration/product/ManageList.aspx", "ClassTree");
+            Assert.NotEmpty(admin.Rows("/integration/product/New.aspx", "ClassTree"));
+            IDictionary[] tree = admin.Rows("/integration/product/ManageList.aspx", "ClassTree");
             Assert.Equal("child", ((IDictionary)((object[])tree.First(c => (string)c["ID"] == cls)["Children"])[0])["ClassName"]);
             string id = admin.PostText("/integration/product/NewAction.aspx", "ClassID", cls, "ProductName", name, "Price", "12.50", "Tags", "red,big");
             string other = admin.PostText("/integration/product/NewLongAction.aspx", "ClassID", cls, "ProductName", name + "b");
-            Assert.Equal(12.5m, Assert.Single(Rows(admin, "/integration/product/ManageList.aspx?ProductName=" + name + "&ClassID=" + cls, "Products"), p => (string)p["ID"] == id)["Price"]);
+            Assert.Equal(12.5m, Assert.Single(admin.Rows("/integration/product/ManageList.aspx?ProductName=" + name + "&ClassID=" + cls, "Products"), p => (string)p["ID"] == id)["Price"]);
             IDictionary edit = admin.Json("/integration/product/Edit.aspx?ID=" + id);
             Assert.Equal(name, ((IDictionary)edit["Products"])["ProductName"]);
             Assert.Equal("red,big", string.Join(",", ((object[])edit["Tags"]).Cast<IDictionary>().Select(t => t["TagName"])));
@@ -272,7 +253,7 @@ namespace Tests
         [Fact]
         public void PublicProductsViewCommentListSearchAndJson()
         {
-            string cls = Mark(), name = Mark(), userId;
+            string cls = Site.Unique(""), name = Site.Unique(""), userId;
             Site.Db("insert into Classes(ID, ClassName, PostType) values('" + cls + "', 'public', 1)");
             Site admin = Site.Admin(), member = Member(out userId);
             string id = admin.PostText("/integration/product/NewAction.aspx", "ClassID", cls, "ProductName", name, "Tags", "new");
@@ -290,8 +271,8 @@ namespace Tests
             Assert.Equal("OK", member.Json("/integration/product/CommonNew_.aspx")["my_state"]);
             string comment = new Site().PostText("/integration/product/CommonNewAction_.aspx", "ProductName", name + "r", "CommendImage", "c.jpg");
             Assert.Equal("c.jpg", Column("Products", "CommendImage", comment));
-            Assert.Equal(name, Row(member, "/integration/product/CommonDetail_.aspx?ID=" + id, "Common_")["ProductName"]);
-            Assert.Single(Rows(member, "/integration/product/CommonManageList_.aspx?ProductName=" + name + "&ClassID=" + cls, "Common_"));
+            Assert.Equal(name, member.Row("/integration/product/CommonDetail_.aspx?ID=" + id, "Common_")["ProductName"]);
+            Assert.Single(member.Rows("/integration/product/CommonManageList_.aspx?ProductName=" + name + "&ClassID=" + cls, "Common_"));
             Assert.Equal(name, member.Json("/integration/product/AdvanceSearch.aspx?ProductName=" + name)["ProductName"]);
             Assert.Contains("\"ProductName\":\"" + name + "\"", new Site().Text("/integration/product/GetListToJson.aspx?ClassID=" + cls));
             Assert.Contains("\"ID\":\"" + cls + "\"", new Site().Text("/integration/product/GetCateToJson.aspx"));
@@ -311,7 +292,7 @@ namespace Tests
                 Assert.Empty((object[])theirs.Json(path + "CommonManageList.aspx")["Common"]);
                 Assert.Equal("0", theirs.PostText(path + "CommonEditAction.aspx", "ID", id, "Content", "taken"));
                 Assert.Equal("0", theirs.Text(path + "CommonDeleteAction.aspx?ID=" + id));
-                Assert.Equal("private", Row(mine, path + "CommonEdit.aspx?ID=" + id, "Common")["Content"]);
+                Assert.Equal("private", mine.Row(path + "CommonEdit.aspx?ID=" + id, "Common")["Content"]);
             }
             string entry = Sign(new Site(), owner, "for the owner");
             Assert.Empty((object[])theirs.Json("/integration/guestbook/CommonManageList.aspx")["Common"]);
@@ -322,7 +303,7 @@ namespace Tests
         [Fact]
         public void RepeatPostsWithinThirtySecondsAreRefused()
         {
-            string target = Mark(), userId;
+            string target = Site.Unique(""), userId;
             Site guest = new Site(), member = Member(out userId);
             Assert.NotEqual("-1", Sign(guest, target, "one"));
             Assert.Equal("-1", Sign(guest, target, "two"));
@@ -337,13 +318,13 @@ namespace Tests
         public void MissingOrWithdrawnRecordsSendTheVisitorBack()
         {
             Site admin = Site.Admin();
-            Assert.Contains("history.back()", admin.Text("/integration/guestbook/CommonDetail_.aspx?ID=" + Mark()));
-            string name = Mark(), id = admin.PostText("/integration/product/NewAction.aspx", "ProductName", name);
+            Assert.Contains("history.back()", admin.Text("/integration/guestbook/CommonDetail_.aspx?ID=" + Site.Unique("")));
+            string name = Site.Unique(""), id = admin.PostText("/integration/product/NewAction.aspx", "ProductName", name);
             Assert.Equal("1", admin.Text("/integration/product/OperatorAction.aspx?ID=" + id + "&Status=1"));
             Assert.Contains("history.back()", admin.Text("/integration/product/CommonDetail_.aspx?ID=" + id));
-            Assert.Empty(Rows(admin, "/integration/product/CommonManageList_.aspx?ProductName=" + name, "Common_"));
+            Assert.Empty(admin.Rows("/integration/product/CommonManageList_.aspx?ProductName=" + name, "Common_"));
             admin.Get("/integration/product/OperatorAction.aspx?ID=" + id + "&Status=0");
-            Assert.Equal(name, Row(admin, "/integration/product/CommonDetail_.aspx?ID=" + id, "Common_")["ProductName"]);
+            Assert.Equal(name, admin.Row("/integration/product/CommonDetail_.aspx?ID=" + id, "Common_")["ProductName"]);
         }
     }
 }

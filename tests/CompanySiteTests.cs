@@ -2,7 +2,6 @@ using System.Collections;
 using System.Linq;
 using System.Net;
 using Xunit;
-using static Tests.TradeTests;
 
 namespace Tests
 {
@@ -15,7 +14,7 @@ namespace Tests
 
         private static string NewFormat(Site admin, string modules)
         {
-            return admin.PostText("/integration/format/NewAction.aspx", "FormatName", Unique("f"), "FormatPath", "company/plain", "DefaultModules", modules);
+            return admin.PostText("/integration/format/NewAction.aspx", "FormatName", Site.Unique("f"), "FormatPath", "company/plain", "DefaultModules", modules);
         }
 
         [Fact]
@@ -24,8 +23,8 @@ namespace Tests
             Site admin = Site.Admin();
             string id = NewFormat(admin, "");
             Assert.Equal("1", admin.PostText("/integration/format/EditAction.aspx", "ID", id, "FormatName", "renamed"));
-            Assert.Equal("renamed", Row(admin.Json("/integration/format/Edit.aspx?ID=" + id), "Formats")["FormatName"]);
-            Assert.Contains(Rows(admin.Json("/integration/format/ManageList.aspx?size=1000"), "Formats"), r => (string)r["ID"] == id);
+            Assert.Equal("renamed", Site.Row(admin.Json("/integration/format/Edit.aspx?ID=" + id), "Formats")["FormatName"]);
+            Assert.Contains(Site.Rows(admin.Json("/integration/format/ManageList.aspx?size=1000"), "Formats"), r => (string)r["ID"] == id);
             Assert.Equal("1", admin.Text("/integration/format/DeleteAction.aspx?ID=" + id));
         }
 
@@ -34,7 +33,7 @@ namespace Tests
         {
             Site admin = Site.Admin();
             string id = NewFormat(admin, "");
-            Assert.Contains(Rows(admin.Json("/integration/format/SetDefaultModules.aspx"), "Formats"), r => (string)r["ID"] == id);
+            Assert.Contains(Site.Rows(admin.Json("/integration/format/SetDefaultModules.aspx"), "Formats"), r => (string)r["ID"] == id);
             Assert.Equal("1", admin.PostText("/integration/format/SetDefaultModulesAction.aspx", "ID", id, "DefaultModules", "News,Demands"));
             Assert.Equal("News,Demands", Site.Db("select DefaultModules from Admin_T_Format where ID = '" + id + "'"));
         }
@@ -44,11 +43,11 @@ namespace Tests
         {
             Site admin = Site.Admin();
             string id = NewFormat(admin, ""), me;
-            Site member = Member(Unique("nf"), out me);
+            Site member = TradeTests.Member(Site.Unique("nf"), out me);
             admin.PostText("/integration/format/SelectTemplateAction.aspx", "ID", id, "IsDefault", "1");
             Assert.Equal(id, Site.Db("select group_concat(ID) from Admin_T_Format where IsDefault = 1"));
-            Assert.Contains(Rows(admin.Json("/integration/format/SelectFormat.aspx"), "Formats"), r => (string)r["ID"] == id && (bool)r["IsDefault"]);
-            Assert.Equal(Site.Db("select FormatName from Admin_T_Format where ID = '" + id + "'"), Row(member.Json("/integration/template/SelectTemplate.aspx"), "Template")["FormatName"]);
+            Assert.Contains(Site.Rows(admin.Json("/integration/format/SelectFormat.aspx"), "Formats"), r => (string)r["ID"] == id && (bool)r["IsDefault"]);
+            Assert.Equal(Site.Db("select FormatName from Admin_T_Format where ID = '" + id + "'"), Site.Row(member.Json("/integration/template/SelectTemplate.aspx"), "Template")["FormatName"]);
             admin.PostText("/integration/format/SelectTemplateAction.aspx", "ID", PlainFormat, "IsDefault", "1");
             Assert.Equal(false, Site.Db("select IsDefault from Admin_T_Format where ID = '" + id + "'"));
         }
@@ -57,12 +56,12 @@ namespace Tests
         public void AdministratorManagesMenusAndChoosesThoseTheSitesShow()
         {
             Site admin = Site.Admin();
-            string name = Unique("menu");
+            string name = Site.Unique("menu");
             string id = admin.PostText("/integration/tmenu/NewAction.aspx", "MenuName", name, "MenuAction", "About");
             Assert.Equal("1", admin.PostText("/integration/tmenu/EditAction.aspx", "ID", id, "Sort", "9"));
-            Assert.Equal(9, Row(admin.Json("/integration/tmenu/Edit.aspx?ID=" + id), "Menus")["Sort"]);
-            Assert.Contains(Rows(admin.Json("/integration/tmenu/ManageList.aspx?size=1000"), "Menus"), r => (string)r["ID"] == id);
-            Assert.False((bool)Rows(admin.Json("/integration/tmenu/SelectMenu.aspx"), "Menus").Single(r => (string)r["ID"] == id)["IsShow"]);
+            Assert.Equal(9, Site.Row(admin.Json("/integration/tmenu/Edit.aspx?ID=" + id), "Menus")["Sort"]);
+            Assert.Contains(Site.Rows(admin.Json("/integration/tmenu/ManageList.aspx?size=1000"), "Menus"), r => (string)r["ID"] == id);
+            Assert.False((bool)Site.Rows(admin.Json("/integration/tmenu/SelectMenu.aspx"), "Menus").Single(r => (string)r["ID"] == id)["IsShow"]);
             Assert.Contains("\"my_state\":1", admin.PostText("/integration/tmenu/SelectMenuAction.aspx", "ID", id, "IsShow", "1"));
             Assert.Contains(name, admin.Text("/integration/company/About.aspx"));
             Assert.Equal("1", admin.Text("/integration/tmenu/DeleteAction.aspx?ID=" + id));
@@ -72,12 +71,12 @@ namespace Tests
         public void AdministratorManagesModules()
         {
             Site admin = Site.Admin();
-            string key = Unique("K");
+            string key = Site.Unique("K");
             string id = admin.PostText("/integration/tmodule/NewAction.aspx", "ModuleName", "m", "ModuleKey", key, "Location", "right");
             Assert.Equal("1", admin.PostText("/integration/tmodule/EditAction.aspx", "ID", id, "Sort", "4"));
-            Assert.Equal(4, Row(admin.Json("/integration/tmodule/Edit.aspx?ID=" + id), "Modules")["Sort"]);
-            Assert.Contains(Rows(admin.Json("/integration/tmodule/ManageList.aspx?size=1000&ck_t_module_Location=right"), "Modules"), r => (string)r["ID"] == id);
-            Assert.DoesNotContain(Rows(admin.Json("/integration/tmodule/ManageList.aspx?size=1000&ck_t_module_Location=top"), "Modules"), r => (string)r["ID"] == id);
+            Assert.Equal(4, Site.Row(admin.Json("/integration/tmodule/Edit.aspx?ID=" + id), "Modules")["Sort"]);
+            Assert.Contains(Site.Rows(admin.Json("/integration/tmodule/ManageList.aspx?size=1000&ck_t_module_Location=right"), "Modules"), r => (string)r["ID"] == id);
+            Assert.DoesNotContain(Site.Rows(admin.Json("/integration/tmodule/ManageList.aspx?size=1000&ck_t_module_Location=top"), "Modules"), r => (string)r["ID"] == id);
             Assert.Equal("1", admin.Text("/integration/tmodule/DeleteAction.aspx?ID=" + id));
             Assert.Equal(0L, Site.Db("select count(*) from Admin_T_Module where ID = '" + id + "'"));
         }
@@ -88,15 +87,15 @@ namespace Tests
             Site admin = Site.Admin();
             string id = admin.PostText("/integration/template/NewAction.aspx", "TemplateName", "blue", "FormatID", PlainFormat);
             Assert.Equal("1", admin.PostText("/integration/template/EditAction.aspx", "ID", id, "TemplateName", "red"));
-            Assert.Equal("red", Row(admin.Json("/integration/template/Edit.aspx?ID=" + id), "Templates")["TemplateName"]);
-            Assert.Contains(Rows(admin.Json("/integration/template/ManageList.aspx?size=1000"), "Templates"), r => (string)r["ID"] == id);
+            Assert.Equal("red", Site.Row(admin.Json("/integration/template/Edit.aspx?ID=" + id), "Templates")["TemplateName"]);
+            Assert.Contains(Site.Rows(admin.Json("/integration/template/ManageList.aspx?size=1000"), "Templates"), r => (string)r["ID"] == id);
             string me;
-            Site member = Member(Unique("tp"), out me);
+            Site member = TradeTests.Member(Site.Unique("tp"), out me);
             IDictionary choose = member.Json("/integration/template/SelectTemplate.aspx?size=1000&state=2");
-            Assert.Contains(Rows(choose, "Templates"), r => (string)r["ID"] == id && (string)r["FormatPath"] == "company/plain");
+            Assert.Contains(Site.Rows(choose, "Templates"), r => (string)r["ID"] == id && (string)r["FormatPath"] == "company/plain");
             Assert.Equal("2", choose["my_state"]);
             Assert.Equal("1", member.PostText("/integration/template/SelectTemplateAction.aspx", "TemplateID", id));
-            Assert.Equal("red", Row(member.Json("/integration/template/SelectTemplate.aspx"), "Template")["TemplateName"]);
+            Assert.Equal("red", Site.Row(member.Json("/integration/template/SelectTemplate.aspx"), "Template")["TemplateName"]);
             Assert.Equal("1", admin.Text("/integration/template/DeleteAction.aspx?ID=" + id));
         }
 
@@ -104,15 +103,15 @@ namespace Tests
         public void CompanySitesShowTheirModulesAndPagesInTheirTemplate()
         {
             Site admin = Site.Admin();
-            string format = NewFormat(admin, "Products,Demands"), company = Unique("co"), me;
+            string format = NewFormat(admin, "Products,Demands"), company = Site.Unique("co"), me;
             admin.PostText("/integration/tmodule/NewAction.aspx", "ModuleName", "products", "ModuleKey", "Products", "Location", "left");
             admin.PostText("/integration/tmodule/NewAction.aspx", "ModuleName", "demands", "ModuleKey", "Demands", "Location", "middle");
             admin.PostText("/integration/tmodule/NewAction.aspx", "ModuleName", "products again", "ModuleKey", "Products", "Location", "right");
             string template = admin.PostText("/integration/template/NewAction.aspx", "TemplateName", "site", "FormatID", format);
-            Site member = Member(company, out me);
+            Site member = TradeTests.Member(company, out me);
             member.PostText("/integration/template/SelectTemplateAction.aspx", "TemplateID", template);
             string demand = member.PostText("/integration/demand/CommonNewAction.aspx", "Title", "wanted steel", "Price", "9");
-            string product = Unique("p");
+            string product = Site.Unique("p");
             Site.Db("insert into Products(ID, UserID, ProductName, Price) values('" + product + "', '" + me + "', 'bolt', 2.5)");
 
             string c = "/integration/company/";
@@ -134,9 +133,9 @@ namespace Tests
         {
             Site admin = Site.Admin();
             Assert.StartsWith("/integration/user/Login.aspx", new Site().Get("/integration/company/Index.aspx?username=admin").Headers.Location.OriginalString.Replace(Site.Url, ""));
-            Assert.Equal(HttpStatusCode.Found, admin.Get("/integration/company/Index.aspx?username=" + Unique("none")).StatusCode);
+            Assert.Equal(HttpStatusCode.Found, admin.Get("/integration/company/Index.aspx?username=" + Site.Unique("none")).StatusCode);
             // a company name longer than the host name is looked up like any other
-            Assert.Equal(HttpStatusCode.Found, admin.Get("/integration/company/Contact.aspx?username=" + Unique("averyveryverylongcompany")).StatusCode);
+            Assert.Equal(HttpStatusCode.Found, admin.Get("/integration/company/Contact.aspx?username=" + Site.Unique("averyveryverylongcompany")).StatusCode);
         }
     }
 }

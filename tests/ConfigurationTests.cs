@@ -14,16 +14,6 @@ namespace Tests
     {
         private static readonly string widgets = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "web", "Templates", "integration", "field", "widget");
 
-        private static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
-        private static object[] Rows(Site site, string path, string key)
-        {
-            return (object[])site.Json(path)[key];
-        }
-
         private static IDictionary Find(object[] rows, string column, string value)
         {
             return rows.Cast<IDictionary>().FirstOrDefault(r => value.Equals(r[column]));
@@ -44,14 +34,14 @@ namespace Tests
             string b = admin.PostText("/integration/class/NewAction.aspx", "ClassName", "b", "PostType", type, "ParentID", root, "Sort", "2");
             admin.PostText("/integration/class/NewAction.aspx", "ClassName", "a1", "PostType", type, "ParentID", a);
             string list = "/integration/class/ManageList.aspx?PostType=" + type;
-            Assert.Equal("root(a(a1()),b())", Names(Rows(admin, list, "ClassTree")));
+            Assert.Equal("root(a(a1()),b())", Names(admin.Rows(list, "ClassTree")));
             Assert.True((long)Site.Db("select count(*) from Admin_Events where Action like '/integration/class/NewAction.aspx%'") >= 4);
 
             Assert.Equal("b", ((IDictionary)admin.Json("/integration/class/Edit.aspx?ID=" + b)["Classes"])["ClassName"]);
             Assert.Equal("1", admin.PostText("/integration/class/EditAction.aspx", "ID", b, "ClassName", "b2"));
             Assert.Equal("1", admin.Text("/integration/class/ClassUpAction.aspx?ID=" + b + "&Sort=0"));
             Assert.Equal("1", admin.Text("/integration/class/ClassDownAction.aspx?ID=" + a + "&Sort=5"));
-            Assert.Equal("root(b2(),a(a1()))", Names(Rows(admin, list, "ClassTree")));
+            Assert.Equal("root(b2(),a(a1()))", Names(admin.Rows(list, "ClassTree")));
 
             Assert.Equal("4", admin.Text("/integration/class/DeleteAction.aspx?ID=" + root));
             Assert.Equal(0L, Site.Db("select count(*) from Classes where PostType = " + type));
@@ -64,7 +54,7 @@ namespace Tests
             string type = new Random().Next(1000, 1000000).ToString();
             Assert.NotNull(admin.Json("/integration/class/CommonNew.aspx?PostType=" + type)["_NewClassID"]);
             string id = admin.PostText("/integration/class/CommonNewAction.aspx", "ClassName", "study", "PostType", type);
-            Assert.Equal("study()", Names(Rows(admin, "/integration/class/CommonManageList.aspx?PostType=" + type, "ClassTree")));
+            Assert.Equal("study()", Names(admin.Rows("/integration/class/CommonManageList.aspx?PostType=" + type, "ClassTree")));
             Assert.Equal("study", ((IDictionary)admin.Json("/integration/class/CommonEdit.aspx?ID=" + id)["Common"])["ClassName"]);
             Assert.Equal("1", admin.PostText("/integration/class/CommonEditAction.aspx", "ID", id, "ClassName", "studies"));
             Assert.Equal("1", admin.Text("/integration/class/CommonClassUpAction.aspx?ID=" + id + "&Sort=7"));
@@ -81,22 +71,22 @@ namespace Tests
             string type = new Random().Next(1000, 1000000).ToString();
             string root = admin.PostText("/integration/class/NewAction.aspx", "ClassName", "pick", "PostType", type);
             admin.PostText("/integration/class/NewAction.aspx", "ClassName", "leaf", "PostType", type, "ParentID", root);
-            Assert.Equal("pick(leaf())", Names(Rows(admin, "/integration/class/SelectClass.aspx?PostType=" + type, "ClassTree")));
-            Assert.Equal("pick(leaf())", Names(Rows(new Site(), "/integration/class/SelectTreeValue.aspx?PostType=" + type, "ClassTree")));
+            Assert.Equal("pick(leaf())", Names(admin.Rows("/integration/class/SelectClass.aspx?PostType=" + type, "ClassTree")));
+            Assert.Equal("pick(leaf())", Names(new Site().Rows("/integration/class/SelectTreeValue.aspx?PostType=" + type, "ClassTree")));
         }
 
         [Fact]
         public void CustomFieldsWriteTheirWidgets()
         {
             Site admin = Site.Admin();
-            string name = Unique("Prop");
+            string name = Site.Unique("Prop");
             string classID = admin.PostText("/integration/class/NewAction.aspx", "ClassName", name, "PostType", "0");
-            Assert.NotNull(Find(Rows(admin, "/integration/field/New.aspx", "Class0"), "ID", classID));
+            Assert.NotNull(Find(admin.Rows("/integration/field/New.aspx", "Class0"), "ID", classID));
             string id = admin.PostText("/integration/field/NewAction.aspx", "ClassID", classID, "PropertyName", name, "FieldName", "Colour", "DefaultValue", "red", "Type", "1");
             string widget = Path.Combine(widgets, name + ".shtml");
             Assert.Contains("name=\"" + name + "\" value=\"red\"", File.ReadAllText(widget));
 
-            Assert.Equal("red", Find(Rows(admin, "/integration/field/ManageList.aspx?ClassID=" + classID, "Fields"), "ID", id)["DefaultValue"]);
+            Assert.Equal("red", Find(admin.Rows("/integration/field/ManageList.aspx?ClassID=" + classID, "Fields"), "ID", id)["DefaultValue"]);
             Assert.Equal(name, ((IDictionary)admin.Json("/integration/field/Edit.aspx?ID=" + id)["Fields"])["PropertyName"]);
             Assert.Equal("1", admin.PostText("/integration/field/EditAction.aspx", "ID", id, "PropertyName", name, "FieldName", "Colour", "DefaultValue", "blue", "Type", "1"));
             Assert.Contains("value=\"blue\"", File.ReadAllText(widget));
@@ -115,7 +105,7 @@ namespace Tests
         public void WidgetsStayInTheirFolder()
         {
             Site admin = Site.Admin();
-            string name = Unique("Escape");
+            string name = Site.Unique("Escape");
             admin.PostText("/integration/field/NewAction.aspx", "PropertyName", "../" + name, "FieldName", "x", "Type", "1");
             Assert.False(File.Exists(Path.Combine(widgets, "..", name + ".shtml")));
             admin.PostText("/integration/field/NewAction.aspx", "PropertyName", name, "FieldName", "x", "Type", "0");
@@ -126,13 +116,13 @@ namespace Tests
         public void ClassListsFollowTheirTypeAndEdits()
         {
             Site admin = Site.Admin();
-            string name = Unique("cached");
+            string name = Site.Unique("cached");
             string id = admin.PostText("/integration/class/NewAction.aspx", "ClassName", name, "PostType", "0");
             // A page without a PostType fills the shared type-0 list first.
-            Assert.NotNull(Find(Rows(admin, "/integration/listfield/New.aspx", "Class0"), "ID", id));
-            Assert.NotNull(Find(Rows(admin, "/integration/field/New.aspx", "Class0"), "ID", id));
+            Assert.NotNull(Find(admin.Rows("/integration/listfield/New.aspx", "Class0"), "ID", id));
+            Assert.NotNull(Find(admin.Rows("/integration/field/New.aspx", "Class0"), "ID", id));
             admin.PostText("/integration/class/EditAction.aspx", "ID", id, "ClassName", name + "!", "PostType", "0");
-            Assert.Equal(name + "!", Find(Rows(admin, "/integration/field/New.aspx", "Class0"), "ID", id)["ClassName"]);
+            Assert.Equal(name + "!", Find(admin.Rows("/integration/field/New.aspx", "Class0"), "ID", id)["ClassName"]);
         }
 
         [Theory]
@@ -149,11 +139,11 @@ namespace Tests
         public void RecordsAreListedCreatedEditedAndDeleted(string controller, string statement, string table, string column, string editColumn, string editValue)
         {
             Site admin = Site.Admin();
-            string path = "/integration/" + controller + "/", name = Unique("n");
+            string path = "/integration/" + controller + "/", name = Site.Unique("n");
             long before = (long)Site.Db("select count(*) from " + table);
             Assert.Equal(HttpStatusCode.OK, admin.Get(path + "New.aspx").StatusCode);
             string id = admin.PostText(path + "NewAction.aspx", column, name, "Sort", "3");
-            Assert.Equal(name, Find(Rows(admin, path + "ManageList.aspx?size=100", statement), "ID", id)[column]);
+            Assert.Equal(name, Find(admin.Rows(path + "ManageList.aspx?size=100", statement), "ID", id)[column]);
             Assert.Equal(name, ((IDictionary)admin.Json(path + "Edit.aspx?ID=" + id)[statement])[column]);
             Assert.Equal("1", admin.PostText(path + "EditAction.aspx", "ID", id, editColumn, editValue));
             Assert.Equal(editValue, Site.Db("select " + editColumn + " from " + table + " where ID = '" + id + "'").ToString());
@@ -171,10 +161,10 @@ namespace Tests
         public void SharedItemsAreChosenIntoAModule(string controller, string table)
         {
             Site admin = Site.Admin();
-            string module = Unique("m");
+            string module = Site.Unique("m");
             string id = admin.PostText("/integration/" + controller + "/ChooseShareAction.aspx", "ModuleID", module, "FieldName", "Title");
             Assert.Equal(32, id.Length);
-            IDictionary row = (IDictionary)Rows(admin, "/integration/" + controller + "/ChooseShare.aspx?ModuleID=" + module, table).Single();
+            IDictionary row = (IDictionary)admin.Rows("/integration/" + controller + "/ChooseShare.aspx?ModuleID=" + module, table).Single();
             Assert.Equal(id, row["ID"]);
             Assert.Equal("Title", row["FieldName"]);
         }
@@ -183,10 +173,10 @@ namespace Tests
         public void ModuleFieldsFeedListAndSearchFieldsAndTablesGiveTheirColumns()
         {
             Site admin = Site.Admin();
-            string module = Unique("m");
+            string module = Site.Unique("m");
             string field = admin.PostText("/integration/formfield/NewAction.aspx", "ModuleID", module, "FieldName", "Title");
-            Assert.Equal(field, ((IDictionary)Rows(admin, "/integration/listfield/New.aspx?ModuleID=" + module, "ModuleFormFields").Single())["ID"]);
-            Assert.Equal(field, ((IDictionary)Rows(admin, "/integration/searchfield/New.aspx?ModuleID=" + module, "ModuleFormFields").Single())["ID"]);
+            Assert.Equal(field, ((IDictionary)admin.Rows("/integration/listfield/New.aspx?ModuleID=" + module, "ModuleFormFields").Single())["ID"]);
+            Assert.Equal(field, ((IDictionary)admin.Rows("/integration/searchfield/New.aspx?ModuleID=" + module, "ModuleFormFields").Single())["ID"]);
             string options = admin.Text("/integration/searchfield/GetTableFields.aspx?Table=Admin_Nav");
             Assert.Contains("<option value=\"NavName\">NavName</option>", options);
             Assert.Equal("", admin.Text("/integration/searchfield/GetTableFields.aspx?Table=Nothing"));
@@ -200,12 +190,12 @@ namespace Tests
         public void LevelProfileIsForAdministrators()
         {
             Site admin = Site.Admin();
-            string id = admin.PostText("/integration/level/NewLongAction.aspx", "LevelName", Unique("gold"), "MinIntegral", "100");
-            Assert.Equal(100, Find(Rows(admin, "/integration/level/LevelProfile.aspx", "Levels"), "ID", id)["MinIntegral"]);
+            string id = admin.PostText("/integration/level/NewLongAction.aspx", "LevelName", Site.Unique("gold"), "MinIntegral", "100");
+            Assert.Equal(100, Find(admin.Rows("/integration/level/LevelProfile.aspx", "Levels"), "ID", id)["MinIntegral"]);
             Assert.Equal("1", admin.PostText("/integration/level/LevelProfileAction.aspx", "ID", id, "MaxIntegral", "500"));
             Assert.Equal(500, Site.Db("select MaxIntegral from Admin_Levels where ID = '" + id + "'"));
 
-            string user = Unique("member");
+            string user = Site.Unique("member");
             admin.PostText("/integration/user/NewAction.aspx", "UserName", user, "Pwd", "secret");
             Site member = new Site();
             member.Post("/integration/user/LoginAction.aspx", "userName", user, "pwd", "secret");

@@ -16,27 +16,17 @@ namespace Tests
     {
         private static readonly string appData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "web", "App_Data");
 
-        internal static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         /// <summary>
         /// A user made by the administrator (e-mail = name) and a browser signed in as it.
         /// </summary>
         internal static Site NewMember(string name, out string id)
         {
-            id = Site.Admin().PostText("/integration/user/NewAction.aspx", "UserName", name, "Pwd", "secret", "Email", name);
-            Site site = new Site();
-            site.Post("/integration/user/LoginAction.aspx", "userName", name, "pwd", "secret");
-            return site;
+            return Site.Member(name, out id, "Email", name);
         }
 
         private static bool SignedIn(string name, string password)
         {
-            Site site = new Site();
-            site.Post("/integration/user/LoginAction.aspx", "userName", name, "pwd", password);
-            return site.Get("/integration/flow/UserIndex.aspx").StatusCode == HttpStatusCode.OK;
+            return Site.SignIn(name, password).Get("/integration/flow/UserIndex.aspx").StatusCode == HttpStatusCode.OK;
         }
 
         /// <summary>
@@ -57,7 +47,7 @@ namespace Tests
         [Fact]
         public void RegisterAndVerifyByMail()
         {
-            string name = Unique("reg") + "@example.com";
+            string name = Site.Unique("reg") + "@example.com";
             Site site = new Site();
             string id = Register(site, name);
             Assert.Equal(0, Convert.ToInt32(Site.Db("select IsVerify from Admin_User where ID = '" + id + "'")));
@@ -75,10 +65,10 @@ namespace Tests
         [Fact]
         public void VerificationNeedsItsCodeOnceAndChecksReadTheUsers()
         {
-            string name = Unique("reg") + "@example.com";
+            string name = Site.Unique("reg") + "@example.com";
             Site site = new Site();
             string id = Register(site, name);
-            Assert.Equal("-1", Register(site, Unique("reg") + "@example.com"));
+            Assert.Equal("-1", Register(site, Site.Unique("reg") + "@example.com"));
             Assert.Contains("5次", site.Text("/integration/user/RegMailSubmit.aspx?mail=" + name));
 
             string verify = "/integration/user/RegVerify.aspx?ID=" + id + "&verifycode=";
@@ -90,16 +80,16 @@ namespace Tests
             Assert.Contains("Register.aspx", new Site().Text(verify));
 
             Assert.Equal("true", site.Text("/integration/user/UserIDReady.aspx?UserName=" + name));
-            Assert.Equal("false", site.Text("/integration/user/UserIDReady.aspx?UserName=" + Unique("free")));
+            Assert.Equal("false", site.Text("/integration/user/UserIDReady.aspx?UserName=" + Site.Unique("free")));
             Assert.Equal("false", site.Text("/integration/user/UserReady.aspx?Email=" + name));
             Assert.Equal("true", site.Text("/integration/user/UserNotReady.aspx?Email=" + name));
-            Assert.Equal("true", site.Text("/integration/user/UserReady.aspx?Email=" + Unique("free")));
+            Assert.Equal("true", site.Text("/integration/user/UserReady.aspx?Email=" + Site.Unique("free")));
         }
 
         [Fact]
         public void RecoverThePasswordWithTheSecurityQuestion()
         {
-            string name = Unique("forget") + "@example.com";
+            string name = Site.Unique("forget") + "@example.com";
             Site member = NewMember(name, out string id);
             string answer = "/integration/user/MyAnswerUpdateAction.aspx";
             Assert.Equal("1", member.PostText(answer, "Question", "", "Answer", "", "NewQuestion", "1", "NewQuestion2", "Pet?", "NewAnswer", "Rex"));
@@ -120,7 +110,7 @@ namespace Tests
         [Fact]
         public void ProfileSettingsAndActivityLog()
         {
-            Site member = NewMember(Unique("profile"), out string id);
+            Site member = NewMember(Site.Unique("profile"), out string id);
             Assert.Equal("1", member.PostText("/integration/user/UserProfileAction.aspx", "RealName", "New name"));
             Assert.Equal("New name", ((IDictionary)member.Json("/integration/user/UserProfile.aspx")["UserProfile"])["RealName"]);
             Assert.Equal("1", member.PostText("/integration/user/SettingAction.aspx", "AppID", "2"));
@@ -135,7 +125,7 @@ namespace Tests
         [Fact]
         public void EmployeeNumbers()
         {
-            Site member = NewMember(Unique("staff"), out string id);
+            Site member = NewMember(Site.Unique("staff"), out string id);
             int next = Convert.ToInt32(member.Text("/integration/user/GetEmployeeMaxNO.aspx")) + 1;
             Assert.Equal("true", member.Text("/integration/user/EmployeeNOExsitAction.aspx?EmployeeNO=" + next));
             member.PostText("/integration/user/JoinEmployeeAction.aspx", "EmployeeNO", next.ToString());
@@ -156,16 +146,16 @@ namespace Tests
         [Fact]
         public void RechargeAndPaymentNotices()
         {
-            NewMember(Unique("payer"), out string id);
+            NewMember(Site.Unique("payer"), out string id);
             Site site = new Site();
             Assert.Equal(id, site.PostText("/integration/user/RechargeAction.aspx", "identity", id, "Money", "10.5"));
             Assert.Equal("", site.PostText("/integration/user/RechargeAction.aspx", "identity", "nobody", "Money", "1"));
 
-            string notice = Unique("n"), recharge = "/integration/user/OutRechargeAction.aspx";
+            string notice = Site.Unique("n"), recharge = "/integration/user/OutRechargeAction.aspx";
             Assert.Equal("false", site.PostText(recharge, "notice", notice, "identity", id, "Money", "99"));
             Pay(notice, "identity=" + id, "Money=4.5", "userid=b07c70ba-fdc2-4a89-8fb3-9e0c009ab29a");
             Assert.Equal("true", site.PostText(recharge, "notice", notice));
-            string other = Unique("n");
+            string other = Site.Unique("n");
             Pay(other, "identity=" + id, "Money=100", "userid=" + id);
             Assert.Equal("false", site.PostText(recharge, "notice", other));
             Assert.Equal(15m, Convert.ToDecimal(Site.Db("select Money from Admin_User where ID = '" + id + "'")));
@@ -175,12 +165,12 @@ namespace Tests
         public void PointsRulesAwardPointsOnTheirAddress()
         {
             Site admin = Site.Admin();
-            string url = "/integration/user/AddIntegralAction.aspx?rule=" + Unique("r");
+            string url = "/integration/user/AddIntegralAction.aspx?rule=" + Site.Unique("r");
             string rule = admin.PostText("/integration/integral/NewAction.aspx", "IntegralURL", "~" + url, "Integral", "5", "TimeInterval", "60");
             Assert.Contains(((object[])admin.Json("/integration/integral/ManageList.aspx?size=100")["IntegralRules"]).Cast<IDictionary>(), r => (string)r["ID"] == rule);
             Assert.Equal(5, ((IDictionary)admin.Json("/integration/integral/Edit.aspx?ID=" + rule)["IntegralRules"])["Integral"]);
 
-            Site member = NewMember(Unique("points"), out string id);
+            Site member = NewMember(Site.Unique("points"), out string id);
             Assert.NotEqual("", member.Text(url));
             Assert.Equal("", member.Text(url));
             Assert.Equal("1", admin.PostText("/integration/integral/EditAction.aspx", "ID", rule, "TimeInterval", "0", "UpperLimit", "10"));

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web.Script.Serialization;
@@ -34,9 +35,34 @@ namespace Tests
         /// </summary>
         public static Site Admin()
         {
+            return SignIn("admin", "admin123");
+        }
+
+        /// <summary>
+        /// A browser signed in with a user name and password.
+        /// </summary>
+        public static Site SignIn(string name, string password)
+        {
             Site site = new Site();
-            site.Post("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "admin123");
+            site.Post("/integration/user/LoginAction.aspx", "userName", name, "pwd", password);
             return site;
+        }
+
+        /// <summary>
+        /// A user the administrator creates (password "secret", plus the given form values) and a browser signed in as it.
+        /// </summary>
+        public static Site Member(string name, out string id, params string[] values)
+        {
+            id = Admin().PostText("/integration/user/NewAction.aspx", new[] { "UserName", name, "Pwd", "secret" }.Concat(values).ToArray());
+            return SignIn(name, "secret");
+        }
+
+        /// <summary>
+        /// A value no other test uses: the prefix and eight hex digits.
+        /// </summary>
+        public static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
         public HttpResponseMessage Get(string path)
@@ -85,6 +111,43 @@ namespace Tests
         public IDictionary Json(string path)
         {
             return (IDictionary)new JavaScriptSerializer().DeserializeObject(Text(path));
+        }
+
+        /// <summary>
+        /// The row a page answers under key.
+        /// </summary>
+        public IDictionary Row(string path, string key)
+        {
+            return Row(Json(path), key);
+        }
+
+        /// <summary>
+        /// The rows a page answers under key.
+        /// </summary>
+        public IDictionary[] Rows(string path, string key)
+        {
+            return Rows(Json(path)[key]);
+        }
+
+        public static IDictionary Row(IDictionary json, string key)
+        {
+            return (IDictionary)json[key];
+        }
+
+        public static IDictionary[] Rows(IDictionary json, string key)
+        {
+            return Rows(json[key]);
+        }
+
+        public static IDictionary[] Rows(object list)
+        {
+            return ((IEnumerable)list).Cast<IDictionary>().ToArray();
+        }
+
+        public static void AssertRedirect(HttpResponseMessage response, string location)
+        {
+            Assert.Equal(HttpStatusCode.Found, response.StatusCode);
+            Assert.StartsWith(location, response.Headers.Location.OriginalString);
         }
 
         /// <summary>

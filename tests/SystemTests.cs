@@ -13,86 +13,71 @@ namespace Tests
     /// </summary>
     public class SystemTests
     {
-        private static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-        }
-
-        private static IDictionary[] Rows(object list)
-        {
-            return ((object[])list).Cast<IDictionary>().ToArray();
-        }
-
         private static object Parse(string json)
         {
             return new JavaScriptSerializer().DeserializeObject(json);
-        }
-
-        private static object Scalar(string sql)
-        {
-            return Site.Db(sql);
         }
 
         [Fact]
         public void ModuleActionsAreListedEditedAndDeleted()
         {
             Site admin = Site.Admin();
-            string module = Unique("m");
+            string module = Site.Unique("m");
             string first = admin.PostText("/integration/action/NewAction.aspx", "ActionName", "List", "ActionURL", "/x/List.aspx", "ModuleID", module);
             string second = admin.PostText("/integration/action/NewAction.aspx", "ActionName", "Add", "ModuleID", module);
-            Assert.Equal(2, Rows(admin.Json("/integration/action/ManageList.aspx?ModuleID=" + module)["Admin_Actions"]).Length);
+            Assert.Equal(2, Site.Rows(admin.Json("/integration/action/ManageList.aspx?ModuleID=" + module)["Admin_Actions"]).Length);
             // the list's Get must not blank the page rows
-            Assert.Equal(2, Rows(admin.Json("/integration/action/ManageList.aspx?ModuleID=" + module + "&ID=" + first)["Admin_Actions"]).Length);
-            Assert.Contains(Rows(admin.Json("/integration/action/New.aspx")["Admin_Actions"]), r => (string)r["ID"] == first);
+            Assert.Equal(2, Site.Rows(admin.Json("/integration/action/ManageList.aspx?ModuleID=" + module + "&ID=" + first)["Admin_Actions"]).Length);
+            Assert.Contains(Site.Rows(admin.Json("/integration/action/New.aspx")["Admin_Actions"]), r => (string)r["ID"] == first);
             Assert.Equal("1", admin.PostText("/integration/action/EditAction.aspx", "ID", first, "ActionName", "Renamed"));
             Assert.Equal("Renamed", ((IDictionary)admin.Json("/integration/action/Edit.aspx?ID=" + first)["Admin_Actions"])["ActionName"]);
             Assert.Equal("2", admin.Text("/integration/action/DeleteAction.aspx?ID=" + first + "," + second));
-            Assert.Equal(0L, Scalar("select count(*) from Admin_Actions where ModuleID = '" + module + "'"));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_Actions where ModuleID = '" + module + "'"));
         }
 
         [Fact]
         public void ChooserListsActionsAndAddsThePickedOne()
         {
             Site admin = Site.Admin();
-            string module = Unique("m"), name = Unique("pick");
+            string module = Site.Unique("m"), name = Site.Unique("pick");
             string id = admin.PostText("/integration/action/ChooseShareAction.aspx?ModuleID=" + module, "ActionName", name);
             Assert.Equal(32, id.Length);
             IDictionary page = admin.Json("/integration/action/ChooseShare.aspx?q=" + name);
-            Assert.Equal(module, Rows(page["Admin_Actions"]).Single()["ModuleID"]);
+            Assert.Equal(module, Site.Rows(page["Admin_Actions"]).Single()["ModuleID"]);
             Assert.True(page.Contains("Class0"));
-            Assert.Equal(1L, Scalar("select count(*) from Admin_Events where Action = '/integration/action/ChooseShareAction.aspx?ModuleID=" + module + "'"));
+            Assert.Equal(1L, Site.Db("select count(*) from Admin_Events where Action = '/integration/action/ChooseShareAction.aspx?ModuleID=" + module + "'"));
         }
 
         [Fact]
         public void ModulesAreManagedMovedAndOfferTheirActions()
         {
             Site admin = Site.Admin();
-            string group = Unique("g"), name = Unique("mod");
+            string group = Site.Unique("g"), name = Site.Unique("mod");
             string id = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", name, "GroupID", group);
-            Assert.Equal(id, Rows(admin.Json("/integration/module/ManageList.aspx?GroupID=" + group)["Admin_Module"]).Single()["ID"]);
-            Assert.Contains(Rows(admin.Json("/integration/module/New.aspx")["Admin_Module"]), r => (string)r["ID"] == id);
+            Assert.Equal(id, Site.Rows(admin.Json("/integration/module/ManageList.aspx?GroupID=" + group)["Admin_Module"]).Single()["ID"]);
+            Assert.Contains(Site.Rows(admin.Json("/integration/module/New.aspx")["Admin_Module"]), r => (string)r["ID"] == id);
             admin.PostText("/integration/action/NewAction.aspx", "ActionName", "Act", "ModuleID", id);
-            IDictionary chosen = Rows(admin.Json("/integration/module/ChooseActions.aspx")["Modules"]).Single(r => (string)r["ID"] == id);
-            Assert.Equal("Act", Rows(chosen["Actions"]).Single()["ActionName"]);
+            IDictionary chosen = Site.Rows(admin.Json("/integration/module/ChooseActions.aspx")["Modules"]).Single(r => (string)r["ID"] == id);
+            Assert.Equal("Act", Site.Rows(chosen["Actions"]).Single()["ActionName"]);
 
             Assert.Equal("1", admin.PostText("/integration/module/EditAction.aspx", "ID", id, "ModuleName", name + "x"));
             Assert.Equal(name + "x", ((IDictionary)admin.Json("/integration/module/Edit.aspx?ID=" + id)["Admin_Module"])["ModuleName"]);
             // the cached module list of the New page follows the edit
-            Assert.Contains(Rows(admin.Json("/integration/module/New.aspx")["Admin_Module"]), r => (string)r["ModuleName"] == name + "x");
+            Assert.Contains(Site.Rows(admin.Json("/integration/module/New.aspx")["Admin_Module"]), r => (string)r["ModuleName"] == name + "x");
             Assert.Equal("1", admin.Text("/integration/module/ModuleDownAction.aspx?ID=" + id + "&Sort=7"));
             Assert.Equal("1", admin.Text("/integration/module/ModuleUpAction.aspx?ID=" + id + "&Sort=6"));
-            Assert.Equal(6, Scalar("select Sort from Admin_Module where ID = '" + id + "'"));
+            Assert.Equal(6, Site.Db("select Sort from Admin_Module where ID = '" + id + "'"));
             Assert.Equal("1", admin.Text("/integration/module/DeleteAction.aspx?ID=" + id));
-            Assert.Equal(0L, Scalar("select count(*) from Admin_Module where ID = '" + id + "'"));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_Module where ID = '" + id + "'"));
         }
 
         [Fact]
         public void RolesAreAssignedToAModule()
         {
             Site admin = Site.Admin();
-            string id = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Unique("role"));
+            string id = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Site.Unique("role"));
             Assert.Equal(1, admin.Json("/integration/module/SetRoleAction.aspx?ID=" + id + "&Roles=admin,JB_MGR")["my_state"]);
-            Assert.Equal("admin,JB_MGR", Rows(admin.Json("/integration/module/SetRole.aspx")["Admin_Module"]).Single(r => (string)r["ID"] == id)["Roles"]);
+            Assert.Equal("admin,JB_MGR", Site.Rows(admin.Json("/integration/module/SetRole.aspx")["Admin_Module"]).Single(r => (string)r["ID"] == id)["Roles"]);
         }
 
         [Fact]
@@ -100,10 +85,10 @@ namespace Tests
         {
             Site admin = Site.Admin();
             IDictionary root = admin.Json("/integration/module/Package.aspx");
-            IDictionary integration = Rows(root["dirlist"]).Single(r => (string)r["Name"] == "integration");
-            Assert.Contains(Rows(admin.Json("/integration/module/Package.aspx?path=" + integration["Path"])["dirlist"]), r => (string)r["Name"] == "Module");
+            IDictionary integration = Site.Rows(root["dirlist"]).Single(r => (string)r["Name"] == "integration");
+            Assert.Contains(Site.Rows(admin.Json("/integration/module/Package.aspx?path=" + integration["Path"])["dirlist"]), r => (string)r["Name"] == "Module");
             string outside = Uri.EscapeDataString(System.IO.Path.GetDirectoryName((string)integration["Path"]) + "Old");
-            Assert.Contains(Rows(admin.Json("/integration/module/Package.aspx?path=" + outside)["dirlist"]), r => (string)r["Name"] == "integration");
+            Assert.Contains(Site.Rows(admin.Json("/integration/module/Package.aspx?path=" + outside)["dirlist"]), r => (string)r["Name"] == "integration");
         }
 
         [Fact]
@@ -120,7 +105,7 @@ namespace Tests
         public void ModulesAreAuthorisedToPowers()
         {
             Site admin = Site.Admin();
-            string name = Unique("auth");
+            string name = Site.Unique("auth");
             string module = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", name);
             string power = admin.PostText("/integration/power/NewAction.aspx", "PowerName", name + "p1");
             string other = admin.PostText("/integration/power/NewAction.aspx", "PowerName", name + "p2");
@@ -133,11 +118,11 @@ namespace Tests
             Assert.Contains(name + "p2", detail);
             Assert.Contains("value=\"" + other + "\"", admin.Text("/integration/module/AuthEdit.aspx?ModuleID=" + module));
             Assert.Equal("1", admin.Text("/integration/module/AuthDeleteAction.aspx?ModuleID=" + module + "&AdminPowerId=" + power));
-            Assert.Equal(other, Scalar("select AdminPowerId from Admin_PowerAllot where ModuleID = '" + module + "'"));
+            Assert.Equal(other, Site.Db("select AdminPowerId from Admin_PowerAllot where ModuleID = '" + module + "'"));
             foreach (string page in new[] { "AuthExport", "AuthSelect", "AuthPrint", "AuthMinDetail" })
                 Assert.Contains(name + "p2", admin.Text("/integration/module/" + page + ".aspx?ModuleID=" + module));
             Assert.Contains("value=\"" + module + "\"", admin.Text("/integration/module/AuthNew.aspx?ModuleID=" + module));
-            Assert.Equal(1L, Scalar("select count(*) from Admin_Events where Action = '/integration/module/AuthDeleteAction.aspx?ModuleID=" + module + "&AdminPowerId=" + power + "'"));
+            Assert.Equal(1L, Site.Db("select count(*) from Admin_Events where Action = '/integration/module/AuthDeleteAction.aspx?ModuleID=" + module + "&AdminPowerId=" + power + "'"));
         }
 
         [Fact]
@@ -149,74 +134,74 @@ namespace Tests
             Assert.Equal("Content2", ((IDictionary)admin.Json("/integration/modulegroup/Edit.aspx?ID=" + id)["Admin_ModuleGroup"])["GroupName"]);
             Assert.Equal("1", admin.Text("/integration/modulegroup/ModuleGroupDownAction.aspx?ID=" + id + "&Sort=3"));
             Assert.Equal("1", admin.Text("/integration/modulegroup/ModuleGroupUpAction.aspx?ID=" + id + "&Sort=2"));
-            Assert.Equal(2, Scalar("select Sort from Admin_ModuleGroup where ID = '" + id + "'"));
+            Assert.Equal(2, Site.Db("select Sort from Admin_ModuleGroup where ID = '" + id + "'"));
             Assert.Equal("1", admin.Text("/integration/modulegroup/DeleteAction.aspx?ID=" + id));
-            Assert.Equal(0L, Scalar("select count(*) from Admin_ModuleGroup where ID = '" + id + "'"));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_ModuleGroup where ID = '" + id + "'"));
         }
 
         [Fact]
         public void PowersAreManagedWithTheModulesToChoose()
         {
             Site admin = Site.Admin();
-            string module = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Unique("pm"));
-            Assert.Contains(Rows(admin.Json("/integration/power/New.aspx")["Modules"]), r => (string)r["ID"] == module);
-            string name = Unique("power");
+            string module = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Site.Unique("pm"));
+            Assert.Contains(Site.Rows(admin.Json("/integration/power/New.aspx")["Modules"]), r => (string)r["ID"] == module);
+            string name = Site.Unique("power");
             string id = admin.PostText("/integration/power/NewAction.aspx", "PowerName", name);
-            Assert.Contains(Rows(admin.Json("/integration/power/ManageList.aspx?size=100")["Admin_Power"]), r => (string)r["ID"] == id);
+            Assert.Contains(Site.Rows(admin.Json("/integration/power/ManageList.aspx?size=100")["Admin_Power"]), r => (string)r["ID"] == id);
             IDictionary edit = admin.Json("/integration/power/Edit.aspx?ID=" + id);
             Assert.Equal(name, ((IDictionary)edit["Admin_Power"])["PowerName"]);
-            Assert.Contains(Rows(edit["Modules"]), r => (string)r["ID"] == module);
+            Assert.Contains(Site.Rows(edit["Modules"]), r => (string)r["ID"] == module);
             Assert.Equal("1", admin.PostText("/integration/power/EditAction.aspx", "ID", id, "PowerName", name + "x"));
             Assert.Equal("1", admin.Text("/integration/power/DeleteAction.aspx?ID=" + id));
-            Assert.Equal(0L, Scalar("select count(*) from Admin_Power where ID = '" + id + "'"));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_Power where ID = '" + id + "'"));
         }
 
         [Fact]
         public void PowerProfileIsSavedAndLogged()
         {
             Site admin = Site.Admin();
-            string id = admin.PostText("/integration/power/NewAction.aspx", "PowerName", Unique("profile"));
-            Assert.Contains(Rows(admin.Json("/integration/power/PowerProfile.aspx")["Admin_Power"]), r => (string)r["ID"] == id);
+            string id = admin.PostText("/integration/power/NewAction.aspx", "PowerName", Site.Unique("profile"));
+            Assert.Contains(Site.Rows(admin.Json("/integration/power/PowerProfile.aspx")["Admin_Power"]), r => (string)r["ID"] == id);
             Assert.Equal("1", admin.PostText("/integration/power/PowerProfileAction.aspx", "ID", id, "Sort", "4"));
-            Assert.Equal(4, Scalar("select Sort from Admin_Power where ID = '" + id + "'"));
-            Assert.True((long)Scalar("select count(*) from Admin_Events where Action = '/integration/power/PowerProfileAction.aspx'") > 0);
+            Assert.Equal(4, Site.Db("select Sort from Admin_Power where ID = '" + id + "'"));
+            Assert.True((long)Site.Db("select count(*) from Admin_Events where Action = '/integration/power/PowerProfileAction.aspx'") > 0);
         }
 
         [Fact]
         public void MemberPowersAreKeptApartFromAdministrationPowers()
         {
             Site admin = Site.Admin();
-            string name = Unique("vip");
+            string name = Site.Unique("vip");
             string id = admin.PostText("/integration/power/MemberPowerAction.aspx", "PowerName", name, "PowerType", "1");
             Assert.Equal(32, id.Length);
-            Assert.Contains(Rows(admin.Json("/integration/power/MemberPower.aspx")["MemberPower"]), r => (string)r["PowerName"] == name);
-            Assert.DoesNotContain(Rows(admin.Json("/integration/power/SetOrgRole.aspx")["Admin_Power"]), r => (string)r["ID"] == id);
+            Assert.Contains(Site.Rows(admin.Json("/integration/power/MemberPower.aspx")["MemberPower"]), r => (string)r["PowerName"] == name);
+            Assert.DoesNotContain(Site.Rows(admin.Json("/integration/power/SetOrgRole.aspx")["Admin_Power"]), r => (string)r["ID"] == id);
         }
 
         [Fact]
         public void OrganisationRolesAreSet()
         {
             Site admin = Site.Admin();
-            string id = admin.PostText("/integration/power/NewAction.aspx", "PowerName", Unique("org"));
-            Assert.Contains(Rows(admin.Json("/integration/power/SetOrgRole.aspx")["Admin_Power"]), r => (string)r["ID"] == id);
+            string id = admin.PostText("/integration/power/NewAction.aspx", "PowerName", Site.Unique("org"));
+            Assert.Contains(Site.Rows(admin.Json("/integration/power/SetOrgRole.aspx")["Admin_Power"]), r => (string)r["ID"] == id);
             Assert.Equal(1, admin.Json("/integration/power/SetOrgRoleAction.aspx?ID=" + id + "&OrgID=7")["my_state"]);
-            Assert.Equal(7, Scalar("select OrgID from Admin_Power where ID = '" + id + "'"));
+            Assert.Equal(7, Site.Db("select OrgID from Admin_Power where ID = '" + id + "'"));
         }
 
         [Fact]
         public void ApplicationsAreManagedAndTheSiteTreeFollows()
         {
             Site admin = Site.Admin();
-            string name = Unique("co");
+            string name = Site.Unique("co");
             string id = admin.PostText("/integration/app/NewAction.aspx", "SiteName", name, "WebName", "Company", "ParentID", "1");
             try
             {
-                Assert.Equal(name, Rows(admin.Json("/integration/app/ManageList.aspx?q=" + name)["Apps"]).Single()["SiteName"]);
-                IDictionary tree = Rows(admin.Json("/integration/app/AppProfile.aspx")["AppSites"]).Single(r => r["ID"].ToString() == "1");
-                Assert.Contains(Rows(tree["Children"]), r => r["ID"].ToString() == id);
+                Assert.Equal(name, Site.Rows(admin.Json("/integration/app/ManageList.aspx?q=" + name)["Apps"]).Single()["SiteName"]);
+                IDictionary tree = Site.Rows(admin.Json("/integration/app/AppProfile.aspx")["AppSites"]).Single(r => r["ID"].ToString() == "1");
+                Assert.Contains(Site.Rows(tree["Children"]), r => r["ID"].ToString() == id);
                 Assert.Equal("Company", ((IDictionary)admin.Json("/integration/app/Edit.aspx?ID=" + id)["App"])["WebName"]);
                 Assert.Equal("1", admin.PostText("/integration/app/EditAction.aspx", "ID", id, "WebName", "Company2"));
-                Assert.Equal("Company2", Scalar("select WebName from Admin_ApplicationSite where ID = " + id));
+                Assert.Equal("Company2", Site.Db("select WebName from Admin_ApplicationSite where ID = " + id));
             }
             finally
             {
@@ -231,12 +216,12 @@ namespace Tests
             IDictionary profile = admin.Json("/integration/app/AppProfile.aspx");
             Assert.Equal("Back end", ((IDictionary)profile["Application"])["WebName"]);
             Assert.True(profile.Contains("Fields"));
-            string id = admin.PostText("/integration/app/NewAction.aspx", "SiteName", Unique("cms"));
+            string id = admin.PostText("/integration/app/NewAction.aspx", "SiteName", Site.Unique("cms"));
             try
             {
                 Assert.Equal("1", admin.PostText("/integration/app/AppProfileAction.aspx", "ID", id, "WebName", "Profiled"));
                 Assert.Equal("1", admin.PostText("/integration/app/CMSGenerateAction.aspx", "ID", id, "SavedFileDirectory", "~/cms/"));
-                Assert.Equal("Profiled~/cms/", Scalar("select WebName || SavedFileDirectory from Admin_ApplicationSite where ID = " + id));
+                Assert.Equal("Profiled~/cms/", Site.Db("select WebName || SavedFileDirectory from Admin_ApplicationSite where ID = " + id));
             }
             finally
             {
@@ -249,7 +234,7 @@ namespace Tests
         {
             Site admin = Site.Admin();
             IDictionary page = admin.Json("/integration/app/DoSql.aspx?action=sql&sql=" + Uri.EscapeDataString("select UserName from Admin_User where UserName = 'admin'"));
-            Assert.Equal("admin", Rows(((IDictionary)page["Tables"])["Table"]).Single()["UserName"]);
+            Assert.Equal("admin", Site.Rows(((IDictionary)page["Tables"])["Table"]).Single()["UserName"]);
             Assert.Equal("ID", ((IDictionary)page["TableList"])["Admin_Module"]);
             Assert.Equal("错误的sql语句", admin.Json("/integration/app/DoSql.aspx?action=sql&sql=selec")["message"]);
         }
@@ -258,10 +243,10 @@ namespace Tests
         public void DatabaseIsBackedUpIntoTheApplicationsBackupFolder()
         {
             Site admin = Site.Admin();
-            int before = Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).Length;
+            int before = Site.Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).Length;
             admin.PostText("/integration/app/DatabaseOptionsAction.aspx");
-            IDictionary backup = Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).OrderBy(r => (string)r["Name"]).Last();
-            Assert.Equal(before + 1, Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).Length);
+            IDictionary backup = Site.Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).OrderBy(r => (string)r["Name"]).Last();
+            Assert.Equal(before + 1, Site.Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).Length);
             Assert.EndsWith(".bak", (string)backup["Name"]);
             byte[] head = new byte[15];
             using (System.IO.FileStream file = System.IO.File.OpenRead((string)backup["Path"]))
@@ -280,28 +265,28 @@ namespace Tests
         public void ActionRemindersAreConfiguredListedEditedAndDeleted()
         {
             Site admin = Site.Admin();
-            string trigger = "~/integration/news/" + Unique("n") + ".aspx";
+            string trigger = "~/integration/news/" + Site.Unique("n") + ".aspx";
             object[] all = (object[])Parse(admin.PostText("/integration/app/ActionRemindAction.aspx", "TriggerAction", trigger, "TemplatePath", "New $!Title", "AdminId", "a1"));
-            IDictionary added = Rows(all).Single(r => (string)r["TriggerAction"] == trigger);
+            IDictionary added = Site.Rows(all).Single(r => (string)r["TriggerAction"] == trigger);
             string id = added["ID"].ToString();
-            Assert.Equal("New $!Title", Rows(Parse(admin.Text("/integration/app/GetRemindAction.aspx?TriggerAction=" + Uri.EscapeDataString(trigger)))).Single()["TemplatePath"]);
-            Assert.Contains(Rows(admin.Json("/integration/app/RemindManage.aspx")["RemindModules"]), r => r["ID"].ToString() == id);
+            Assert.Equal("New $!Title", Site.Rows(Parse(admin.Text("/integration/app/GetRemindAction.aspx?TriggerAction=" + Uri.EscapeDataString(trigger)))).Single()["TemplatePath"]);
+            Assert.Contains(Site.Rows(admin.Json("/integration/app/RemindManage.aspx")["RemindModules"]), r => r["ID"].ToString() == id);
             Assert.Equal(1, ((IDictionary)Parse(admin.PostText("/integration/app/RemindEditAction.aspx", "ID", id, "AdminId", "a2")))["my_state"]);
             Assert.Equal("a2", ((IDictionary)admin.Json("/integration/app/RemindEdit.aspx?ID=" + id)["RemindModules"])["AdminId"]);
-            long sites = (long)Scalar("select count(*) from Admin_ApplicationSite");
+            long sites = (long)Site.Db("select count(*) from Admin_ApplicationSite");
             Assert.Equal(1, admin.Json("/integration/app/RemindDeleteAction.aspx?ID=" + id)["my_state"]);
-            Assert.Equal(sites, Scalar("select count(*) from Admin_ApplicationSite"));
-            Assert.Equal(0L, Scalar("select count(*) from Admin_RemindModules where ID = " + id));
+            Assert.Equal(sites, Site.Db("select count(*) from Admin_ApplicationSite"));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_RemindModules where ID = " + id));
         }
 
         [Fact]
         public void JsonApiAnswersMapStatementsApplicationSettingsAndContextObjects()
         {
             Site admin = Site.Admin();
-            string name = Unique("json");
+            string name = Site.Unique("json");
             string id = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", name);
             Assert.Equal(name, ((IDictionary)Parse(admin.Text("/Action/GetJson.aspx?key=Jobmate.Admin_Module.Admin_Module&method=get&ID=" + id)))["ModuleName"]);
-            Assert.Contains(Rows(Parse(admin.Text("/Action/GetJson.aspx?key=Jobmate.Admin_Module.Modules"))), r => (string)r["ID"] == id);
+            Assert.Contains(Site.Rows(Parse(admin.Text("/Action/GetJson.aspx?key=Jobmate.Admin_Module.Modules"))), r => (string)r["ID"] == id);
             Assert.Equal("\"Back end\"", admin.Text("/Action/GetJson.aspx?appkey=WebName"));
             Assert.Equal("admin", ((IDictionary)Parse(admin.Text("/Action/GetJson.aspx?obj=User&result=1")))["UserName"]);
             Assert.Equal(HttpStatusCode.Found, new Site().Get("/Action/GetJson.aspx?appkey=WebName").StatusCode);
@@ -311,12 +296,12 @@ namespace Tests
         public void DeveloperToolsBrowseFoldersListTablesAndExportAModule()
         {
             Site admin = Site.Admin();
-            string folder = (string)Rows(admin.Json("/Action/GetSystemDirectory.aspx")["dirlist"]).Single(r => (string)r["Name"] == "integration")["ID"];
-            Assert.Contains(Rows(admin.Json("/Action/GetSystemDirectory.aspx?id=" + folder)["dirlist"]), r => (string)r["Name"] == "Module");
-            Assert.Contains(Rows(admin.Json("/Action/GetSystemDirectory.aspx?t=dal")["dirlist"]), r => (string)r["Name"] == "Zenrilia");
+            string folder = (string)Site.Rows(admin.Json("/Action/GetSystemDirectory.aspx")["dirlist"]).Single(r => (string)r["Name"] == "integration")["ID"];
+            Assert.Contains(Site.Rows(admin.Json("/Action/GetSystemDirectory.aspx?id=" + folder)["dirlist"]), r => (string)r["Name"] == "Module");
+            Assert.Contains(Site.Rows(admin.Json("/Action/GetSystemDirectory.aspx?t=dal")["dirlist"]), r => (string)r["Name"] == "Zenrilia");
             Assert.Contains("Admin_PowerAllot", admin.Text("/Action/GetSystemTables.aspx"));
 
-            string module = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Unique("export"));
+            string module = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Site.Unique("export"));
             admin.PostText("/integration/action/NewAction.aspx", "ActionName", "Exported", "ModuleID", module);
             string sql = admin.Text("/Action/GetSystemModules.aspx?ID=" + module);
             Assert.Contains("insert into Admin_Module(", sql);

@@ -15,13 +15,6 @@ namespace Tests
             return admin.PostText("/integration/user/NewAction.aspx", "UserName", name, "Pwd", "secret", "RealName", name + " real");
         }
 
-        private static Site SignIn(string name, string password)
-        {
-            Site site = new Site();
-            site.Post("/integration/user/LoginAction.aspx", "userName", name, "pwd", password);
-            return site;
-        }
-
         [Fact]
         public void HomeAndDashboardsShowTheSignedInUser()
         {
@@ -37,20 +30,14 @@ namespace Tests
         {
             Site site = new Site();
             Assert.Equal("{\"s\":0,\"r\":\"\"}", site.PostText("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "wrong"));
-            AssertRedirect(site.Post("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "admin123"), "/integration/user/My.aspx");
+            Site.AssertRedirect(site.Post("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "admin123"), "/integration/user/My.aspx");
             Assert.Equal("1", site.Json("/integration/user/My.aspx?OrgID=1")["AppID"]);
             Assert.Equal("", site.PostText("/integration/user/GetSessionKey.aspx"));
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", site.Text("/integration/user/MD5.aspx?Pwd=abc"));
-            AssertRedirect(site.Get("/integration/user/SignOut.aspx"), "/integration/user/Login.aspx");
-            AssertRedirect(site.Get("/integration/flow/UserIndex.aspx"), "/integration/user/Login.aspx?ReturnURL=");
+            Site.AssertRedirect(site.Get("/integration/user/SignOut.aspx"), "/integration/user/Login.aspx");
+            Site.AssertRedirect(site.Get("/integration/flow/UserIndex.aspx"), "/integration/user/Login.aspx?ReturnURL=");
 
-            AssertRedirect(site.Post("/integration/user/TopLoginAction.aspx?ReturnURL=/Default/Index.aspx", "userName", "admin", "pwd", "admin123"), "/Default/Index.aspx");
-        }
-
-        private static void AssertRedirect(System.Net.Http.HttpResponseMessage response, string location)
-        {
-            Assert.Equal(HttpStatusCode.Found, response.StatusCode);
-            Assert.StartsWith(location, response.Headers.Location.OriginalString);
+            Site.AssertRedirect(site.Post("/integration/user/TopLoginAction.aspx?ReturnURL=/Default/Index.aspx", "userName", "admin", "pwd", "admin123"), "/Default/Index.aspx");
         }
 
         [Fact]
@@ -69,7 +56,7 @@ namespace Tests
         {
             Site admin = Site.Admin();
             string id = NewUser(admin, "manage1");
-            Assert.Equal(HttpStatusCode.OK, SignIn("manage1", "secret").Get("/integration/flow/UserIndex.aspx").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Site.SignIn("manage1", "secret").Get("/integration/flow/UserIndex.aspx").StatusCode);
             Assert.Equal("manage1 real", ((IDictionary)admin.Json("/integration/user/Edit.aspx?ID=" + id)["Admin_User"])["RealName"]);
             Assert.Equal("1", admin.PostText("/integration/user/EditAction.aspx", "ID", id, "RealName", "renamed"));
             IDictionary list = admin.Json("/integration/user/ManageList.aspx?UserName=manage1");
@@ -77,9 +64,9 @@ namespace Tests
 
             string password = admin.PostText("/integration/user/InitPasswordAction.aspx", "ID", id);
             Assert.Equal(12, password.Length);
-            Assert.Equal(HttpStatusCode.OK, SignIn("manage1", password).Get("/integration/flow/UserIndex.aspx").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Site.SignIn("manage1", password).Get("/integration/flow/UserIndex.aspx").StatusCode);
             Assert.Equal("1", admin.Text("/integration/user/ActiveUserAction.aspx?ID=" + id + "&IsActive=0"));
-            Assert.Equal(HttpStatusCode.Found, SignIn("manage1", password).Get("/integration/flow/UserIndex.aspx").StatusCode);
+            Assert.Equal(HttpStatusCode.Found, Site.SignIn("manage1", password).Get("/integration/flow/UserIndex.aspx").StatusCode);
             Assert.Equal("1", admin.Text("/integration/user/DeleteAction.aspx?ID=" + id));
             Assert.Equal(0L, Site.Db("select count(*) from Admin_User where ID = '" + id + "'"));
         }
@@ -111,7 +98,7 @@ namespace Tests
         {
             Site admin = Site.Admin();
             NewUser(admin, "norole");
-            Site user = SignIn("norole", "secret");
+            Site user = Site.SignIn("norole", "secret");
             Assert.Equal("norole", ((IDictionary)user.Json("/integration/flow/UserIndex.aspx")["User"])["UserName"]);
             Assert.Equal("admin", ((IDictionary)admin.Json("/integration/flow/UserIndex.aspx")["User"])["UserName"]);
             Assert.Equal(HttpStatusCode.Forbidden, user.Get("/Action/GetSystemTables.aspx").StatusCode);
