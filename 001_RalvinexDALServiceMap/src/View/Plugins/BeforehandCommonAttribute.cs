@@ -36,7 +36,7 @@ namespace Ralvinex.View.Plugins
         /// <summary>
         /// 拒绝请求：写出状态码与信息并结束请求
         /// </summary>
-        protected static void Refuse(int statusCode, string message)
+        protected internal static void Refuse(int statusCode, string message)
         {
             System.Web.HttpResponse response = System.Web.HttpContext.Current.Response;
             response.StatusCode = statusCode;

@@ -23,6 +23,14 @@ namespace Ralvinex.View.Plugins
 
         public override void Proceed(IDictionary myContext)
         {
+            myContext[BeforehandCommonAttribute.GetStatementID(CacheKey, AppKey)] = Load(myContext);
+        }
+
+        /// <summary>
+        /// 缓存中的结果，不在缓存中时读出并缓存
+        /// </summary>
+        internal object Load(IDictionary myContext)
+        {
             string statementID = BeforehandCommonAttribute.GetStatementID(CacheKey, AppKey);
             string key = ScopeKey(myContext) + CacheKey + "|" + statementID + "|" + (AdditionalKey == null ? null : myContext[AdditionalKey]);
             object value = ViewUtility.GetCache(key);
@@ -33,7 +41,7 @@ namespace Ralvinex.View.Plugins
                 if (value != null)
                     ViewUtility.SaveCache(key, value);
             }
-            myContext[statementID] = value;
+            return value;
         }
 
         /// <summary>

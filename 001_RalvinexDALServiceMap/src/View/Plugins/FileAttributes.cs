@@ -212,10 +212,10 @@ namespace Ralvinex.View.Plugins
         {
             HttpPostedFile file = Posted();
             if (file == null)
-                Refuse(400, "没有上传文件");
+                BeforehandCommonAttribute.Refuse(400, "没有上传文件");
             string extension = Path.GetExtension(file.FileName).ToLowerInvariant();
             if (Array.IndexOf(allowed, extension) < 0)
-                Refuse(415, "不允许上传的文件类型：" + extension);
+                BeforehandCommonAttribute.Refuse(415, "不允许上传的文件类型：" + extension);
             string url = NewFile(myContext, "users/" + myContext["userid"], extension);
             using (Stream input = file.InputStream)
                 Write(input, HttpContext.Current.Server.MapPath(url), width);
@@ -306,15 +306,6 @@ namespace Ralvinex.View.Plugins
             }
             using (FileStream output = File.Create(path))
                 input.CopyTo(output);
-        }
-
-        private static void Refuse(int statusCode, string message)
-        {
-            HttpResponse response = HttpContext.Current.Response;
-            response.StatusCode = statusCode;
-            response.ContentType = "text/plain";
-            response.Write(message);
-            response.End();
         }
     }
 }

@@ -56,13 +56,8 @@ namespace Ralvinex.View.Plugins
                 if (!string.IsNullOrEmpty(request["ReturnURL"]))
                     myContext[RedirectKey] = request["ReturnURL"];
             }
-            string userId = HttpContext.Current.User == null ? null : HttpContext.Current.User.Identity.Name;
-            if (string.IsNullOrEmpty(userId))
-            {
-                RedirectHandle.RedirectUrl(LoginUrl + "?ReturnURL=" + HttpUtility.UrlEncode(request.RawUrl));
+            if (!SignedIn(myContext, LoginUrl))
                 return;
-            }
-            myContext["userid"] = userId;
             myContext[GetKey] = CurrentUser(myContext, MapKey, GetKey);
         }
 
@@ -118,15 +113,23 @@ namespace Ralvinex.View.Plugins
         /// </summary>
         internal static IDictionary CurrentUser(IDictionary myContext, string mapKey, string getKey)
         {
-            string cacheKey = UserCachePlugin.Scope(myContext["userid"] + string.Empty) + mapKey + "|" + getKey;
-            IDictionary user = ViewUtility.GetCache(cacheKey) as IDictionary;
-            if (user == null)
+            return (IDictionary)new UserCachePlugin { CacheKey = mapKey, AppKey = getKey, IsGet = true }.Load(myContext);
+        }
+
+        /// <summary>
+        /// 已登录时用户ID放入context["userid"]；未登录时转向loginUrl
+        /// </summary>
+        internal static bool SignedIn(IDictionary myContext, string loginUrl)
+        {
+            HttpContext http = HttpContext.Current;
+            string userId = http.User == null ? null : http.User.Identity.Name;
+            if (string.IsNullOrEmpty(userId))
             {
-                user = GetMap(mapKey).Get(getKey, myContext);
-                if (user != null)
-                    ViewUtility.SaveCache(cacheKey, user);
+                RedirectHandle.RedirectUrl(loginUrl + "?ReturnURL=" + HttpUtility.UrlEncode(http.Request.RawUrl));
+                return false;
             }
-            return user;
+            myContext["userid"] = userId;
+            return true;
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Web;
 using System.Web.Security;
 
 namespace Ralvinex.View.Plugins
@@ -34,14 +33,8 @@ namespace Ralvinex.View.Plugins
 
         public override void Beforehand(IDictionary myContext)
         {
-            HttpContext http = HttpContext.Current;
-            string userId = http.User == null ? null : http.User.Identity.Name;
-            if (string.IsNullOrEmpty(userId))
-            {
-                RedirectHandle.RedirectUrl(FormsAuthentication.LoginUrl + "?ReturnURL=" + HttpUtility.UrlEncode(http.Request.RawUrl));
+            if (!LoginAttribute.SignedIn(myContext, FormsAuthentication.LoginUrl))
                 return;
-            }
-            myContext["userid"] = userId;
             List<string> required = roles(Role, Roles, role, RequiredRole, CanViewRoles);
             if (!IsDefaultChecked || required.Count == 0)
                 return;
