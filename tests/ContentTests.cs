@@ -17,11 +17,11 @@ namespace Tests
         {
             Site admin = Site.Admin();
             string block = Site.Unique("b");
-            string id = admin.PostText("/integration/ad/NewAction.aspx", "ADName", "ad", "ADBlockID", block, "LinkURL", "http://example.com/");
-            Assert.Equal("ad", admin.Row("/integration/ad/Edit.aspx?ID=" + id, "AD")["ADName"]);
+            string id = admin.PostText("/integration/ad/NewAction.aspx", "ADName", "O'Brien ad", "ADBlockID", block, "LinkURL", "http://example.com/");
+            Assert.Equal("O'Brien ad", admin.Rows("/integration/ad/ManageList.aspx?ADBlockID=" + block, "AD").Single()["ADName"]);
             Assert.Null(admin.Row("/integration/ad/New.aspx", "AD"));
-            Assert.Equal("1", admin.PostText("/integration/ad/EditAction.aspx", "ID", id, "ADName", "renamed"));
-            Assert.Equal("renamed", admin.Rows("/integration/ad/ManageList.aspx?ADBlockID=" + block, "AD").Single()["ADName"]);
+            Assert.Equal("1", admin.PostText("/integration/ad/EditAction.aspx", "ID", id, "ADName", "Bob's ad"));
+            Assert.Equal("Bob's ad", admin.Row("/integration/ad/Edit.aspx?ID=" + id, "AD")["ADName"]);
             Assert.Equal("AD", admin.Json("/integration/ad/GetJs.aspx?form=AD")["form"]);
             Site.AssertRedirect(new Site().Get("/integration/ad/GetJs.aspx"), "/integration/user/Login.aspx");
             Assert.Equal("1", admin.Text("/integration/ad/DeleteAction.aspx?ID=" + id));

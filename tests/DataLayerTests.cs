@@ -48,9 +48,10 @@ namespace Tests
             Assert.Equal("pen", row["Name"]);
             Assert.Equal(3L, Convert.ToInt64(row["Price"]));
 
-            Assert.Equal(1, map.Update("Item", Values("ID", id, "Name", "ink", "Price", "")));
+            Assert.Equal(1, map.Update("Item", Values("ID", id, "Name", "Bob's ink", "Price", "")));
             row = map.Get("Item", Values("ID", id));
-            Assert.Equal("ink", row["Name"]);
+            Assert.Equal("Bob's ink", row["Name"]);
+            Assert.Null(map.Get("Item", Values("ID", "0' or ID = '" + id)));
             Assert.Null(row["Price"]);
 
             Assert.Equal(1, map.Delete("Item", Values("ID", id)));
@@ -114,7 +115,7 @@ namespace Tests
             Assert.Throws<DALException>(() => Map.GetMap("Test.NoSuchFile"));
             Assert.Throws<DALException>(() => Map.GetMap("Test.Missing"));
             Assert.Throws<DALException>(() => Map.GetMap("Test.NoKey").GetPage("Item", new QueryPage { Form = Values() }));
-            Assert.Throws<DALException>(() => Map.GetMap("Test.Item").Get("Item", Values("ID", "1' or")));
+            Assert.Throws<DALException>(() => Map.GetMap("Test.Item").GetPage("Item", new QueryPage { Form = Values(), Order = "NoSuchColumn" }));
         }
     }
 }

@@ -1185,7 +1185,11 @@ namespace Ralvinex.DALService.Map
 			if (context == null)
 				return template;
 			INVelocityEngine velocityEngine = NVelocityEngineFactory.CreateNVelocityMemoryEngine(true);
-			return velocityEngine.Process(context, template);
+			//值中的单引号在SQL字符串中双写
+			IDictionary values = new Hashtable();
+			foreach (DictionaryEntry entry in context)
+				values[entry.Key] = entry.Value is string ? ((string)entry.Value).Replace("'", "''") : entry.Value;
+			return velocityEngine.Process(values, template);
 		}
 		#endregion
 
