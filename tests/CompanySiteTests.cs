@@ -133,7 +133,10 @@ namespace Tests
         {
             Site admin = Site.Admin();
             Assert.StartsWith("/integration/user/Login.aspx", new Site().Get("/integration/company/Index.aspx?username=admin").Headers.Location.OriginalString.Replace(Site.Url, ""));
-            Assert.Equal(HttpStatusCode.Found, admin.Get("/integration/company/Index.aspx?username=" + Site.Unique("none")).StatusCode);
+            // an unknown company leads to the application's home page
+            string home = admin.Get("/integration/company/Index.aspx?username=" + Site.Unique("none")).Headers.Location.OriginalString.Replace(Site.Url, "");
+            Assert.Equal("/", home);
+            Assert.Equal(HttpStatusCode.OK, admin.Get(admin.Get(home).Headers.Location.OriginalString.Replace(Site.Url, "")).StatusCode);
             // a company name longer than the host name is looked up like any other
             Assert.Equal(HttpStatusCode.Found, admin.Get("/integration/company/Contact.aspx?username=" + Site.Unique("averyveryverylongcompany")).StatusCode);
         }

@@ -36,7 +36,7 @@ start() {
     sed -e "s#@WEB@#$web#g" -e "s#@RUN@#$run#g" -e "s#@PORT@#$port#g" -e "s#@FASTCGI@#$fastcgi#g" "$web/nginx.conf" > "$run/nginx.conf"
     nginx -e "$run/nginx-error.log" -c "$run/nginx.conf" -p "$run"
     for i in $(seq 1 60); do
-        code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$port/" || true)
+        code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$port/Default/Index.aspx" || true)
         if [ "$code" != "502" ] && [ "$code" != "000" ]; then break; fi
         sleep 1
     done

@@ -51,6 +51,7 @@ namespace Ralvinex.View
             http.Items[FolderItem] = type.FullName.Substring(Const.ControllerAssemblyName.Length + 1).Replace('.', '/');
             http.Items[ActionItem] = method.Name;
             IDictionary context = new Hashtable(StringComparer.OrdinalIgnoreCase);
+            context["applicationPath"] = ViewUtility.ApplicationUrl;
             List<Attribute> attributes = collect(type, method);
             List<Attribute> plugins = prepare(attributes, controller, method.Name);
 

@@ -42,7 +42,7 @@ namespace Selberix.Controllers.Plugins
             if (template == null)
             {
 
-                RedirectHandle.RedirectUrl(context["applicationPath"] + "");
+                RedirectHandle.RedirectUrl(context["applicationPath"] + "/");
 
             }
             context["Template"] = template;
