@@ -30,6 +30,7 @@ namespace Tests
         {
             Site site = new Site();
             Assert.Equal("{\"s\":0,\"r\":\"\"}", site.PostText("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "wrong"));
+            Assert.Equal("{\"s\":1,\"r\":\"\"}", new Site().PostText("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "admin123", "from", "1"));
             Site.AssertRedirect(site.Post("/integration/user/LoginAction.aspx", "userName", "admin", "pwd", "admin123"), "/integration/user/My.aspx");
             Assert.Equal("1", site.Json("/integration/user/My.aspx?OrgID=1")["AppID"]);
             Assert.Equal("", site.PostText("/integration/user/GetSessionKey.aspx"));
@@ -37,7 +38,34 @@ namespace Tests
             Site.AssertRedirect(site.Get("/integration/user/SignOut.aspx"), "/integration/user/Login.aspx");
             Site.AssertRedirect(site.Get("/integration/flow/UserIndex.aspx"), "/integration/user/Login.aspx?ReturnURL=");
 
-            Site.AssertRedirect(site.Post("/integration/user/TopLoginAction.aspx?ReturnURL=/Default/Index.aspx", "userName", "admin", "pwd", "admin123"), "/Default/Index.aspx");
+            Assert.Equal("/Default/Index.aspx", site.Post("/integration/user/TopLoginAction.aspx?ReturnURL=/Default/Index.aspx", "userName", "admin", "pwd", "admin123").Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public void TheVerificationPictureShowsTheCodeThatPostsMustCarry()
+        {
+            Site admin = Site.Admin();
+            byte[] picture = admin.Bytes("/ValidateImage.axd");
+            int key = int.Parse(admin.PostText("/integration/user/GetSessionKey.aspx"));
+            // GetSessionKey answers the sum of the code's characters; the picture is read by drawing the four-digit codes of that sum.
+            string code = Enumerable.Range(0, 10000).Select(n => n.ToString("0000"))
+                .First(c => c.Sum(ch => ch) == key && Ralvinex.View.ValidateImage.Draw(c).SequenceEqual(picture));
+            string post = "/integration/friendlink/CommonNewAction.aspx";
+            Assert.Equal("-404", admin.PostText(post, "LinkName", "coded", "code", "x"));
+            Assert.Matches("^[0-9a-f-]{36}$", admin.PostText(post, "LinkName", "coded", "code", code));
+        }
+
+        [Fact]
+        public void AKickedMemberMustSignInAgain()
+        {
+            string name = Site.Unique("kick");
+            Site member = Site.Member(name, out string id), admin = Site.Admin();
+            Assert.Contains(name, admin.Text("/integration/user/Onlines.aspx"));
+            Assert.Equal("true", admin.Text("/integration/user/KickUserAction.aspx?ID=" + id));
+            Site.AssertRedirect(member.Get("/integration/flow/UserIndex.aspx"), "/integration/user/Login.aspx?ReturnURL=");
+            Assert.DoesNotContain(name, admin.Text("/integration/user/Onlines.aspx"));
+            member.Post("/integration/user/LoginAction.aspx", "userName", name, "pwd", "secret");
+            Assert.Equal(HttpStatusCode.OK, member.Get("/integration/flow/UserIndex.aspx").StatusCode);
         }
 
         [Fact]

@@ -74,10 +74,12 @@ namespace Selberix.Controllers.integration
 		/// </summary>
 		/// <param name="context">当前请求传递对象</param>
 		/// <returns></returns>
+		[QueryData, Update ( StatementID = "Kick" )]
 		public object KickUserAction ( System.Collections.IDictionary context )
 		{
 			#region item
-
+			// The Kick update cleared the user's LoginTime; the sign-in check sends such a user to the login page.
+			new MyLoginAttribute ().ClearMemberCache ( context["ID"] + string.Empty );
 			#endregion
 
 			return true;

@@ -40,6 +40,7 @@ namespace Selberix.Controllers.integration
         /// <param name="context"></param>
         /// <returns></returns>
         [HasSession()]
+        [FormData]
         [Plugins.SignIn]
         public virtual object LoginAction(IDictionary context)
         {

@@ -53,8 +53,6 @@ namespace Ralvinex.View.Plugins
                     return;
                 }
                 myContext[LoginState] = 1;
-                if (!string.IsNullOrEmpty(request["ReturnURL"]))
-                    myContext[RedirectKey] = request["ReturnURL"];
             }
             if (!SignedIn(myContext, LoginUrl))
                 return;
@@ -83,6 +81,8 @@ namespace Ralvinex.View.Plugins
         public void SetSession(object userId)
         {
             setSession(userId, false);
+            // 与密码登录一样记下登录时间
+            GetMap(MapKey).Update("LoginTime", new Hashtable { { "userid", userId } });
         }
 
         private static void setSession(object userId, bool remember)
@@ -90,6 +90,8 @@ namespace Ralvinex.View.Plugins
             string id = userId + string.Empty;
             FormsAuthentication.SetAuthCookie(id, remember);
             HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(id), new string[0]);
+            // 登录后重新读取用户信息（含登录时间）
+            ViewUtility.ClearCacheByPrefix(UserCachePlugin.Scope(id));
         }
 
         /// <summary>
@@ -117,18 +119,19 @@ namespace Ralvinex.View.Plugins
         }
 
         /// <summary>
-        /// 已登录时用户ID放入context["userid"]；未登录时转向loginUrl
+        /// 已登录时用户ID放入context["userid"]；未登录或已被踢出（用户信息中没有登录时间）时转向loginUrl
         /// </summary>
         internal static bool SignedIn(IDictionary myContext, string loginUrl)
         {
             HttpContext http = HttpContext.Current;
             string userId = http.User == null ? null : http.User.Identity.Name;
-            if (string.IsNullOrEmpty(userId))
+            myContext["userid"] = userId;
+            IDictionary user = string.IsNullOrEmpty(userId) ? null : CurrentUser(myContext, "Jobmate.Admin_User", "User");
+            if (string.IsNullOrEmpty(userId) || (user != null && user["LoginTime"] == null))
             {
                 RedirectHandle.RedirectUrl(loginUrl + "?ReturnURL=" + HttpUtility.UrlEncode(http.Request.RawUrl));
                 return false;
             }
-            myContext["userid"] = userId;
             return true;
         }
     }
