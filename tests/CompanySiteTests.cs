@@ -50,6 +50,9 @@ namespace Tests
             Assert.Equal(Site.Db("select FormatName from Admin_T_Format where ID = '" + id + "'"), Site.Row(member.Json("/integration/template/SelectTemplate.aspx"), "Template")["FormatName"]);
             admin.PostText("/integration/format/SelectTemplateAction.aspx", "ID", PlainFormat, "IsDefault", "1");
             Assert.Equal(false, Site.Db("select IsDefault from Admin_T_Format where ID = '" + id + "'"));
+            // an ID that names no format changes nothing
+            Assert.Equal("0", admin.PostText("/integration/format/SelectTemplateAction.aspx", "ID", Site.Unique("none"), "IsDefault", "1"));
+            Assert.Equal(PlainFormat, Site.Db("select group_concat(ID) from Admin_T_Format where IsDefault = 1"));
         }
 
         [Fact]
@@ -100,6 +103,15 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEmptyTemplateIsRefusedAndNotSaved()
+        {
+            string me;
+            Site member = Site.Member(Site.Unique("et"), out me);
+            Assert.Equal(HttpStatusCode.BadRequest, member.Post("/integration/template/SelectTemplateAction.aspx", "TemplateID", "").StatusCode);
+            Assert.Equal(System.DBNull.Value, Site.Db("select TemplateID from Admin_User where ID = '" + me + "'"));
+        }
+
+        [Fact]
         public void CompanySitesShowTheirModulesAndPagesInTheirTemplate()
         {
             Site admin = Site.Admin();
@@ -126,6 +138,15 @@ namespace Tests
             Assert.Contains("<p>9</p>", admin.Text(c + "DemandDetail.aspx?username=" + company + "&ID=" + demand));
             foreach (string other in new[] { "About", "NewsList", "NewsDetail", "Topics", "Topic", "QualificationList", "Credit", "GuestBook", "Contact" })
                 Assert.Contains(company + " Ltd", admin.Text(c + other + ".aspx?username=" + company));
+        }
+
+        [Fact]
+        public void EachVisitToACompanysPagesCountsForThatCompany()
+        {
+            string company = Site.Unique("cv"), me;
+            Site member = Site.Member(company, out me);
+            member.Text("/integration/company/Index.aspx?username=" + company);
+            Assert.Contains("<p>1</p>", member.Text("/integration/company/Credit.aspx?username=" + company));
         }
 
         [Fact]

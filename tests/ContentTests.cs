@@ -100,15 +100,15 @@ namespace Tests
         }
 
         [Fact]
-        public void ActivityCreateNeedsASignInAndEditANumericID()
+        public void ActivityCreateNeedsASignInAndEditAnID()
         {
             Site admin = Site.Admin();
             Site.AssertRedirect(new Site().Post("/integration/active/NewAction.aspx", "ActiveName", "x"), "/integration/user/Login.aspx");
             string guid = admin.PostText("/integration/active/NewAction.aspx", "ActiveName", "guid");
             Assert.Equal("guid", Site.Db("select ActiveName from Actives where ID = '" + guid + "'"));
-            Assert.Equal("식별자가 전송되지 않았습니다.", admin.PostText("/integration/active/EditAction.aspx", "ID", guid, "ActiveName", "no"));
+            Assert.Equal("1", admin.PostText("/integration/active/EditAction.aspx", "ID", guid, "ActiveName", "edited"));
             Assert.Equal("식별자가 전송되지 않았습니다.", admin.PostText("/integration/active/EditAction.aspx", "ActiveName", "no"));
-            Assert.Equal("guid", Site.Db("select ActiveName from Actives where ID = '" + guid + "'"));
+            Assert.Equal("edited", Site.Db("select ActiveName from Actives where ID = '" + guid + "'"));
         }
 
         [Fact]
@@ -215,7 +215,8 @@ namespace Tests
             Assert.NotNull(member.Json("/integration/news/CommonNew.aspx")["ClassTree"]);
             Assert.Equal("mine", member.Row("/integration/news/CommonEdit.aspx?ID=" + id, "Common")["Title"]);
             Assert.Null(admin.Row("/integration/news/CommonEdit.aspx?ID=" + id, "Common"));
-            Assert.Equal("0", admin.PostText("/integration/news/CommonEditAction.aspx", "ID", id, "Title", "taken"));
+            Assert.Equal("0", admin.PostText("/integration/news/CommonEditAction.aspx", "ID", id, "Title", "taken", "Tags", "x"));
+            Assert.Equal("t", Site.Db("select group_concat(TagName) from Tags where TargetID = '" + id + "'"));
             Assert.Equal("1", member.PostText("/integration/news/CommonEditAction.aspx", "ID", id, "Title", "changed"));
             Assert.Equal("changed", Site.Db("select Title from News where ID = '" + id + "'"));
             Assert.Equal("0", admin.Text("/integration/news/CommonDeleteAction.aspx?ID=" + longId));

@@ -229,14 +229,24 @@ namespace Tests
             Assert.Equal(0L, Site.Db("select count(*) from Attachments where ID = '" + id + "'"));
             Assert.Equal("0", admin.Text("/integration/attachment/CommonDeleteAction1.aspx?ID=" + id));
 
-            // CommonDeleteAction: the inherited [Delete] removes the row first; the file named by the request goes.
+            // CommonDeleteAction: the inherited [Delete] removes the row first; the row's own file goes, not the one the request names.
             string second = Upload(admin, "/integration/attachment/UploadAttachment.aspx", "b.zip", Doc("b"));
+            string other = Upload(admin, "/integration/attachment/UploadAttachment.aspx", "c.zip", Doc("c"));
             string secondID = admin.PostText("/integration/attachment/CommonNewAction.aspx", "AttachmentName", "B", "OverseasPreviewFile", second);
-            Assert.Equal("1", admin.Text("/integration/attachment/CommonDeleteAction.aspx?ID=" + secondID + "&OverseasPreviewFile=" + second));
+            Assert.Equal("1", admin.Text("/integration/attachment/CommonDeleteAction.aspx?ID=" + secondID + "&OverseasPreviewFile=" + other));
             Assert.False(File.Exists(OnDisk(second)));
-            string third = admin.PostText("/integration/attachment/CommonNewAction.aspx", "AttachmentName", "C", "OverseasPreviewFile", second);
-            Assert.Equal("1", admin.Text("/integration/attachment/CommonDeleteAction.aspx?ID=" + third + "&OverseasPreviewFile=~/Web.config"));
-            Assert.True(File.Exists(Path.Combine(web, "Web.config")));
+            Assert.True(File.Exists(OnDisk(other)));
+        }
+
+        [Fact]
+        public void ProductAndDemandImagesNeedASignInAndLandInTheUsersFolder()
+        {
+            Site admin = Site.Admin();
+            foreach (string action in new[] { "demand/UploadProductBigImageAction", "demand/UploadProductSmallImageAction", "product/UploadProductBigImageAction", "product/UploadProductSmallImageAction" })
+            {
+                Site.AssertRedirect(new Site().PostFile("/integration/" + action + ".aspx", "upfile", "a.png", Png(5, 5)), "/integration/user/Login.aspx");
+                Assert.StartsWith("/upload/users/" + AdminID + "/", Upload(admin, "/integration/" + action + ".aspx", "a.png", Png(5, 5)));
+            }
         }
     }
 }

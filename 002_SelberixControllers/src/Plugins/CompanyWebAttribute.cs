@@ -54,7 +54,7 @@ namespace Selberix.Controllers.Plugins
             setModuleList("right", template);
             IDictionary companyDatas = map.Get("CompanyDatas", keylist);
             context["CompanyDatas"] = companyDatas;
-            new IPHitAttribute().Beforehand(context);
+            new IPHitAttribute { ID = template["ID"] + "" }.Beforehand(context);
             if (context.Contains("IPHitKey"))
             {
                 map = Map.GetMap("Jobmate.Viewers");
@@ -62,7 +62,7 @@ namespace Selberix.Controllers.Plugins
                 context["TableKey"] = "Admin_User";
                 context["IDKey"] = "ID";
                 context["HitKey"] = "ViewHits";
-                map.Insert("Viewer", context);
+                map.Insert("Viewer", new Hashtable(context, StringComparer.OrdinalIgnoreCase) { ["ID"] = template["ID"] });//访问计入企业，context["ID"]为页面的对象
             }
             string page_html = template["FormatPath"] + "/html/" + page + ".shtml";
             INVelocityEngine nvelocityEngine = NVelocityEngineFactory.CreateNVelocityFileEngine(Const.TemplatePath, true);

@@ -67,11 +67,11 @@ namespace Selberix.Controllers.integration
         }
 
         /// <summary>
-        /// Edit requires a numeric id, so a missing or non-numeric id fails before the base update
-        /// runs.
+        /// Edit requires an id (NewAction's ids are GUIDs, never numeric), so a missing id fails
+        /// before the base update runs.
         /// </summary>
         [TagInsertPlugin(InputName = "tags", MapName = "inserttags"), ClassTreePlugin]
-        [Filter(MapName = "id[noempty,numeric]:식별자:식별자가 전송되지 않았습니다.")]
+        [Filter(MapName = "id[noempty]:식별자:식별자가 전송되지 않았습니다.")]
         public virtual Object EditAction(IDictionary context)
         {
             return base.EditAction(context);

@@ -54,9 +54,11 @@ namespace Selberix.Controllers.integration
         /// <summary>
         /// Builds a deletion attribute keyed by ID, with the stored file path read from
         /// OverseasPreviewFile, and runs its Beforehand step by hand rather than declaring it; the
-        /// result comes from the AttachementKey entry that step leaves in the context.
+        /// result comes from the AttachementKey entry that step leaves in the context. Get reads the
+        /// row before the inherited [Delete] removes it, so that step deletes the row's own file.
         /// </summary>
         [QueryData]
+        [Get]
         public virtual object CommonDeleteAction(System.Collections.IDictionary context)
         {
             AttachmentAttribute attchmentAttribute = new AttachmentAttribute

@@ -99,6 +99,7 @@ namespace Selberix.Controllers.integration
         /// Stores the uploaded image at a width of 500, which is the large variant of the two
         /// sizes.
         /// </summary>
+        [MyRoleCheck, UserLogger]// UploadImageWidthAction's plugins
         public virtual object UploadProductBigImageAction(IDictionary context)
         {
             return UploadImageWidthAction(context, 500);
@@ -108,6 +109,7 @@ namespace Selberix.Controllers.integration
         /// Stores the uploaded image at a width of 100, which is the small variant paired with the
         /// 500 upload.
         /// </summary>
+        [MyRoleCheck, UserLogger]// UploadImageWidthAction's plugins
         public virtual object UploadProductSmallImageAction(IDictionary context)
         {
             return UploadImageWidthAction(context, 100);

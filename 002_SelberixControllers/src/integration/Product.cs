@@ -144,6 +144,8 @@ namespace Selberix.Controllers.integration
         /// 产品首页大图上传
         /// </summary>
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
+        [Selberix.Controllers.Plugins.MyRoleCheck]//UploadImageWidthAction的插件
+        [Selberix.Controllers.Plugins.UserLogger]
         public virtual object UploadProductBigImageAction(IDictionary context)
         {
             return this.UploadImageWidthAction(context, 500);
@@ -152,6 +154,8 @@ namespace Selberix.Controllers.integration
         /// 上传产品小型
         /// </summary>
         [Selberix.Controllers.Plugins.PostType(Value = PostType.Json)]
+        [Selberix.Controllers.Plugins.MyRoleCheck]//UploadImageWidthAction的插件
+        [Selberix.Controllers.Plugins.UserLogger]
         public virtual object UploadProductSmallImageAction(IDictionary context)
         {
             return this.UploadImageWidthAction(context, 100);

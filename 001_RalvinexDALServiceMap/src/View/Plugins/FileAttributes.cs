@@ -131,7 +131,7 @@ namespace Ralvinex.View.Plugins
 
     /// <summary>
     /// 附件操作。Upload：保存上传的附件，站点地址放入context["my_state"]；
-    /// Deletion：删除context[TargetKey]所指的附件记录及其文件（记录的FilePathKey列；记录已被本次请求删除时取context[FilePathKey]），
+    /// Deletion：删除context[TargetKey]所指的附件记录及其文件（记录的FilePathKey列；记录已被本次请求删除时取删除前读出的context[语句ID]），
     /// 删除的条数放入context["AttachementKey"]
     /// </summary>
     [Serializable]
@@ -165,7 +165,8 @@ namespace Ralvinex.View.Plugins
             Hashtable target = new Hashtable(StringComparer.OrdinalIgnoreCase);
             target["ID"] = myContext[TargetKey ?? "ID"];
             IDictionary record = map.Get(statement, target);
-            object path = record != null ? record[FilePathKey] : myContext[FilePathKey];
+            IDictionary read = record ?? myContext[statement] as IDictionary;
+            object path = read != null ? read[FilePathKey] : null;
             int deleted = record != null ? map.Delete(statement, target) : Convert.ToInt32(myContext["my_state"] ?? 0);
             if (deleted > 0)
                 UploadedFile.Delete(myContext, path + string.Empty);

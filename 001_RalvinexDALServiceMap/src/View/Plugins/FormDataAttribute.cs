@@ -5,7 +5,7 @@ using System.Web;
 namespace Ralvinex.View.Plugins
 {
     /// <summary>
-    /// 表单数据放入context
+    /// 表单数据放入context；ValidateRule为"Required"时提交的表单数据不得为空，否则拒绝请求
     /// </summary>
     [Serializable]
     public class FormDataAttribute : BeforehandCommonAttribute
@@ -28,6 +28,11 @@ namespace Ralvinex.View.Plugins
         public override void Beforehand(IDictionary myContext)
         {
             QueryDataAttribute.Copy(HttpContext.Current.Request.Form, myContext, null);
+            foreach (string name in HttpContext.Current.Request.Form.AllKeys)
+            {
+                if (ValidateRule == "Required" && string.IsNullOrEmpty(HttpContext.Current.Request.Form[name]))
+                    Refuse(400, name + "不能为空");
+            }
         }
     }
 }

@@ -5,7 +5,7 @@ using Ralvinex.View.Plugins;
 namespace Selberix.Controllers.Plugins.Tag
 {
     /// <summary>
-    /// 标签插件：按Action新增、读取或计数标签；删除在动作之后进行
+    /// 标签插件：按Action读取或计数标签；新增与删除在动作之后进行，记录未改动（my_state为不大于0的数）时不新增
     /// </summary>
     [Serializable]
     public class TagAttribute : AfterwardCommonAttribute
@@ -16,7 +16,6 @@ namespace Selberix.Controllers.Plugins.Tag
         {
             switch (Action)
             {
-                case ActionType.Insert: new TagInsertPlugin().Proceed(myContext); break;
                 case ActionType.Select: new TagSelectPlugin().Proceed(myContext); break;
                 case ActionType.Hit: new TagHitPlugin().Proceed(myContext); break;
             }
@@ -26,6 +25,8 @@ namespace Selberix.Controllers.Plugins.Tag
         {
             if (Action == ActionType.Delete)
                 new TagDeletePlugin().Proceed(myContext);
+            else if (Action == ActionType.Insert && !(myContext["my_state"] is int && (int)myContext["my_state"] <= 0))
+                new TagInsertPlugin().Proceed(myContext);
         }
     }
 }
