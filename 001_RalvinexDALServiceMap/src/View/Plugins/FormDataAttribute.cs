@@ -28,9 +28,11 @@ namespace Ralvinex.View.Plugins
         public override void Beforehand(IDictionary myContext)
         {
             QueryDataAttribute.Copy(HttpContext.Current.Request.Form, myContext, null);
+            if (ValidateRule != "Required")
+                return;
             foreach (string name in HttpContext.Current.Request.Form.AllKeys)
             {
-                if (ValidateRule == "Required" && string.IsNullOrEmpty(HttpContext.Current.Request.Form[name]))
+                if (string.IsNullOrEmpty(HttpContext.Current.Request.Form[name]))
                     Refuse(400, name + "不能为空");
             }
         }
