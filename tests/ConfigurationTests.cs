@@ -85,6 +85,11 @@ namespace Tests
             string id = admin.PostText("/integration/field/NewAction.aspx", "ClassID", classID, "PropertyName", name, "FieldName", "Colour", "DefaultValue", "red", "Type", "1");
             string widget = Path.Combine(widgets, name + ".shtml");
             Assert.Contains("name=\"" + name + "\" value=\"red\"", File.ReadAllText(widget));
+            string other = admin.PostText("/integration/field/NewAction.aspx", "ClassID", classID, "PropertyName", name + "b", "FieldName", "SiteName");
+            string json = admin.Text("/integration/field/FieldToJson.aspx?key=" + classID);
+            Assert.True(json.Contains(id) && json.Contains(other), json);
+            Assert.Equal("", admin.Text("/integration/field/FieldToJson.aspx?key=" + name));
+            Assert.StartsWith("[", admin.Text("/Action/GetJson.aspx?appkey=SiteName&result=1"));
 
             Assert.Equal("red", Find(admin.Rows("/integration/field/ManageList.aspx?ClassID=" + classID, "Fields"), "ID", id)["DefaultValue"]);
             Assert.Equal(name, ((IDictionary)admin.Json("/integration/field/Edit.aspx?ID=" + id)["Fields"])["PropertyName"]);
@@ -93,6 +98,7 @@ namespace Tests
             Assert.Equal("7", admin.Json("/integration/field/FieldManageList.aspx?ParentClassID=7")["ParentClassID"]);
             Assert.Equal("1", admin.Text("/integration/field/DeleteAction.aspx?ID=" + id + "&PropertyName=" + name));
             Assert.False(File.Exists(widget));
+            Assert.DoesNotContain(id, admin.Text("/integration/field/FieldToJson.aspx?key=" + classID));
 
             string app = admin.PostText("/integration/field/CommonNewAction.aspx", "PropertyName", name, "DefaultValue", "on");
             Assert.Equal(1, Site.Db("select AppID from Admin_Config where ID = '" + app + "'"));
@@ -179,6 +185,7 @@ namespace Tests
             Assert.Equal(field, ((IDictionary)admin.Rows("/integration/searchfield/New.aspx?ModuleID=" + module, "ModuleFormFields").Single())["ID"]);
             string options = admin.Text("/integration/searchfield/GetTableFields.aspx?Table=Admin_Nav");
             Assert.Contains("<option value=\"NavName\">NavName</option>", options);
+            Assert.Contains(Site.Rows(admin.Row("/integration/formfield/New.aspx", "Tables")["Admin_Nav__FIELDS__"]), c => (string)c["Name"] == "NavName");
             Assert.Equal("", admin.Text("/integration/searchfield/GetTableFields.aspx?Table=Nothing"));
 
             long orders = (long)Site.Db("select count(*) from Admin_OrderRecords");

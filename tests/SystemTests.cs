@@ -289,6 +289,7 @@ namespace Tests
             Assert.Contains(Site.Rows(Parse(admin.Text("/Action/GetJson.aspx?key=Jobmate.Admin_Module.Modules"))), r => (string)r["ID"] == id);
             Assert.Equal("\"Back end\"", admin.Text("/Action/GetJson.aspx?appkey=WebName"));
             Assert.Equal("admin", ((IDictionary)Parse(admin.Text("/Action/GetJson.aspx?obj=User&result=1")))["UserName"]);
+            Assert.Contains("UserName: admin", admin.Text("/Action/GetJson.aspx?obj=User"));
             Assert.Equal(HttpStatusCode.Found, new Site().Get("/Action/GetJson.aspx?appkey=WebName").StatusCode);
         }
 

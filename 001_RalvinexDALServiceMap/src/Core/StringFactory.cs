@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Globalization;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -68,9 +70,17 @@ namespace Ralvinex.Core
             {
                 builder.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
             }
-            else
+            else if (value is string || value is ValueType)
             {
                 writeString(builder, value.ToString());
+            }
+            else
+            {
+                // 其他对象：写出其公共属性
+                IDictionary properties = new OrderedDictionary();
+                foreach (PropertyInfo property in value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                    properties[property.Name] = property.GetValue(value, null);
+                writeJson(builder, properties);
             }
         }
 

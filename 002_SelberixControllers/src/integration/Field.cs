@@ -31,7 +31,8 @@ namespace Selberix.Controllers.integration
         [PostType]
         protected override void clearCache(System.Collections.IDictionary context)
         {
-            // Deliberately empty; cache handling is left to the AppCachePlugin aspect.
+            // Drops the application's field lists (Application["Fields"]), cached under Mapping.
+            clearCache(context, Mapping);
             return;
         }
 
