@@ -303,9 +303,13 @@ namespace Tests
 
             string module = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Site.Unique("export"));
             admin.PostText("/integration/action/NewAction.aspx", "ActionName", "Exported", "ModuleID", module);
+            admin.PostText("/integration/tag/NewAction.aspx", "TagName", "ExportedTag", "ModuleID", module);
+            admin.PostText("/integration/formfield/NewAction.aspx", "FieldName", "ExportedField", "ModuleID", module);
             string sql = admin.Text("/Action/GetSystemModules.aspx?ID=" + module);
             Assert.Contains("insert into Admin_Module(", sql);
             Assert.Contains("'Exported'", sql);
+            Assert.Contains("'ExportedTag'", sql);
+            Assert.Contains("'ExportedField'", sql);
             Assert.Contains("insert into Admin_PowerAllot values('d461c842-cef5-42a1-bc64-9d9800fe751f','", sql);
             Assert.DoesNotContain(module, sql);
         }
