@@ -265,14 +265,18 @@ namespace Tests
         public void ActionRemindersAreConfiguredListedEditedAndDeleted()
         {
             Site admin = Site.Admin();
-            string trigger = "~/integration/news/" + Site.Unique("n") + ".aspx";
-            object[] all = (object[])Parse(admin.PostText("/integration/app/ActionRemindAction.aspx", "TriggerAction", trigger, "TemplatePath", "New $!Title", "AdminId", "a1"));
+            string trigger = "~/integration/tag/NewAction.aspx", member, tag = Site.Unique("tag");
+            object[] all = (object[])Parse(admin.PostText("/integration/app/ActionRemindAction.aspx", "TriggerAction", trigger, "TemplatePath", "New $!TagName", "AdminId", "a1"));
             IDictionary added = Site.Rows(all).Single(r => (string)r["TriggerAction"] == trigger);
             string id = added["ID"].ToString();
-            Assert.Equal("New $!Title", Site.Rows(Parse(admin.Text("/integration/app/GetRemindAction.aspx?TriggerAction=" + Uri.EscapeDataString(trigger)))).Single()["TemplatePath"]);
+            Assert.Equal("New $!TagName", Site.Rows(Parse(admin.Text("/integration/app/GetRemindAction.aspx?TriggerAction=" + Uri.EscapeDataString(trigger)))).Single()["TemplatePath"]);
             Assert.Contains(Site.Rows(admin.Json("/integration/app/RemindManage.aspx")["RemindModules"]), r => r["ID"].ToString() == id);
-            Assert.Equal(1, ((IDictionary)Parse(admin.PostText("/integration/app/RemindEditAction.aspx", "ID", id, "AdminId", "a2")))["my_state"]);
-            Assert.Equal("a2", ((IDictionary)admin.Json("/integration/app/RemindEdit.aspx?ID=" + id)["RemindModules"])["AdminId"]);
+            Site reader = Site.Member(Site.Unique("r"), out member);
+            Assert.Equal(1, ((IDictionary)Parse(admin.PostText("/integration/app/RemindEditAction.aspx", "ID", id, "AdminId", member)))["my_state"]);
+            Assert.Equal(member, ((IDictionary)admin.Json("/integration/app/RemindEdit.aspx?ID=" + id)["RemindModules"])["AdminId"]);
+            // the edited reminder fires at the next trigger: one message to the admin it names
+            admin.PostText("/integration/tag/NewAction.aspx", "TagName", tag);
+            Assert.Equal("New " + tag, reader.Rows("/integration/message/Inbox.aspx", "Common").Single()["Context"]);
             long sites = (long)Site.Db("select count(*) from Admin_ApplicationSite");
             Assert.Equal(1, admin.Json("/integration/app/RemindDeleteAction.aspx?ID=" + id)["my_state"]);
             Assert.Equal(sites, Site.Db("select count(*) from Admin_ApplicationSite"));

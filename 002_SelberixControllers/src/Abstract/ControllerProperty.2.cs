@@ -47,6 +47,7 @@ namespace Selberix.Controllers.Abstract
         ClearCache,
         StatusValue("my_state")]
         [UserLogger()] //用户操作日志
+        [UserRemind()]//动作提醒
         [GUID()]//使用GUID的特性
         [BreakRomoteURL()]//解开远程URL的Base64编码
         [FormData()]//请求类型为POST
@@ -71,6 +72,7 @@ namespace Selberix.Controllers.Abstract
         [FormData()]//提供POST数据的支持
         [MyRoleCheck()]//系统角色验证验证
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected object NewLongAction(IDictionary context)
         {
             // Same contract as NewAction, plus the Method attribute with InlineMethod set.

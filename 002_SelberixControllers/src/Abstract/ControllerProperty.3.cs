@@ -19,6 +19,7 @@ namespace Selberix.Controllers.Abstract
         [FormData()]//请求类型为POST
         [MyRoleCheck()]//角色判断
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected object EditAction(System.Collections.IDictionary context)
         {
             UpdateAttribute att = new UpdateAttribute()
@@ -48,6 +49,7 @@ namespace Selberix.Controllers.Abstract
         [QueryData()]//删除为Query请求
         [MyRoleCheck()]//角色判断
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected object DeleteAction(System.Collections.IDictionary context)
         {
             DeleteAttribute att = new DeleteAttribute()
@@ -72,6 +74,7 @@ namespace Selberix.Controllers.Abstract
         /// <returns></returns>
         [MyRoleCheck()]//使用系统的角色验证
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected object UploadImageAction(System.Collections.IDictionary context)
         {
             ImageUploadAttribute imageUploadAttribute = new ImageUploadAttribute();
@@ -96,6 +99,7 @@ namespace Selberix.Controllers.Abstract
         [QueryData()]//使用Query的参数自定义
         [MyRoleCheck()]//角色判断
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected virtual object OperatorAction(System.Collections.IDictionary context)
         {
             // Same as EditAction, but it runs the "Operator" statement of the mapping instead of

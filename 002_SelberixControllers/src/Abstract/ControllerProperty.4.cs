@@ -19,6 +19,7 @@ namespace Selberix.Controllers.Abstract
         [FormData()]//提供POST数据的支持
         [MyRoleCheck()]//系统角色验证验证
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         [IP()]//IP限制
         protected object CommonNewLongAction(IDictionary context)
         {
@@ -67,6 +68,7 @@ namespace Selberix.Controllers.Abstract
         [FormData()]//请求类型为POST
         [MyRoleCheck()]//角色验证
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         [IP()]//IP限制
         protected object CommonNewAction(IDictionary context)
         {
@@ -87,6 +89,7 @@ namespace Selberix.Controllers.Abstract
         //图片文件上传
         [MyRoleCheck()]//角色判断
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected object UploadImageWidthAction(IDictionary context, int width)
         {
             ImageUploadAttribute imageUpload = new ImageUploadAttribute();

@@ -10,6 +10,7 @@ namespace Selberix.Controllers.Abstract
         [FormData()]//请求类型为POST
         [MyRoleCheck()]//角色验证
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         [IP()]//IP限制
         protected object CommonNewNotSessionAction(IDictionary context)
         {
@@ -27,6 +28,7 @@ namespace Selberix.Controllers.Abstract
         [FormData()]//提供POST数据的支持
         [MyRoleCheck()]//系统角色验证验证
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         [IP()]//IP限制
         protected object CommonNewLongNotSessionAction(IDictionary context)
         {

@@ -21,6 +21,7 @@ namespace Selberix.Controllers.Abstract
         [FormData()]//请求类型为POST
         [MyRoleCheck()]//角色判断
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected object CommonEditAction(IDictionary context)
         {
             // The body only reads back "my_state"; the Update attribute is expected to run the
@@ -39,6 +40,7 @@ namespace Selberix.Controllers.Abstract
         [BreakRomoteURL()]//解开远程URL的Base64编码
         [MyRoleCheck()]//角色判断
         [UserLogger()]//操作日志
+        [UserRemind()]//动作提醒
         protected object CommonDeleteAction(IDictionary context)
         {
             return context["my_state"];

@@ -203,6 +203,7 @@ namespace Selberix.Controllers.integration
         }
 
         [Delete(StatementID = "RemindModules")]
+        [ClearCache]
         [QueryData]
         [MyRoleCheck]
         public virtual IDictionary RemindDeleteAction(IDictionary context)
@@ -219,6 +220,7 @@ namespace Selberix.Controllers.integration
         }
 
         [Update(StatementID = "RemindModules")]
+        [ClearCache]
         [FormData]
         [MyRoleCheck]
         public virtual IDictionary RemindEditAction(IDictionary context)
@@ -227,6 +229,7 @@ namespace Selberix.Controllers.integration
         }
 
         [Insert(StatementID = "RemindModules")]
+        [ClearCache]
         [Select(StatementID = "RemindModules")]
         [FormData]
         [MyRoleCheck]
