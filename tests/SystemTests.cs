@@ -240,9 +240,10 @@ namespace Tests
         }
 
         [Fact]
-        public void DatabaseIsBackedUpIntoTheApplicationsBackupFolder()
+        public void DatabaseIsBackedUpIntoTheApplicationsBackupFolderAndRestoredFromIt()
         {
             Site admin = Site.Admin();
+            string kept = admin.PostText("/integration/tag/NewAction.aspx", "TagName", Site.Unique("kept"));
             int before = Site.Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).Length;
             admin.PostText("/integration/app/DatabaseOptionsAction.aspx");
             IDictionary backup = Site.Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).OrderBy(r => (string)r["Name"]).Last();
@@ -252,6 +253,14 @@ namespace Tests
             using (System.IO.FileStream file = System.IO.File.OpenRead((string)backup["Path"]))
                 file.Read(head, 0, head.Length);
             Assert.Equal("SQLite format 3", System.Text.Encoding.ASCII.GetString(head));
+            // restores the backup just taken, so only this test's later rows are undone
+            admin.Text("/integration/tag/DeleteAction.aspx?ID=" + kept);
+            string added = admin.PostText("/integration/tag/NewAction.aspx", "TagName", Site.Unique("added"));
+            Assert.Equal("0", admin.Text("/integration/app/DatabaseRestoreAction.aspx?Name=x" + backup["Name"]));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_Tags where ID = '" + kept + "'"));
+            Assert.Equal("1", admin.Text("/integration/app/DatabaseRestoreAction.aspx?Name=" + backup["Name"]));
+            Assert.Equal(1L, Site.Db("select count(*) from Admin_Tags where ID = '" + kept + "'"));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_Tags where ID = '" + added + "'"));
         }
 
         [Fact]

@@ -3,10 +3,12 @@
 // a connectionStrings entry and its ADO.NET provider (DbProviderFactories).
 // SQL Server's BACKUP DATABASE is done on SQLite: the one statement shape the program sends
 // (App.DatabaseOptionsAction: declare @p ... set @p='<file>' backup database [..] to disk=@p ...)
-// runs as VACUUM INTO '<file>'.
+// runs as VACUUM INTO '<file>'. RESTORE DATABASE [..] FROM DISK=@p (App.DatabaseRestoreAction) attaches
+// the file @p names and replaces every table's rows with the file's, in one transaction.
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Microsoft.Practices.EnterpriseLibrary.Data
@@ -94,10 +96,31 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             Match backup = Regex.Match(command.CommandText, @"^\s*declare @p as nvarchar\(\d+\)\s*set @p=('(?:[^']|'')*')\s*backup database \[", RegexOptions.IgnoreCase);
             if (backup.Success)
                 command.CommandText = "vacuum into " + backup.Groups[1].Value;
+            if (Regex.IsMatch(command.CommandText, @"^\s*restore database \[(?:[^\]]|\]\])*\] from disk=@p\b", RegexOptions.IgnoreCase))
+                return restore(command);
             using (DbConnection connection = CreateConnection())
             {
                 connection.Open();
                 command.Connection = connection;
+                return command.ExecuteNonQuery();
+            }
+        }
+
+        private int restore(DbCommand command)
+        {
+            using (DbConnection connection = CreateConnection())
+            {
+                connection.Open();
+                command.Connection = connection;
+                command.CommandText = "attach database @p as backup";
+                command.ExecuteNonQuery();
+                command.Parameters.Clear();
+                command.CommandText = "select name from backup.sqlite_master where type = 'table'";
+                StringBuilder sql = new StringBuilder("begin;");
+                using (IDataReader tables = command.ExecuteReader())
+                    while (tables.Read())
+                        sql.AppendFormat("delete from main.[{0}]; insert into main.[{0}] select * from backup.[{0}];", tables.GetString(0).Replace("]", "]]"));
+                command.CommandText = sql.Append("commit;").ToString();
                 return command.ExecuteNonQuery();
             }
         }

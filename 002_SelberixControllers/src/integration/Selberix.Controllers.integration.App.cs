@@ -7,6 +7,8 @@ using Ralvinex.Core;
 using Ralvinex.DALService.Map;
 using Ralvinex.Core.Files;
 using System.Data;
+using System.Data.Common;
+using Microsoft.Practices.EnterpriseLibrary.Data;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Field;
@@ -158,8 +160,19 @@ namespace Selberix.Controllers.integration
         [MyRoleCheck]
         public virtual object DatabaseRestoreAction(IDictionary context)
         {
-        
-            return 1;
+            IDictionary database = (IDictionary)context["Application"];
+            foreach (IDictionary file in (IList<IDictionary>)FileOpt.AllDirectoryFiles(HttpContext.Current.Server.MapPath(database["DatabaseBackupPath"] + string.Empty)))
+            {
+                if (file["Name"].Equals(context["Name"]))
+                {
+                    Database db = DatabaseFactory.CreateDatabase("Jobmate");
+                    DbCommand command = db.GetSqlStringCommand("restore database [" + (database["DatabaseName"] + string.Empty).Replace("]", "]]") + "] from disk=@p with replace");
+                    db.AddInParameter(command, "@p", DbType.String, file["Path"]);
+                    db.ExecuteNonQuery(command);
+                    return 1;
+                }
+            }
+            return 0;
         }
 
 
