@@ -240,9 +240,10 @@ namespace Tests
         }
 
         [Fact]
-        public void DatabaseIsBackedUpIntoTheApplicationsBackupFolder()
+        public void DatabaseIsBackedUpIntoTheApplicationsBackupFolderAndRestoredFromIt()
         {
             Site admin = Site.Admin();
+            string kept = admin.PostText("/integration/tag/NewAction.aspx", "TagName", Site.Unique("kept"));
             int before = Site.Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).Length;
             admin.PostText("/integration/app/DatabaseOptionsAction.aspx");
             IDictionary backup = Site.Rows(admin.Json("/integration/app/DatabaseRestore.aspx")["fileList"]).OrderBy(r => (string)r["Name"]).Last();
@@ -252,6 +253,14 @@ namespace Tests
             using (System.IO.FileStream file = System.IO.File.OpenRead((string)backup["Path"]))
                 file.Read(head, 0, head.Length);
             Assert.Equal("SQLite format 3", System.Text.Encoding.ASCII.GetString(head));
+            // restores the backup just taken, so only this test's later rows are undone
+            admin.Text("/integration/tag/DeleteAction.aspx?ID=" + kept);
+            string added = admin.PostText("/integration/tag/NewAction.aspx", "TagName", Site.Unique("added"));
+            Assert.Equal("0", admin.Text("/integration/app/DatabaseRestoreAction.aspx?Name=x" + backup["Name"]));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_Tags where ID = '" + kept + "'"));
+            Assert.Equal("1", admin.Text("/integration/app/DatabaseRestoreAction.aspx?Name=" + backup["Name"]));
+            Assert.Equal(1L, Site.Db("select count(*) from Admin_Tags where ID = '" + kept + "'"));
+            Assert.Equal(0L, Site.Db("select count(*) from Admin_Tags where ID = '" + added + "'"));
         }
 
         [Fact]
@@ -265,14 +274,18 @@ namespace Tests
         public void ActionRemindersAreConfiguredListedEditedAndDeleted()
         {
             Site admin = Site.Admin();
-            string trigger = "~/integration/news/" + Site.Unique("n") + ".aspx";
-            object[] all = (object[])Parse(admin.PostText("/integration/app/ActionRemindAction.aspx", "TriggerAction", trigger, "TemplatePath", "New $!Title", "AdminId", "a1"));
+            string trigger = "~/integration/tag/NewAction.aspx", member, tag = Site.Unique("tag");
+            object[] all = (object[])Parse(admin.PostText("/integration/app/ActionRemindAction.aspx", "TriggerAction", trigger, "TemplatePath", "New $!TagName", "AdminId", "a1"));
             IDictionary added = Site.Rows(all).Single(r => (string)r["TriggerAction"] == trigger);
             string id = added["ID"].ToString();
-            Assert.Equal("New $!Title", Site.Rows(Parse(admin.Text("/integration/app/GetRemindAction.aspx?TriggerAction=" + Uri.EscapeDataString(trigger)))).Single()["TemplatePath"]);
+            Assert.Equal("New $!TagName", Site.Rows(Parse(admin.Text("/integration/app/GetRemindAction.aspx?TriggerAction=" + Uri.EscapeDataString(trigger)))).Single()["TemplatePath"]);
             Assert.Contains(Site.Rows(admin.Json("/integration/app/RemindManage.aspx")["RemindModules"]), r => r["ID"].ToString() == id);
-            Assert.Equal(1, ((IDictionary)Parse(admin.PostText("/integration/app/RemindEditAction.aspx", "ID", id, "AdminId", "a2")))["my_state"]);
-            Assert.Equal("a2", ((IDictionary)admin.Json("/integration/app/RemindEdit.aspx?ID=" + id)["RemindModules"])["AdminId"]);
+            Site reader = Site.Member(Site.Unique("r"), out member);
+            Assert.Equal(1, ((IDictionary)Parse(admin.PostText("/integration/app/RemindEditAction.aspx", "ID", id, "AdminId", member)))["my_state"]);
+            Assert.Equal(member, ((IDictionary)admin.Json("/integration/app/RemindEdit.aspx?ID=" + id)["RemindModules"])["AdminId"]);
+            // the edited reminder fires at the next trigger: one message to the admin it names
+            admin.PostText("/integration/tag/NewAction.aspx", "TagName", tag);
+            Assert.Equal("New " + tag, reader.Rows("/integration/message/Inbox.aspx", "Common").Single()["Context"]);
             long sites = (long)Site.Db("select count(*) from Admin_ApplicationSite");
             Assert.Equal(1, admin.Json("/integration/app/RemindDeleteAction.aspx?ID=" + id)["my_state"]);
             Assert.Equal(sites, Site.Db("select count(*) from Admin_ApplicationSite"));
@@ -304,9 +317,13 @@ namespace Tests
 
             string module = admin.PostText("/integration/module/NewAction.aspx", "ModuleName", Site.Unique("export"));
             admin.PostText("/integration/action/NewAction.aspx", "ActionName", "Exported", "ModuleID", module);
+            admin.PostText("/integration/tag/NewAction.aspx", "TagName", "ExportedTag", "ModuleID", module);
+            admin.PostText("/integration/formfield/NewAction.aspx", "FieldName", "ExportedField", "ModuleID", module);
             string sql = admin.Text("/Action/GetSystemModules.aspx?ID=" + module);
             Assert.Contains("insert into Admin_Module(", sql);
             Assert.Contains("'Exported'", sql);
+            Assert.Contains("'ExportedTag'", sql);
+            Assert.Contains("'ExportedField'", sql);
             Assert.Contains("insert into Admin_PowerAllot values('d461c842-cef5-42a1-bc64-9d9800fe751f','", sql);
             Assert.DoesNotContain(module, sql);
         }
