@@ -17,8 +17,8 @@ namespace Tests
         {
             Site admin = Site.Admin();
             string block = Site.Unique("b");
-            string id = admin.PostText("/integration/ad/NewAction.aspx", "ADName", "O'Brien ad", "ADBlockID", block, "LinkURL", "http://example.com/");
-            Assert.Equal("O'Brien ad", admin.Rows("/integration/ad/ManageList.aspx?ADBlockID=" + block, "AD").Single()["ADName"]);
+            string id = admin.PostText("/integration/ad/NewAction.aspx", "ADName", "O'Brien, ) ad", "ADBlockID", block, "LinkURL", "http://example.com/");
+            Assert.Equal("O'Brien, ) ad", admin.Rows("/integration/ad/ManageList.aspx?ADBlockID=" + block, "AD").Single()["ADName"]);
             Assert.Null(admin.Row("/integration/ad/New.aspx", "AD"));
             Assert.Equal("1", admin.PostText("/integration/ad/EditAction.aspx", "ID", id, "ADName", "Bob's ad"));
             Assert.Equal("Bob's ad", admin.Row("/integration/ad/Edit.aspx?ID=" + id, "AD")["ADName"]);

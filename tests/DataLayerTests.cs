@@ -53,6 +53,10 @@ namespace Tests
             Assert.Equal("Bob's ink", row["Name"]);
             Assert.Null(map.Get("Item", Values("ID", "0' or ID = '" + id)));
             Assert.Null(row["Price"]);
+            Assert.NotEmpty(map.Select("Item", null));
+
+            id = map.Insert("Form", Values("forms", Values("Name", "O'Neil")));
+            Assert.Equal("O'Neil", map.Get("Item", Values("ID", id))["Name"]);
 
             Assert.Equal(1, map.Delete("Item", Values("ID", id)));
             Assert.Null(map.Get("Item", Values("ID", id)));
@@ -75,6 +79,16 @@ namespace Tests
             }
             Assert.Equal(2, ((IList)a["Parts"]).Count);
             Assert.Equal("b1", ((IDictionary)((IList)b["Parts"])[0])["Title"]);
+        }
+
+        [Fact]
+        public void PageChildrenAfterAChildWithAParentReadTheirOwnRows()
+        {
+            Map map = Map.GetMap("Test.Item");
+            object id = map.Insert("Item", Values("Name", "paged-parts"));
+            Map.Execute("insert into Part(ItemID, Title) values(" + id + ", 'p1')", "Test");
+            IList rows = (IList)map.GetPage("PageParts", new QueryPage { Size = 10, Current = 1, Form = Values("Name", "paged-parts") });
+            Assert.Equal("p1", ((IDictionary)((IList)((IDictionary)rows[0])["Parts"])[0])["Title"]);
         }
 
         [Fact]
@@ -108,6 +122,15 @@ namespace Tests
             Assert.False(name.IsNullable);
         }
 
+        [Theory]
+        [InlineData("Oracle", "Oracle.sql")]
+        [InlineData("Access", "Access.sql")]
+        [InlineData("MySQL", "MySQL.sql")]
+        public void DictionaryKnowsEachProviderByName(string database, string template)
+        {
+            Assert.Contains(template, Assert.ThrowsAny<Exception>(() => DBDictionary.GetRelationDictionary(database)).Message);
+        }
+
         [Fact]
         public void ErrorsAreReportedAsDataLayerExceptions()
         {
@@ -116,6 +139,7 @@ namespace Tests
             Assert.Throws<DALException>(() => Map.GetMap("Test.Missing"));
             Assert.Throws<DALException>(() => Map.GetMap("Test.NoKey").GetPage("Item", new QueryPage { Form = Values() }));
             Assert.Throws<DALException>(() => Map.GetMap("Test.Item").GetPage("Item", new QueryPage { Form = Values(), Order = "NoSuchColumn" }));
+            Assert.Throws<DALException>(() => Map.GetMap("Test.Item").GetPage("Item", new QueryPage { Size = 1, Form = Values(), Order = "length(Name)" }));
         }
     }
 }

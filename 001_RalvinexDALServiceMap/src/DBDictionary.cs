@@ -71,6 +71,11 @@ namespace Ralvinex.DALService.Map
         private static IDictionary<string, IDictionary> dbNameList = new Dictionary<string, IDictionary>();
 
         /// <summary>
+        /// 读写dbNameList时加锁
+        /// </summary>
+        private static readonly object dbNameLock = new object();
+
+        /// <summary>
         /// 重置数据库字典
         /// </summary>
         public static void Clear()
@@ -78,7 +83,8 @@ namespace Ralvinex.DALService.Map
             // Swaps in a new dictionary instead of clearing the old one, so a caller still holding
             // the old reference keeps its data. The next GetRelationDictionary call reloads from
             // the database.
-            dbNameList = new Dictionary<string, IDictionary>();
+            lock (dbNameLock)
+                dbNameList = new Dictionary<string, IDictionary>();
         }
 
         /// <summary>
@@ -88,8 +94,10 @@ namespace Ralvinex.DALService.Map
         /// <returns></returns>
         public static IDictionary GetRelationDictionary(string dbname)
         {
-            // The check and the later store are not locked, so two threads can both build the same
-            // entry; the last one written is kept.
+            // The check, the load and the read hold one lock, so concurrent first loads and Clear
+            // do not write the shared dictionary at once.
+            lock (dbNameLock)
+            {
             if (!dbNameList.ContainsKey(dbname))
             {
                 //数据验证
@@ -99,26 +107,25 @@ namespace Ralvinex.DALService.Map
 
                 IDictionary relDic = new Hashtable();
 
-                // The check is a substring test on the upper-cased string, so the provider names
-                // must stay upper-case here to match. The order matters: the first provider found
-                // wins.
+                // The check is a substring test on the upper-cased string, so each provider name is
+                // upper-cased to match. The order matters: the first provider found wins.
                 if (constring.Replace(SQLServer, string.Empty) != constring)
                 {
                     templatename = "SQLServer.sql";
                     relDic[DBType] = SQLServer;
 
                 }
-                else if (constring.Replace(Oracle, string.Empty) != constring)
+                else if (constring.Replace(Oracle.ToUpper(), string.Empty) != constring)
                 {
                     templatename = "Oracle.sql";
                     relDic[DBType] = Oracle;
                 }
-                else if (constring.Replace(Access, string.Empty) != constring)
+                else if (constring.Replace(Access.ToUpper(), string.Empty) != constring)
                 {
                     templatename = "Access.sql";
                     relDic[DBType] = Access;
                 }
-                else if (constring.Replace(MySQL, string.Empty) != constring)
+                else if (constring.Replace(MySQL.ToUpper(), string.Empty) != constring)
                 {
                     templatename = "MySQL.sql";
                     relDic[DBType] = MySQL;
@@ -185,6 +192,7 @@ namespace Ralvinex.DALService.Map
                 dbNameList[dbname] = relDic;//缓存数据结构
             }
             return dbNameList[dbname];
+            }
         }
 
         /// <summary>

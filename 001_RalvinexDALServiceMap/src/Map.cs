@@ -12,6 +12,7 @@ using Ralvinex.Core.NVelocity;
 using System.Reflection;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Ralvinex.DALService.Map
 {
@@ -23,9 +24,9 @@ namespace Ralvinex.DALService.Map
 		public static string ConfigPath {
 			get { 
 				if(string.IsNullOrEmpty(_configPath)){
-					_configPath = ConfigurationManager.AppSettings["ConfigPath"];
-					if(string.IsNullOrEmpty(_configPath))_configPath="~/config";
-					_configPath = _configPath.Replace("~",AppDomain.CurrentDomain.BaseDirectory) + "/{0}.dal";
+					string configPath = ConfigurationManager.AppSettings["ConfigPath"];
+					if(string.IsNullOrEmpty(configPath))configPath="~/config";
+					_configPath = configPath.Replace("~",AppDomain.CurrentDomain.BaseDirectory) + "/{0}.dal";
 				}
 				return _configPath;
 			}
@@ -192,16 +193,12 @@ namespace Ralvinex.DALService.Map
 			set { _statementList = value; }
 		}
 
-		private SqlHelper db;
+		//每次取新的SqlHelper：其命令与参数不能在并发的请求间共用
 		public SqlHelper DB
 		{
 			get
 			{
-				if (db == null)
-				{
-					db = new SqlHelper();
-				}
-				return db;
+				return new SqlHelper();
 			}
 		}
 
@@ -240,10 +237,11 @@ namespace Ralvinex.DALService.Map
 			{
 				throw new DALException("数据映射：" + _key + "." + statementid + "的insert不存在！");
 			}
-			string sql = _generalSql(statement.InsertQuery, properties);
+			SqlHelper db = DB;
+			string sql = _generalSql(statement.InsertQuery, properties, db);
 			//格式有问题,time后边加“,”
 			sql = ValidateString.Relpace(sql, ",[\r\n\t ]+[)]{1}", ")");
-			using (IDataReader rdr = DB.ExecuteReader(sql, CommandType.Text, DBName))
+			using (IDataReader rdr = db.ExecuteReader(sql, CommandType.Text, DBName))
 			{
 				if (rdr.Read())
 				{
@@ -262,10 +260,11 @@ namespace Ralvinex.DALService.Map
 			{
 				throw new DALException("数据映射：" + _key + "." + statementid + "的update不存在！");
 			}
-			string sql = _generalSql(statement.UpdateQuery, properties);
+			SqlHelper db = DB;
+			string sql = _generalSql(statement.UpdateQuery, properties, db);
 			//格式有问题
 			sql = ValidateString.Relpace(sql, ",[\r\n\t ]+where", " where");
-			return DB.ExecuteNonQuery(sql, CommandType.Text, DBName);
+			return db.ExecuteNonQuery(sql, CommandType.Text, DBName);
 		}
 		#endregion
 
@@ -530,6 +529,11 @@ namespace Ralvinex.DALService.Map
 							}
 							results.Add(pair.Key, _fileResult(rdr));
 						}
+						//有parent的语句也输出结果集，跳过
+						else if (!rdr.NextResult())
+						{
+							break;
+						}
 					}
 					foreach (KeyValuePair<string,IList<IDictionary>> pair in results)
 					{
@@ -574,6 +578,10 @@ namespace Ralvinex.DALService.Map
 		private IDictionary _getPageInfo(Statement statement, QueryPage page)
 		{
 			IDictionary where = new Hashtable();
+			if (statement.PageQuery == null)
+			{
+				throw new DALException("数据映射：" + _key + "." + statement.ID + "的page不存在！");
+			}
 
 			IDictionary dbDictionary = DBDictionary.GetRelationDictionary(DBName);
 			if (dbDictionary.Contains(Table))
@@ -591,6 +599,11 @@ namespace Ralvinex.DALService.Map
 			string order = string.Empty;
 			if (!string.IsNullOrEmpty(page.Order))
 			{
+				//排序字段只能是列名
+				if (!ValidateString.IsMatch(page.Order, "^[\\w.]+$"))
+				{
+					throw new DALException("排序字段有误：" + page.Order);
+				}
 				if (page.Way == 1)
 				{
 					order = page.Order + " desc";
@@ -738,10 +751,12 @@ namespace Ralvinex.DALService.Map
 			{
 				if(name == str)
 				{
-					Stream stream = asm.GetManifestResourceStream(str);
-					XmlDocument doc = new XmlDocument();
-					doc.Load(stream);
-					return doc;					
+					using (Stream stream = asm.GetManifestResourceStream(str))
+					{
+						XmlDocument doc = new XmlDocument();
+						doc.Load(stream);
+						return doc;
+					}
 				}
 			}
 			return null;
@@ -834,13 +849,15 @@ namespace Ralvinex.DALService.Map
 			fv1.Append(" #end ");
 			string temple = fv1.ToString();
 			string temple1 = temple.Replace("$", "$forms.").Replace("forms.!Fields", "!Fields")
-				.Replace("forms.!FieldValues", "!FieldValues").Replace("#macro(Update)", "#macro(UpdateByForm)")
+				.Replace("forms.!FieldValues", "!FieldValues").Replace("forms.!__p", "!__r").Replace("#macro(Update)", "#macro(UpdateByForm)")
 				.Replace("#macro(Insert)", "#macro(InsertByForm)");
 			_commonTemplate = _commonTemplate + temple + temple1;
 		}
 
 		private string _getValue(string o, string type)
 		{
+			//值在$!__p标记间，Insert与Update执行时换成参数
+			o = "$!__p" + o + "$!__p";
 			if ((string.Empty + DBDictionary.GetRelationDictionary(DBName)["__DBTYPE__"]) == "Microsoft.Jet.OLEDB.4.0")
 			{
 				if (isFiledNumber(type))
@@ -1183,7 +1200,7 @@ namespace Ralvinex.DALService.Map
 		private string _getTemplateValue(string template, IDictionary context)
 		{
 			if (context == null)
-				return template;
+				context = new Hashtable();
 			INVelocityEngine velocityEngine = NVelocityEngineFactory.CreateNVelocityMemoryEngine(true);
 			//值中的单引号在SQL字符串中双写
 			IDictionary values = new Hashtable();
@@ -1202,6 +1219,25 @@ namespace Ralvinex.DALService.Map
 			}
 
 			return _getTemplateValue(sql, properties);
+		}
+
+		/// <summary>
+		/// 生成语句，宏中标记间的值换成参数放入db
+		/// </summary>
+		private string _generalSql(string query, IDictionary properties, SqlHelper db)
+		{
+			string value = Guid.NewGuid().ToString("N"), form = Guid.NewGuid().ToString("N");
+			IDictionary context = properties == null ? new Hashtable() : new Hashtable(properties);
+			context["__p"] = value;
+			context["__r"] = form;
+			int index = 0;
+			return Regex.Replace(_generalSql(query, context), "'?(" + value + "|" + form + ")(.*?)\\1'?", match =>
+			{
+				string name = "@p" + index++;
+				//上下文中的字符串已双写单引号，forms中的没有
+				db.AddInParameter(name, match.Groups[1].Value == value ? match.Groups[2].Value.Replace("''", "'") : match.Groups[2].Value);
+				return name;
+			}, RegexOptions.Singleline);
 		}
 
 		private string _getSelectQuery(string sql, IDictionary<string, Query> select)
@@ -1239,6 +1275,7 @@ namespace Ralvinex.DALService.Map
 				{
 					DateTime date = (DateTime)value;
 					if (date.Millisecond == 0 &&
+						date.Second == 0 &&
 						date.Minute == 0 &&
 						date.Hour == 0 &&
 						date.TimeOfDay.Milliseconds == 0)

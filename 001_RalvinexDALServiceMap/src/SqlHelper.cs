@@ -109,11 +109,11 @@ namespace Ralvinex.DALService.Map
         //执行命令行的创建
         public void setDbCommand(string query, CommandType type)
         {
-            // Parameters are attached only for non-text commands, so parameters added before a
-            // Text query are not sent with it.
+            // A Text query carries the input parameters added before it, as Map's insert and update do.
             if (type == CommandType.Text)
             {
                 cmd = db.GetSqlStringCommand(query);
+                setParameters();
             }
             else
             {
