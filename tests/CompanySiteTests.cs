@@ -157,6 +157,8 @@ namespace Tests
             // an unknown company leads to the application's home page
             string home = admin.Get("/integration/company/Index.aspx?username=" + Site.Unique("none")).Headers.Location.OriginalString.Replace(Site.Url, "");
             Assert.Equal("/", home);
+            // an empty company name keeps the host whole
+            Assert.Equal("/", admin.Get("/integration/company/Index.aspx?username=").Headers.Location.OriginalString.Replace(Site.Url, ""));
             Assert.Equal(HttpStatusCode.OK, admin.Get(admin.Get(home).Headers.Location.OriginalString.Replace(Site.Url, "")).StatusCode);
             // a company name longer than the host name is looked up like any other
             Assert.Equal(HttpStatusCode.Found, admin.Get("/integration/company/Contact.aspx?username=" + Site.Unique("averyveryverylongcompany")).StatusCode);

@@ -16,7 +16,6 @@ namespace Selberix.Controllers.Plugins
     public class CompanyWebAttribute : BeforehandCommonAttribute
     {
         #region 对方法进行包装的处理
-        IDictionary keylist;
         /// <summary>
         /// 对方法进行包装的处理
         /// </summary>
@@ -30,7 +29,7 @@ namespace Selberix.Controllers.Plugins
             var map = Map.GetMap("Jobmate.Admin_T_Templates");
             IDictionary template = map.Get("Template", context);
             string subHost = context["username"] + "";
-            if (HttpContext.Current.Request.Url.Authority.StartsWith(subHost, StringComparison.Ordinal))
+            if (HttpContext.Current.Request.Url.Authority.StartsWith(subHost + ".", StringComparison.Ordinal))
             {
                 context["companyURL"] = "http://" + HttpContext.Current.Request.Url.Authority + ViewUtility.ApplicationUrl;
                 context["applicationPath"] = "http://www." + HttpContext.Current.Request.Url.Authority.Substring(subHost.Length + 1) + ViewUtility.ApplicationUrl;
@@ -46,12 +45,12 @@ namespace Selberix.Controllers.Plugins
 
             }
             context["Template"] = template;
-            keylist = new Hashtable();
+            IDictionary keylist = new Hashtable();
             keylist.Add("CompanyID", template["ID"]);
-            setModuleList("top", template);
-            setModuleList("left", template);
-            setModuleList("middle", template);
-            setModuleList("right", template);
+            setModuleList("top", template, keylist);
+            setModuleList("left", template, keylist);
+            setModuleList("middle", template, keylist);
+            setModuleList("right", template, keylist);
             IDictionary companyDatas = map.Get("CompanyDatas", keylist);
             context["CompanyDatas"] = companyDatas;
             new IPHitAttribute { ID = template["ID"] + "" }.Beforehand(context);
@@ -70,7 +69,7 @@ namespace Selberix.Controllers.Plugins
             HttpContext.Current.Response.End();
         }
 
-        void setModuleList(string location, IDictionary template)
+        void setModuleList(string location, IDictionary template, IDictionary keylist)
         {
             if (template[location] != null)
             {
