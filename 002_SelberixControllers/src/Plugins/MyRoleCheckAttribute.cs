@@ -116,14 +116,14 @@ namespace Selberix.Controllers.Plugins
                 if(!string.IsNullOrEmpty(SSOGetSSIDApi))
                 {
                     string ssid = HttpContext.Current.Request.QueryString["ssid"];
-                    if (ssid == null) RedirectHandle.RedirectUrl(ViewUtility.getURLParams(SSOGetSSIDApi, "ReturnURL=" + HttpContext.Current.Request.Url.AbsoluteUri));
+                    if (ssid == null) RedirectHandle.RedirectUrl(ViewUtility.getURLParams(SSOGetSSIDApi, "ReturnURL=" + Uri.EscapeDataString(HttpContext.Current.Request.Url.AbsoluteUri)));
                     else 
                     {
                         if (ssid.Length > 0) 
                         {
                             if (!string.IsNullOrEmpty(SSOGetUserApi))
                             {
-                                string rtnUser = RestfulApi.Get(SSOGetUserApi.Replace("$1", ssid));
+                                string rtnUser = RestfulApi.Get(SSOGetUserApi.Replace("$1", Uri.EscapeDataString(ssid)));
                                 if (!string.IsNullOrEmpty(rtnUser))
                                 {
                                     IDictionary obj = Json.Convert<Hashtable>(rtnUser);
@@ -140,7 +140,9 @@ namespace Selberix.Controllers.Plugins
                                     machine.HasValidateImage = false;
 
                                     machine.Beforehand(context);
-                                    RedirectHandle.RedirectUrl(HttpContext.Current.Request.Url.AbsoluteUri.Replace(ssid, string.Empty));
+                                    var query = HttpUtility.ParseQueryString(HttpContext.Current.Request.Url.Query);
+                                    query.Remove("ssid");
+                                    RedirectHandle.RedirectUrl(HttpContext.Current.Request.Url.GetLeftPart(UriPartial.Path) + (query.Count > 0 ? "?" + query : string.Empty));
                                 }
                             }
                         }
