@@ -64,8 +64,8 @@ namespace Selberix.Controllers.Plugins
                 try
                 {
                     // This tries the ShareData type from the controller assembly first. Any
-                    // failure to load it or cast it falls back to the base ShareData.
-                    cache = (ShareData)Assembly.Load(Ralvinex.View.Const.ControllerAssemblyName).CreateInstance(Ralvinex.View.Const.ControllerAssemblyName + ".Plugins.ShareData");
+                    // failure to load, find or cast it falls back to the base ShareData.
+                    cache = (ShareData)Assembly.Load(Ralvinex.View.Const.ControllerAssemblyName).CreateInstance(Ralvinex.View.Const.ControllerAssemblyName + ".Plugins.ShareData") ?? new ShareData();
                 }
                 catch
                 {

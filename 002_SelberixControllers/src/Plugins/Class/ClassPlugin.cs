@@ -100,7 +100,7 @@ namespace Selberix.Controllers.Plugins.Class
                 myContext["PostType"] = oType;
                 
 			
-                thisAppCache[classKey] = myContext[classKey];
+                lock (thisAppCache) thisAppCache[classKey] = myContext[classKey];
 			}
 			else myContext[classKey] = thisAppCache[classKey];
 			if (!string.IsNullOrEmpty(Alias))

@@ -31,9 +31,7 @@ namespace Selberix.Controllers.Plugins.Field
         protected IDictionary getList(IList<IDictionary> list,IDictionary myContext)
         {
             IDictionary results = new Hashtable();
-            // The map is stored before it is filled, so an empty or null list still leaves an
-            // empty map.
-            myContext["Fields"] = results;
+            // An empty or null list gives an empty map; the caller stores it under its own key.
             if (list != null && list.Count > 0)
             {
                 foreach (IDictionary col in list)
