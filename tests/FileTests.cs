@@ -101,6 +101,8 @@ namespace Tests
             Assert.Equal("{'url':'" + url + "','title':'Sunset','original':'sunset.png','state':'SUCCESS'}", image);
             Assert.Equal("2", Site.Db("select PostType from Images where ImageURL = '" + url + "'"));
             Assert.Equal(AdminID, Site.Db("select UserID from Images where ImageURL = '" + url + "'"));
+            Assert.Contains("'title':'Tom\\u0027s'", Upload(admin, "/integration/editor/ImageUploaderAction.aspx", "t.png", Png(2, 2), "pictitle", "Tom's"));
+            Site.AssertRedirect(new Site().PostFile("/integration/editor/TestAction.aspx", "upfile", "t.png", Png(2, 2)), "/integration/user/Login.aspx");
 
             string popup = Upload(admin, "/integration/editor/EditorImageUploaderAction.aspx", "pop.png", Png(10, 10));
             Assert.StartsWith("{'err':'','msg':'/upload/users/", popup);

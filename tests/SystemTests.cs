@@ -320,6 +320,7 @@ namespace Tests
             admin.PostText("/integration/tag/NewAction.aspx", "TagName", "ExportedTag", "ModuleID", module);
             admin.PostText("/integration/formfield/NewAction.aspx", "FieldName", "ExportedField", "ModuleID", module);
             string sql = admin.Text("/Action/GetSystemModules.aspx?ID=" + module);
+            Assert.Equal(HttpStatusCode.Forbidden, Site.Member(Site.Unique("dev"), out string _).Get("/Action/GetSystemModules.aspx?ID=" + module).StatusCode);
             Assert.Contains("insert into Admin_Module(", sql);
             Assert.Contains("'Exported'", sql);
             Assert.Contains("'ExportedTag'", sql);

@@ -39,6 +39,7 @@ namespace Tests
             Site.AssertRedirect(site.Get("/integration/flow/UserIndex.aspx"), "/integration/user/Login.aspx?ReturnURL=");
 
             Assert.Equal("/Default/Index.aspx", site.Post("/integration/user/TopLoginAction.aspx?ReturnURL=/Default/Index.aspx", "userName", "admin", "pwd", "admin123").Headers.Location.OriginalString);
+            Assert.Equal("/", site.Post("/integration/user/TopLoginAction.aspx?ReturnURL=http://example.com/", "userName", "admin", "pwd", "admin123").Headers.Location.OriginalString);
         }
 
         [Fact]

@@ -155,7 +155,7 @@ namespace Selberix.Controllers {
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
-        [Get(Key = "Jobmate.Admin_Module.ModuleItem"), Data(1)]
+        [MyRoleCheck("admin", 0, "权限不足"), Get(Key = "Jobmate.Admin_Module.ModuleItem"), Data(1)]
         public virtual object GetSystemModules(IDictionary context)
         {
             if (context.Contains("ID"))

@@ -20,6 +20,7 @@ namespace Selberix.Controllers.integration
         /// </summary>
         /// <param name="context">插件上下文。</param>
         /// <returns></returns>
+        [MyRoleCheck]
         [Uploader]
         [FileInsert]
         [UserLogger]
@@ -92,7 +93,7 @@ namespace Selberix.Controllers.integration
             {
                 original = str[1];
             }
-            String my_str = "{'url':'" + context["my_state"] + "','title':'" + title + "','original':'" + original + "','state':'SUCCESS'}";
+            String my_str = "{'url':'" + context["my_state"] + "','title':'" + HttpUtility.JavaScriptStringEncode(title) + "','original':'" + HttpUtility.JavaScriptStringEncode(original) + "','state':'SUCCESS'}";
 
             context["ImageURL"] = context["my_state"];
             context["ID"] = StringFactory.GetLongID();
@@ -119,7 +120,7 @@ namespace Selberix.Controllers.integration
         public virtual Object FileUploaderAction(IDictionary context)
         {
             return "{'url':'" + context["my_state"] + "','fileType':'" + context["Extension"] + "','original':'"
-                   + context["originalName"] + "','state':'SUCCESS'}";
+                   + HttpUtility.JavaScriptStringEncode(context["originalName"] + String.Empty) + "','state':'SUCCESS'}";
         }
 
         /// <summary>
@@ -143,7 +144,7 @@ namespace Selberix.Controllers.integration
                 for (int i = 0; i < fs.Length; i++)
                 {
                     FileInfo fi = fs[i];
-                    if (Array.IndexOf(seek, fi.Extension) != -1)
+                    if (Array.IndexOf(seek, fi.Extension.ToLower()) != -1)
                     {
                         files += path.Replace("~", context["applicationPath"] + String.Empty) + "/" + fi.Name + "ue_separate_ue";
                     }

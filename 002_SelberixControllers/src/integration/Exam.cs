@@ -29,14 +29,13 @@ namespace Selberix.Controllers.integration{
 			sb.Append("],msg:\"");
 			StringBuilder answer = new StringBuilder();
 			int total = 0;
-			// Counts every key that starts with OptionAnswer, so total is a key count rather than
-			// the highest index.
+			// total is the highest index of the OptionAnswer keys.
 			foreach(DictionaryEntry item in context){
-				if(item.Key.ToString().StartsWith("OptionAnswer")){total++;}
+				int index;
+				if(item.Key.ToString().StartsWith("OptionAnswer") && int.TryParse(item.Key.ToString().Substring(12), out index)){total = Math.Max(total, index);}
 			}
 			justOne	 = false;
-			// Reads numbered keys in order from 1. With OptionAnswer1 and OptionAnswer3 present,
-			// total is 2, so only OptionAnswer1 is joined.
+			// Reads numbered keys in order from 1, skipping the missing ones.
 			for(int i = 1; i <= total;i++){
 				string optionAnswer = "OptionAnswer"+i;
 				if(context.Contains(optionAnswer)){

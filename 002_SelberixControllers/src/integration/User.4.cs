@@ -29,8 +29,8 @@ namespace Selberix.Controllers.integration
             {
                 marking = "vpic";
             }
-            //獲取登錄標識
-            object keyobj =System.Web.HttpContext.Current.Session[marking];
+            //獲取登錄標識（只答驗證碼）
+            object keyobj = marking == "vpic" ? System.Web.HttpContext.Current.Session[marking] : null;
              string key = string.Concat(keyobj, string.Empty);
              return !string.IsNullOrEmpty(key) ? (object)StringFactory.StringAsciiAdd(key) : string.Empty;
         }

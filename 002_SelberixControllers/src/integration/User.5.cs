@@ -45,6 +45,8 @@ namespace Selberix.Controllers.integration
                     SendMailAttribute.SendByTemplate(context, appInfo["WebName"] + string.Empty + "提醒您，取回密码！", myTable["email"] + string.Empty, "sms/ForgetAction.shtml");
                     context["my_state"] = 1;
                 }
+                else
+                    context["my_state"] = 0;
             }
             else
                 context["my_state"] = 0;

@@ -31,9 +31,13 @@ namespace Selberix.Controllers.integration
             int _status = Convert.ToInt32(context[LoginAttribute.LoginState]);
             string _link = _status > 0 ? RequestUtil.GetSrcLink()
                 : context.Contains("link") ? context["link"] + string.Empty : (ViewUtility.ApplicationUrl + "/integration/user/Login.aspx");
+            // 只转向本站地址
+            Uri _uri, _site = System.Web.HttpContext.Current.Request.Url;
+            if (!Uri.TryCreate(_site, _link, out _uri) || !string.Equals(_uri.Authority, _site.Authority, StringComparison.OrdinalIgnoreCase))
+                _link = ViewUtility.ApplicationUrl + "/";
             if ((context.Contains(LoginAttribute.RedirectKey)))
             {
-                string _target = context[LoginAttribute.RedirectKey] + "&ReturnURL=" + _link;
+                string _target = context[LoginAttribute.RedirectKey] + "&ReturnURL=" + System.Web.HttpUtility.UrlEncode(_link);
                 RedirectHandle.RedirectUrl(_target);
             }
             RedirectHandle.RedirectUrl(_link);
