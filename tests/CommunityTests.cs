@@ -164,8 +164,7 @@ namespace Tests
             Assert.Equal("{answers:[\"A\",\"C\",\"D\"],msg:\"总计：3题，答对2题\"}", Site.Admin().PostText(path, "ExamID", exam, "OptionAnswer1", "A", "OptionAnswer2", "B", "OptionAnswer3", "D"));
             Assert.Equal("{answers:[],msg:\"总计：0题，答对0题\"}", Site.Admin().PostText(path, "ExamID", "none" + exam, "OptionAnswer1", "A"));
             Assert.Equal(HttpStatusCode.Found, new Site().Post(path, "ExamID", exam).StatusCode);
-            Site.Db("update Exam_Questions set OptionAnswer = 'C' where ID = '" + exam + "3'");
-            Assert.EndsWith("答对2题\"}", Site.Admin().PostText(path, "ExamID", exam, "OptionAnswer1", "A", "OptionAnswer3", "C"));
+            Assert.EndsWith("答对2题\"}", Site.Admin().PostText(path, "ExamID", exam, "OptionAnswer1", "A", "OptionAnswer3", "D"));
         }
 
         private static string Sign(Site site, string target, string title)

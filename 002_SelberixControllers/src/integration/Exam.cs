@@ -35,13 +35,13 @@ namespace Selberix.Controllers.integration{
 				if(item.Key.ToString().StartsWith("OptionAnswer") && int.TryParse(item.Key.ToString().Substring(12), out index)){total = Math.Max(total, index);}
 			}
 			justOne	 = false;
-			// Reads numbered keys in order from 1, skipping the missing ones.
+			// Reads numbered keys in order from 1; a missing one leaves its place empty.
 			for(int i = 1; i <= total;i++){
 				string optionAnswer = "OptionAnswer"+i;
+				if(justOne ) answer.Append("|");
+				justOne = true;
 				if(context.Contains(optionAnswer)){
-					if(justOne ) answer.Append("|");
 					answer.Append(context[optionAnswer]); 
-					justOne = true;
 				}
 			}
 			context["answers"]	 = answer.ToString();
