@@ -143,9 +143,7 @@ namespace Ralvinex.DALService.Map
 		public static int ExecuteScalarColumns(string sql, string dbname)
 		{
 			SqlHelper db = new SqlHelper();
-			
-			int result = db.ExecuteNonQuery(sql, CommandType.Text, dbname);
-			return result;
+			return db.ExecuteNonQuery(sql, CommandType.Text, dbname);
 		}
 
 		public static object ExecuteScalarResult(string sql, string dbname)
@@ -1163,7 +1161,7 @@ namespace Ralvinex.DALService.Map
 
 						if (queryList.ContainsKey(id))
 						{
-							throw new DALException("page children配置文件中，在同一个statement的配置中多次数现Key：" + id + "   来自：" + _key); ;
+							throw new DALException("page children配置文件中，在同一个statement的配置中多次数现Key：" + id + "   来自：" + _key);
 						}
 						queryList.Add(id, query);
 						query.Primary = XmlUtils.InAttributesValue(node, "primary");
@@ -1193,7 +1191,7 @@ namespace Ralvinex.DALService.Map
 		{
 			if (!_statementList.ContainsKey(statementid))
 				throw new DALException("数据映射：" + _key + "." + statementid + "不存在！");
-			return (Statement)_statementList[statementid];
+			return _statementList[statementid];
 		}
 
 		#region nvelocity

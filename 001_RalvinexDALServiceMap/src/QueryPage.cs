@@ -405,9 +405,7 @@ namespace Ralvinex.DALService.Map
         {
             // Changing the page size also resets to page 1, because the old page number may not
             // exist at the new size.
-            string url = MapUtility.ReplaceQueryUrl("page", 1, MapUtility.ReplaceQueryUrl("size", index, RequestURL));
-
-            return url;
+            return MapUtility.ReplaceQueryUrl("page", 1, MapUtility.ReplaceQueryUrl("size", index, RequestURL));
         }
         /// <summary>
         /// 取跳页地址

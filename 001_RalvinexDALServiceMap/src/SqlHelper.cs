@@ -137,7 +137,7 @@ namespace Ralvinex.DALService.Map
             setDbCommand(query, type);
             try
             {
-                return (IDataReader)db.ExecuteReader(cmd);
+                return db.ExecuteReader(cmd);
             }
             catch (Exception ex)
             {
@@ -152,7 +152,7 @@ namespace Ralvinex.DALService.Map
             setDB(dbname);
             setDbCommand(query, type);
             // Unlike the other execute methods, failures here are not wrapped in DALException.
-            return (Object)db.ExecuteScalar(cmd);
+            return db.ExecuteScalar(cmd);
         }
 
         public Int32 ExecuteNonQuery(string query, CommandType type, string dbname)
@@ -161,7 +161,7 @@ namespace Ralvinex.DALService.Map
             setDbCommand(query, type);
             try
             {
-                return (int)db.ExecuteNonQuery(cmd);
+                return db.ExecuteNonQuery(cmd);
             }
             catch (Exception ex)
             {
@@ -182,7 +182,7 @@ namespace Ralvinex.DALService.Map
             setDbCommand(query, type);
             try
             {
-                return (DataSet)db.ExecuteDataSet(cmd);
+                return db.ExecuteDataSet(cmd);
             }
             catch (Exception ex)
             {
