@@ -471,9 +471,9 @@ namespace Ralvinex.DALService.Map
 			where["pto"] = from + page.Size - 1;
 			
 			string fileName;
-			if ((string.Empty + dbDictionary["__DBTYPE__"]) == "SQLOLEDB")
+			if ((string.Empty + dbDictionary[DBDictionary.DBType]) == DBDictionary.SQLServer)
 			{
-				string str = string.Empty + dbDictionary["__DBVERSION__"];
+				string str = string.Empty + dbDictionary[DBDictionary.DBVersion];
 				if (str.StartsWith("8."))
 				{
 					fileName = "SqlServer2000Page.sql";
@@ -856,7 +856,7 @@ namespace Ralvinex.DALService.Map
 		{
 			//值在$!__p标记间，Insert与Update执行时换成参数
 			o = "$!__p" + o + "$!__p";
-			if ((string.Empty + DBDictionary.GetRelationDictionary(DBName)["__DBTYPE__"]) == "Microsoft.Jet.OLEDB.4.0")
+			if ((string.Empty + DBDictionary.GetRelationDictionary(DBName)[DBDictionary.DBType]) == DBDictionary.Access)
 			{
 				if (isFiledNumber(type))
 					return o;
