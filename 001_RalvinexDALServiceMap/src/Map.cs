@@ -238,7 +238,7 @@ namespace Ralvinex.DALService.Map
 			SqlHelper db = DB;
 			string sql = _generalSql(statement.InsertQuery, properties, db);
 			//格式有问题,time后边加“,”
-			sql = ValidateString.Relpace(sql, ",[\r\n\t ]+[)]{1}", ")");
+			sql = ValidateString.Replace(sql, ",[\r\n\t ]+[)]{1}", ")");
 			using (IDataReader rdr = db.ExecuteReader(sql, CommandType.Text, DBName))
 			{
 				if (rdr.Read())
@@ -261,7 +261,7 @@ namespace Ralvinex.DALService.Map
 			SqlHelper db = DB;
 			string sql = _generalSql(statement.UpdateQuery, properties, db);
 			//格式有问题
-			sql = ValidateString.Relpace(sql, ",[\r\n\t ]+where", " where");
+			sql = ValidateString.Replace(sql, ",[\r\n\t ]+where", " where");
 			return db.ExecuteNonQuery(sql, CommandType.Text, DBName);
 		}
 		#endregion
@@ -274,10 +274,10 @@ namespace Ralvinex.DALService.Map
 			{
 				throw new DALException("数据映射：" + _key + "." + statementid + "的get不存在！");
 			}
-			string sql = _generalSql(_getSelectQuery(statement.GetQuery.Sql, statement.GetQuery.SelectDirctionary), properties);
+			string sql = _generalSql(_getSelectQuery(statement.GetQuery.Sql, statement.GetQuery.SelectDictionary), properties);
 			using (IDataReader rdr = DB.ExecuteReader(sql, CommandType.Text, DBName))
 			{
-				if (statement.GetQuery.SelectDirctionary == null)
+				if (statement.GetQuery.SelectDictionary == null)
 				{
 					while (rdr.Read())
 					{
@@ -286,7 +286,7 @@ namespace Ralvinex.DALService.Map
 				}
 				else
 				{
-					IList<IDictionary> result = _fillOneListResult(statement.GetQuery.SelectDirctionary, rdr);
+					IList<IDictionary> result = _fillOneListResult(statement.GetQuery.SelectDictionary, rdr);
 					if (result != null)
 					{
 						if (result.Count > 0)
@@ -309,16 +309,16 @@ namespace Ralvinex.DALService.Map
 			{
 				throw new DALException("数据映射：" + _key + "." + statementid + "的select不存在！");
 			}
-			string sql = _generalSql(_getSelectQuery(statement.SelectQuery.Sql, statement.SelectQuery.SelectDirctionary), properties);
+			string sql = _generalSql(_getSelectQuery(statement.SelectQuery.Sql, statement.SelectQuery.SelectDictionary), properties);
 			using (IDataReader rdr = DB.ExecuteReader(sql, CommandType.Text, DBName))
 			{
-				if (statement.SelectQuery.SelectDirctionary == null)
+				if (statement.SelectQuery.SelectDictionary == null)
 				{
-					results = _fileResult(rdr);
+					results = _fillResult(rdr);
 				}
 				else
 				{
-					results = _fillOneListResult(statement.SelectQuery.SelectDirctionary, rdr);
+					results = _fillOneListResult(statement.SelectQuery.SelectDictionary, rdr);
 				}
 			}
 			return results;
@@ -332,7 +332,7 @@ namespace Ralvinex.DALService.Map
 			//获取所有结果
 			foreach (KeyValuePair<string, Query> pair in select)
 			{
-				results.Add(pair.Key, _fileResult(rdr));
+				results.Add(pair.Key, _fillResult(rdr));
 				if (!rdr.NextResult())
 				{
 					break;
@@ -525,7 +525,7 @@ namespace Ralvinex.DALService.Map
 							{
 								break;
 							}
-							results.Add(pair.Key, _fileResult(rdr));
+							results.Add(pair.Key, _fillResult(rdr));
 						}
 						//有parent的语句也输出结果集，跳过
 						else if (!rdr.NextResult())
@@ -782,7 +782,7 @@ namespace Ralvinex.DALService.Map
 			bool isnumber;
 			foreach (Field field in fields)
 			{
-				isnumber = isFiledNumber(field.Type);
+				isnumber = isFieldNumber(field.Type);
 				fs1.Append("#if($");
 				fs1.Append(field.Name);
 				if (isnumber)
@@ -845,11 +845,11 @@ namespace Ralvinex.DALService.Map
 			fv1.Append("delete from ");
 			fv1.Append(_table);
 			fv1.Append(" #end ");
-			string temple = fv1.ToString();
-			string temple1 = temple.Replace("$", "$forms.").Replace("forms.!Fields", "!Fields")
+			string template = fv1.ToString();
+			string formTemplate = template.Replace("$", "$forms.").Replace("forms.!Fields", "!Fields")
 				.Replace("forms.!FieldValues", "!FieldValues").Replace("forms.!__p", "!__r").Replace("#macro(Update)", "#macro(UpdateByForm)")
 				.Replace("#macro(Insert)", "#macro(InsertByForm)");
-			_commonTemplate = _commonTemplate + temple + temple1;
+			_commonTemplate = _commonTemplate + template + formTemplate;
 		}
 
 		private string _getValue(string o, string type)
@@ -858,12 +858,12 @@ namespace Ralvinex.DALService.Map
 			o = "$!__p" + o + "$!__p";
 			if ((string.Empty + DBDictionary.GetRelationDictionary(DBName)[DBDictionary.DBType]) == DBDictionary.Access)
 			{
-				if (isFiledNumber(type))
+				if (isFieldNumber(type))
 					return o;
 			}
 			return "'" + o + "'";
 		}
-		private bool isFiledNumber(string type)
+		private bool isFieldNumber(string type)
 		{
 			switch (type.ToLower())
 			{
@@ -1038,9 +1038,9 @@ namespace Ralvinex.DALService.Map
 				if (XmlUtils.InAttributesValue(xmlNode, "expand") == "true")
 				{
 					Select select = isget ? extendStatement.GetQuery : extendStatement.SelectQuery;
-					if (select.SelectDirctionary != null)
+					if (select.SelectDictionary != null)
 					{
-						foreach (KeyValuePair<string, Query> pair in select.SelectDirctionary)
+						foreach (KeyValuePair<string, Query> pair in select.SelectDictionary)
 						{
 							queryList.Add(pair);
 						}
@@ -1077,7 +1077,7 @@ namespace Ralvinex.DALService.Map
 						queryList[pair.Value.Parent].Children = new List<string>();
 					queryList[pair.Value.Parent].Children.Add(pair.Key);
 				}
-				result.SelectDirctionary = queryList;
+				result.SelectDictionary = queryList;
 			}
 			return result;
 		}
@@ -1296,7 +1296,7 @@ namespace Ralvinex.DALService.Map
 		/// </summary>
 		/// <param name="rdr"></param>
 		/// <returns></returns>
-		private IList<IDictionary> _fileResult(IDataReader rdr)
+		private IList<IDictionary> _fillResult(IDataReader rdr)
 		{
 			IList<IDictionary> result = new List<IDictionary>();
 			while (rdr.Read())

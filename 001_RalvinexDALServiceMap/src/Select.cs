@@ -9,7 +9,7 @@ namespace Ralvinex.DALService.Map
     public class Select
     {
         /// <summary>
-        /// The main SQL text; nested queries are kept separately in SelectDirctionary.
+        /// The main SQL text; nested queries are kept separately in SelectDictionary.
         /// </summary>
         private string _sql;
 
@@ -26,14 +26,14 @@ namespace Ralvinex.DALService.Map
         /// Keys are the names used to find a nested query, the same names that Query.Parent and
         /// Query.Children hold.
         /// </summary>
-        private IDictionary<string, Query> _selectDirctionary;
+        private IDictionary<string, Query> _selectDictionary;
         /// <summary>
         /// SELECT对象
         /// </summary>
-        public IDictionary<string, Query> SelectDirctionary
+        public IDictionary<string, Query> SelectDictionary
         {
-            get { return _selectDirctionary; }
-            set { _selectDirctionary = value; }
+            get { return _selectDictionary; }
+            set { _selectDictionary = value; }
         }
     }
 }

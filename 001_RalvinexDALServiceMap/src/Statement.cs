@@ -13,7 +13,7 @@ namespace Ralvinex.DALService.Map
         /// <summary>
         /// 补充查询
         /// </summary>
-        private string exetend;
+        private string extend;
 
         /// <summary>
         /// 分页查询
@@ -56,13 +56,10 @@ namespace Ralvinex.DALService.Map
             set { id = value; }
         }
 
-        /// <summary>
-        /// The field is spelled exetend, but the public name is Extend.
-        /// </summary>
         public string Extend
         {
-            get { return exetend; }
-            set { exetend = value; }
+            get { return extend; }
+            set { extend = value; }
         }
 
         public Page PageQuery

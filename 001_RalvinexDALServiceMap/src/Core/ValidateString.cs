@@ -7,7 +7,7 @@ namespace Ralvinex.Core
     /// </summary>
     public static class ValidateString
     {
-        public static string Relpace(string input, string pattern, string replacement)
+        public static string Replace(string input, string pattern, string replacement)
         {
             return Regex.Replace(input ?? string.Empty, pattern, replacement);
         }

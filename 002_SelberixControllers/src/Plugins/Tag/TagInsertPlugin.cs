@@ -52,7 +52,7 @@ namespace Selberix.Controllers.Plugins.Tag
                 string tags = myContext[TagKey] + string.Empty;
                 // Runs of commas, pipes, slashes, ASCII or full-width spaces and full-width commas
                 // collapse to one comma, so "a, b／c" style input is stored as "a,b,c".
-                myContext[TagKey] = ValidateString.Relpace(tags, "[,|， 　/]+", ",");
+                myContext[TagKey] = ValidateString.Replace(tags, "[,|， 　/]+", ",");
                 // The map statement reads fixed keys, so configurable source keys are copied onto
                 // "Tags", "PostType" and "ID" before the insert.
                 myContext["Tags"] = myContext[TagKey];
