@@ -102,7 +102,7 @@ namespace Ralvinex.DALService.Map
             {
                 //数据验证
                 string constring = ConfigurationManager.ConnectionStrings[dbname].ConnectionString.ToUpper();
-                INVelocityEngine ncontext = NVelocityEngineFactory.CreateNVelocityAssemblyEngine(NS, true); //上下文环境
+                INVelocityEngine velocityEngine = NVelocityEngineFactory.CreateNVelocityAssemblyEngine(NS, true); //上下文环境
                 string templatename = null;
 
                 IDictionary relDic = new Hashtable();
@@ -142,7 +142,7 @@ namespace Ralvinex.DALService.Map
 
                 // relDic is passed to the template as its context, so the template can read
                 // DBType, the only key set at this point.
-                string sql = ncontext.Process(relDic, templatename);
+                string sql = velocityEngine.Process(relDic, templatename);
 
                 using (IDataReader read = Map.ExecuteDataReader(sql, dbname)) //注意：此处会抛出数据库连接
                 {
