@@ -27,7 +27,7 @@ stop() {
 start() {
     stop
     mkdir -p "$web/bin" "$run" "$web/App_Data/backup"
-    cp "$root"/002_SelberixControllers/bin/Debug/net48/*.dll "$web/bin/"
+    cp "$root"/Selberix.Controllers/bin/Debug/net48/*.dll "$web/bin/"
     if [ ! -f "$web/App_Data/backend.db" ]; then
         cat "$web"/App_Data/*.sql | sqlite3 "$web/App_Data/backend.db"
     fi
