@@ -1,5 +1,5 @@
 // Stand-in for the Zenrevik aspect library (not served by any package registry): the attribute
-// types Image.4.cs applies, as plain markers that change nothing.
+// types Image.Lists.cs applies, as plain markers that change nothing.
 using System;
 
 namespace Zenrevik.Aop.Aspect.MethodHandler

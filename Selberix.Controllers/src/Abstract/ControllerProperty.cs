@@ -1,69 +1,74 @@
-using log4net;
-using Ralvinex.View.Plugins;
 using System.Collections;
-using System.Collections.Generic;
-using System.Web;
+using Ralvinex.View.Plugins;
 using Selberix.Controllers.Plugins;
 
-namespace Selberix.Controllers.Abstract
-{
-    public abstract partial class ControllerProperty
-    {
-        [QueryData()]
-        [MyLoginAttribute()]//使用加密验证
-        [MyRoleCheck()]
-        protected IDictionary CommonManageList(IDictionary context)
-        {
-            PaginationAttribute attribute = new PaginationAttribute();
-            attribute.Key = this.Mapping;
-            attribute.StatementID = "Common";
-            // Beforehand is called directly on the caller's dictionary, so whatever it adds is
-            // visible in the same object returned below.
-            attribute.Beforehand(context);
-            return context;
-        }
-        [QueryData()]
-        [MyLoginAttribute()]//使用加密验证
-        [MyRoleCheck()]
-        protected IDictionary CommonNew(IDictionary context)
-        {
-            // A new record needs no lookup, so the context passes through unchanged.
-            return context;
-        }
-        [QueryData()]
-        [MyLoginAttribute()]//使用加密验证
-        [MyRoleCheck()]
-        protected IDictionary CommonEdit(IDictionary context)
-        {
-            GetAttribute attribute = new GetAttribute();
-            attribute.Key = this.Mapping;
-            attribute.StatementID = "Common";
-            attribute.Beforehand(context);
-            return context;
-        }
-        [QueryData()]//使用Query的参数自定义
-        [MyLoginAttribute()]//使用加密验证
-        [MyRoleCheck()]
-        protected IDictionary CommonDetail(IDictionary context)
-        {
-            // Runs exactly the same lookup as CommonEdit.
-            GetAttribute attribute = new GetAttribute();
-            attribute.Key = this.Mapping;
-            attribute.StatementID = "Common";
-            attribute.Beforehand(context);
-            return context;
-        }
-        [QueryData()]
-        [Selberix.Controllers.Plugins.MyLoginAttribute()]//使用加密验证
-        protected IDictionary CommonManageList_(IDictionary context)
-        {
-            PaginationAttribute attribute = new PaginationAttribute();
-            attribute.Key = this.Mapping;
-            // Differs from CommonManageList only in this statement ID, so the two list variants
-            // can page through different queries under the same mapping key.
-            attribute.StatementID = "Common_";
-            attribute.Beforehand(context);
-            return context;
+
+namespace Selberix.Controllers {
+    namespace Abstract {
+        /// <summary>
+        /// Controller属性
+        /// </summary>
+        public abstract partial class ControllerProperty {
+            /// <summary>
+            /// 操作名，Model的名称,作为数据处理的Key之用
+            /// </summary>
+            public abstract string Mapping {get;}
+             /// <summary>
+            /// 进入管理列表
+            /// </summary>
+            [QueryData()]//使用Query的参数自定义
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
+            protected IDictionary ManageList(IDictionary context) {
+                // The page's Mapping is the key, so the loader finds the data for this page's
+                // model; it is set before Beforehand runs.
+                PaginationAttribute pagination = new PaginationAttribute();
+                pagination.Key = Mapping;
+                pagination.Beforehand(context);
+                return context;
+            }
+             /// <summary>
+            /// 去新操作
+            /// </summary>
+            [QueryData()]
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
+            protected IDictionary New(IDictionary context) {
+                // A new record has nothing to load yet, so the context is returned unchanged.
+                return context;
+            }
+            /// <summary>
+            /// 选择动作：数据由插件读入
+            /// </summary>
+            protected IDictionary ChooseActions(IDictionary context) {
+                return context;
+            }
+             /// <summary>
+            /// 编辑
+            /// </summary>
+            [QueryData()]
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
+            protected IDictionary Edit(IDictionary context) {
+                // Edit and Detail load the record the same way, keyed by Mapping, and return the
+                // same context with the data added.
+                GetAttribute getData = new GetAttribute();
+                getData.Key = Mapping;
+                getData.Beforehand(context);
+                return context;
+            }
+             /// <summary>
+            /// 观察
+            /// </summary>
+            [QueryData()]//使用Query的参数自定义
+            [MyLoginAttribute()]//使用加密验证
+            [MyRoleCheck()]
+            protected IDictionary Detail(IDictionary context) {
+                GetAttribute getData = new GetAttribute();
+                getData.Key = Mapping;
+                getData.Beforehand(context);
+                return context;
+            }
         }
     }
 }
