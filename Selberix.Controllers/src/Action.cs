@@ -145,9 +145,7 @@ namespace Selberix.Controllers {
         public virtual object GetSystemTables(IDictionary context)
         {
             IDictionary relation_ = DBDictionary.GetRelationDictionary("Jobmate");
-            string sJson =  Ralvinex.Core.StringFactory.ConvertJson(relation_["Tables_"]);
-
-            return sJson;
+            return Ralvinex.Core.StringFactory.ConvertJson(relation_["Tables_"]);
         }
 
         /// <summary>

@@ -35,9 +35,7 @@ namespace Selberix.Controllers.Abstract
             clearCache(context);
 
             //return result
-            object result = context["my_state"];
-
-            return result;
+            return context["my_state"];
         }
 
         /// <summary>
@@ -62,9 +60,7 @@ namespace Selberix.Controllers.Abstract
 
             // The result is read only after clearCache, so the returned state is whatever the
             // attribute and the cache clearing left under "my_state".
-            object result = context["my_state"];
-
-            return result;
+            return context["my_state"];
         }
 
         /// <summary>
@@ -85,9 +81,7 @@ namespace Selberix.Controllers.Abstract
             FileInsertAttribute fileInsert = new FileInsertAttribute();
             fileInsert.Beforehand(context);
 
-            object result = context["my_state"];
-
-            return result;
+            return context["my_state"];
         }
 
         /// <summary>
@@ -114,9 +108,7 @@ namespace Selberix.Controllers.Abstract
 
             clearCache(context);
 
-            object result = context["my_state"];
-
-            return result;
+            return context["my_state"];
         }
     }
 }

@@ -29,8 +29,7 @@ namespace Selberix.Controllers.integration
             // way for the clear to hit it.
             cc.Key = Mapping + context["AppID"];
             cc.Beforehand(context);            
-            Object o = context["PostType"];
-            cc.Key = Mapping + o;
+            cc.Key = Mapping + context["PostType"];
             // Runs the same clear a second time with the key built from the posted "PostType", so
             // both the AppID list and the PostType list are dropped; if "PostType" is missing, the
             // key is just Mapping followed by an empty value.

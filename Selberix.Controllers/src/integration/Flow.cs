@@ -73,7 +73,7 @@ namespace Selberix.Controllers.integration
         {
             // Unlike EditAction and DeleteAction, creation goes through NewLongAction instead of
             // base.NewAction.
-            return (NewLongAction(context));
+            return NewLongAction(context);
         }
 
         public virtual IDictionary Edit(IDictionary context)
@@ -94,12 +94,12 @@ namespace Selberix.Controllers.integration
             , ReferenceRedirectRunType = FilterRunType.JumpAction)]
         public virtual object EditAction(IDictionary context)
         {
-            return ((object)base.EditAction(context));
+            return base.EditAction(context);
         }
 
         public virtual object DeleteAction(IDictionary context)
         {
-            return (base.DeleteAction(context));
+            return base.DeleteAction(context);
         }
     }
 }

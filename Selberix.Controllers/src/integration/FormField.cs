@@ -47,8 +47,7 @@ namespace Selberix.Controllers.integration
         {
             // Returns whatever the attributes above left under "my_state"; if nothing was stored
             // there, the result is null.
-            object re = context["my_state"];
-            return re;
+            return context["my_state"];
         }
 
         /// <summary>

@@ -38,9 +38,7 @@ namespace Selberix.Controllers.integration
         {
             // The insert reads everything it needs from the shared context. The result is then
             // taken from context["my_state"], not from a return value.
-            object redirectView = context["my_state"];
-
-            return redirectView;
+            return context["my_state"];
         }
     }
 }

@@ -14,9 +14,7 @@ namespace Selberix.Controllers.integration
         [Plugins.UserLogger]
         public virtual object UploadFileAction(IDictionary context)
         {
-            object state = context["my_state"];
-
-            return state;
+            return context["my_state"];
         }
 
         [Plugins.PostType]// 类型设置，添加页面
@@ -45,7 +43,7 @@ namespace Selberix.Controllers.integration
         {
             // The base upload runs first so that context["my_state"] holds its stored state before
             // it is copied into ImageURL below.
-            var                       baseresult = base.UploadImageAction(context);
+            var baseResult = base.UploadImageAction(context);
             context["ImageURL"] = context["my_state"];
             // Each upload gets a fresh long id, so repeated uploads of the same image are recorded
             // as separate attachments.
@@ -56,9 +54,7 @@ namespace Selberix.Controllers.integration
             attr.Beforehand(context);
             // The caller receives the base upload result, not anything produced by the attachment
             // insert.
-            object result = baseresult;
-
-            return result;
+            return baseResult;
         }
     }
 }

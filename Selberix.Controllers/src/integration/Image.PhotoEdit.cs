@@ -47,8 +47,7 @@ namespace Selberix.Controllers.integration
         {
             // Returns the same dictionary instance, not a copy, so changes the caller makes to the
             // result also change the request data.
-            IDictionary outputs = context;
-            return outputs;
+            return context;
         }
     }
 }

@@ -32,8 +32,7 @@ namespace Selberix.Controllers.integration
         {
             // Hands back whatever the pipeline stored under "my_state", unchanged; the key string
             // must match the one the pipeline writes.
-            object returnInfo = context["my_state"];
-            return returnInfo;
+            return context["my_state"];
         }
 
         /// <summary>
@@ -54,8 +53,7 @@ namespace Selberix.Controllers.integration
         [Plugins.UserLogger]
         public virtual object TargetDeleteAction(IDictionary context)
         {
-            object returnInfo = context["my_state"];
-            return returnInfo;
+            return context["my_state"];
         }
     }
 }

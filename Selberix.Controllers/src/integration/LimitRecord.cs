@@ -53,8 +53,7 @@ namespace Selberix.Controllers.integration
         {
             // The method body does no work itself; the result is whatever the attached aspects
             // left under "my_state" in the context.
-            var my_state=context["my_state"];
-            return my_state;
+            return context["my_state"];
         }
 
         /// <summary>
@@ -72,9 +71,7 @@ namespace Selberix.Controllers.integration
         {
             // Any changes to the context should be made after this call, so that they apply to
             // what the base method returns.
-            context = base.New(context);
-
-            return context;
+            return base.New(context);
         }
 
         [Filter]
@@ -86,8 +83,7 @@ namespace Selberix.Controllers.integration
         [ClassPlugin(groupais: new string[] { }, keys: new string[] { "Admin_LimitRecordID" }, mapping: "Jobmate.Admin_LimitRecords")]
         public virtual IDictionary Edit(IDictionary context)
         {
-            context = base.Edit(context);
-            return context;
+            return base.Edit(context);
         }
 
         [Filter]

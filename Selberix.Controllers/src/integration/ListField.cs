@@ -47,8 +47,7 @@ namespace Selberix.Controllers.integration
         {
             // Returns whatever the attributes above left under "my_state"; this method itself
             // writes nothing to the context.
-            var my_state = context["my_state"];
-            return my_state;
+            return context["my_state"];
         }
 
         /// <summary>

@@ -23,11 +23,7 @@ namespace Selberix.Controllers.integration
         [MyRoleCheck]
         public virtual object AuthEditAction(IDictionary context)
         {
-            object result = null;
-                string my_state = ((IDictionary)context)["my_state"].ToString();
-
-                result = my_state;
-                return result;   
+            return context["my_state"].ToString();
         }
 
         /// <summary>
@@ -40,10 +36,7 @@ namespace Selberix.Controllers.integration
         [MyRoleCheck]
         public virtual object AuthOptAction(IDictionary context)
         {
-            object result = null;
-                string my_state = ((IDictionary)context)["my_state"].ToString();
-                result = my_state;
-                return result;
+            return context["my_state"].ToString();
         }
 
         /// <summary>
@@ -56,10 +49,7 @@ namespace Selberix.Controllers.integration
         [QueryData]
         public virtual IDictionary AuthMinDetail(IDictionary context)
         {
-            IDictionary result = null;
-                result = context;
-
-                return result;
+            return context;
         }
     }
 }

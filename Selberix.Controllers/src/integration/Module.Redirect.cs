@@ -29,8 +29,7 @@ namespace Selberix.Controllers.integration
 			{
 				Service.Set(context, "UserName", service.UserName);
 			}
-			context = service.ContextFull;
-			return context;
+			return service.ContextFull;
 		}
 
 		/// <summary>

@@ -16,8 +16,7 @@ namespace Selberix.Controllers.integration
         [Update(Table = "modules")]
         public virtual object ModuleDownAction(IDictionary context)
         {
-            object result = context["my_state"];
-            return result;
+            return context["my_state"];
         }
 
         /// <summary>
@@ -28,8 +27,7 @@ namespace Selberix.Controllers.integration
         [QueryData(Table = "modules", Return = "modules")]
         public virtual object ModuleUpAction(IDictionary context)
         {
-            object result = context["my_state"];
-            return result;
+            return context["my_state"];
         }
     }
 }

@@ -109,8 +109,7 @@ namespace Selberix.Controllers.integration
         [Ralvinex.View.Plugins.BreakRomoteURL(Key = "@BigImage", Base = "Products/BigImage")]
         public virtual object EditAction(IDictionary context)
         {
-            var my_state = context["my_state"];
-            return my_state;
+            return context["my_state"];
         }
 
 
@@ -248,8 +247,7 @@ namespace Selberix.Controllers.integration
         [Ralvinex.View.Plugins.HasSession]
         public virtual object CommonNewAction_(IDictionary context)
         {
-            var my_state = context["my_state"];
-            return my_state;
+            return context["my_state"];
         }
 
 

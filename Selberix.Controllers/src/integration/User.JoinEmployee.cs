@@ -24,9 +24,7 @@ namespace Selberix.Controllers.integration
         [Ralvinex.View.Plugins.Insert(Key = "Jobmate.Admin_Employee.JoinEmployee")]
        public object JoinEmployeeAction (IDictionary context)
         {
-            object ret=  context["my_state"];
-
-            return ret;
+            return context["my_state"];
         }
 
        /// <summary>

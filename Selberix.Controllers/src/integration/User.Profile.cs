@@ -29,8 +29,7 @@ namespace Selberix.Controllers.integration
 			int maxEmployeeNO = 1000000;
 			if (null != condition)
 			{
-				var item = condition;
-				maxEmployeeNO = Convert.ToInt32(item["MaxNO"]);
+				maxEmployeeNO = Convert.ToInt32(condition["MaxNO"]);
 			}
 			return maxEmployeeNO;
 		}

@@ -14,9 +14,7 @@ namespace Selberix.Controllers.integration
         public virtual Object RechargeAction(IDictionary context)
         {
             // The state is what the Recharge insert left: the id of the recharged user.
-            object my_state = context["my_state"];
-
-            return my_state;
+            return context["my_state"];
         }
 
         [Log4NetExceptionAspect]
@@ -28,17 +26,13 @@ namespace Selberix.Controllers.integration
             // return.
             clearCache(context);
 
-            object my_state = context["my_state"];
-
-            return my_state;
+            return context["my_state"];
         }
         [Log4NetExceptionAspect]
         public virtual Object DeleteAction(IDictionary context)
         {
             // The base handler does the delete and its state is returned unchanged.
-            Object my_state = base.DeleteAction(context);
-
-            return my_state;
+            return base.DeleteAction(context);
         }
     }
 }

@@ -19,16 +19,7 @@ namespace Selberix.Controllers.integration
         /// 设置密保(控制跳转)
 		/// </summary>
 		public virtual object MyPasswordAction(System.Collections.IDictionary context) {
-            object result = null;
-            try
-            {
-                result = context["my_state"];
-            }
-            finally
-            {
-                 
-            }
-            return result;
+            return context["my_state"];
 		}
 
 
@@ -39,13 +30,7 @@ namespace Selberix.Controllers.integration
         /// 填写密保答案(初始化)
         /// </summary>
 		public virtual IDictionary MyAnswer(System.Collections.IDictionary context) {
-            IDictionary result = null;
-			try{
-                result = context;
-            }finally{
-                
-            }
-            return result;
+            return context;
 		}
 
 		/// <summary>
@@ -53,29 +38,21 @@ namespace Selberix.Controllers.integration
 		/// </summary>
 		[Ralvinex.View.Plugins.FormData, Ralvinex.View.Plugins.TryLogin]
 		public virtual object MyAnswerAction(System.Collections.IDictionary context) {
-			object result = null;
             String key;
             Map map;
-            try
-            {
-                key = context["Question"] + string.Empty;
+            key = context["Question"] + string.Empty;
 
-                if (key == "1")
-                    key = context["Question2"] + string.Empty;
+            if (key == "1")
+                key = context["Question2"] + string.Empty;
 
-                context["Question"] = StringFactory.TMd5(key);
-                context["Answer"] = StringFactory.TMd5(context["Answer"]+string.Empty);
+            context["Question"] = StringFactory.TMd5(key);
+            context["Answer"] = StringFactory.TMd5(context["Answer"]+string.Empty);
 
-                map = Map.GetMap("Jobmate.Admin_User");
-                context["MyAnswer"] = map.Get("MyAnswer", context);
-                context["my_state"] = ((IDictionary)context["MyAnswer"])["total"];
+            map = Map.GetMap("Jobmate.Admin_User");
+            context["MyAnswer"] = map.Get("MyAnswer", context);
+            context["my_state"] = ((IDictionary)context["MyAnswer"])["total"];
 
-                result = context["my_state"];
-            }
-            finally
-            {
-            }
-            return result;
+            return context["my_state"];
 		}
 
 		#endregion

@@ -92,13 +92,8 @@ namespace Selberix.Controllers.integration
 		/// <returns></returns>
 		public virtual System.Collections.IDictionary ManageList ( System.Collections.IDictionary context )
 		{
-			#region item
 			// The listing is produced entirely by the base class.
-			System.Collections.IDictionary newcontext = base.ManageList ( context );
-
-			#endregion
-
-			return newcontext;
+			return base.ManageList ( context );
 		}
 		#endregion
 	}

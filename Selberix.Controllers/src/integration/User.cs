@@ -60,11 +60,7 @@ namespace Selberix.Controllers.integration
             context.Add("verifycode", Guid.NewGuid());
             context.Add("_PwdConfirm", (System.Web.HttpContext.Current.Request.Form["PwdConfirm"] + string.Empty).TMd5());
             // CommonNewAction_的新增由特性完成，被调用时不执行；CommonNewLongAction_在方法内新增
-            object ret = this.CommonNewLongAction_(context);
-            if (ret == null) return ret;
-            else if (ret + string.Empty == "-404")
-                return ret;
-            else return ret;
+            return this.CommonNewLongAction_(context);
         }
 
         /// <summary>

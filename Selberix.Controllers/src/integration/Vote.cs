@@ -99,8 +99,7 @@ namespace Selberix.Controllers.integration
             new Ralvinex.View.Plugins.UpdateAttribute() { Key = Mapping + ".Common" }.Beforehand(context);
             // The result is whatever the update left under "my_state", or null if nothing was
             // stored there.
-            Object obj = context["my_state"];
-            return obj;
+            return context["my_state"];
         }
 
         #region 向导
@@ -126,8 +125,7 @@ namespace Selberix.Controllers.integration
             context["Answer"] = sb.ToString();
             new Ralvinex.View.Plugins.UpdateAttribute() { Key = Mapping + ".Common_" }.Beforehand(context);
             // The whole context is returned so the wizard view sees the joined Answer.
-            IDictionary obj = context;
-            return obj;
+            return context;
         }
         #endregion
     }

@@ -22,8 +22,7 @@ namespace Selberix.Controllers.integration
         [HasSessionAttribute]
         public virtual object CommonNewAction_(IDictionary context)
         {
-            object result = null;
-            return result =base.CommonNewAction_(context);
+            return base.CommonNewAction_(context);
         }
     }
 }

@@ -106,7 +106,7 @@ namespace Selberix.Controllers.Plugins.Class
 			if (!string.IsNullOrEmpty(Alias))
 			{
 				// Alias exposes the same tree under a second context key.
-				myContext[(string)Alias] = thisAppCache[classKey];
+				myContext[Alias] = thisAppCache[classKey];
 			}
 		}
 

@@ -28,7 +28,7 @@ namespace Selberix.Controllers.Plugins.Class
             //查询第一级子类、子属性，并放入context
             myContext[Key] = Map.GetMap("Jobmate.Classes").Select("Class", myContext);
             //执行无限级分类插件
-            ((BeforehandCommonAttribute)new Ralvinex.View.Plugins.UnlimitedClassAttribute { HashKey = Key }).Beforehand(myContext);
+            new Ralvinex.View.Plugins.UnlimitedClassAttribute { HashKey = Key }.Beforehand(myContext);
             //恢复属性条件
             myContext["PostType"] = tmpPostType;
         }
