@@ -44,8 +44,8 @@ namespace Selberix.Controllers {
                             return Ralvinex.Core.StringFactory.ConvertJson(obj) ;
                         default:
                             Map _map2 = Map.GetMap(models[0] + "." + models[1]);
-                            IList<IDictionary> hash = _map2.Select(models[2], context);
-                            return Ralvinex.Core.StringFactory.ConvertJson(hash);
+                            IList<IDictionary> list = _map2.Select(models[2], context);
+                            return Ralvinex.Core.StringFactory.ConvertJson(list);
                     }
                     
                 }
@@ -53,14 +53,14 @@ namespace Selberix.Controllers {
               
             }else if(context.Contains("appkey")){
                 string keys = context["appkey"] + string.Empty;
-                IDictionary parentContext = (IDictionary)context["Application"];
-                if(parentContext.Contains(keys)){
+                IDictionary application = (IDictionary)context["Application"];
+                if(application.Contains(keys)){
                     string strkey = context["result"]+string.Empty;
                     
                     if(string.IsNullOrEmpty(strkey)){
-                        return Ralvinex.Core.StringFactory.ConvertJson(parentContext[keys]);
+                        return Ralvinex.Core.StringFactory.ConvertJson(application[keys]);
                     }else{
-                        IDictionary fieldContext=(IDictionary)parentContext["Fields"];
+                        IDictionary fieldContext=(IDictionary)application["Fields"];
                         if(fieldContext.Contains(keys)){
                             return Ralvinex.Core.StringFactory.ConvertJson(fieldContext[keys]);
                         }
@@ -75,9 +75,9 @@ namespace Selberix.Controllers {
                     }
                     else{
                        if(context.Contains(objkey)){
-                            BeforehandCommonAttribute bcomm = new AjaxParseAttribute();
+                            BeforehandCommonAttribute ajaxParse = new AjaxParseAttribute();
                             context["_SHAREDATA"] = context[objkey];
-                            bcomm.Beforehand(context);
+                            ajaxParse.Beforehand(context);
                             return context["TempleteKey"];
                        }
                     }
@@ -100,29 +100,29 @@ namespace Selberix.Controllers {
 
             string id = context["id"] + string.Empty;
             string t = context["t"]+string.Empty;
-            bool tmp = true;
+            bool resolveId = true;
             if (!string.IsNullOrEmpty(t) && string.IsNullOrEmpty(id))
             {
                 switch (t)
                 {
                     case "dal":
                         id = HttpContext.Current.Server.MapPath("~/config");
-                        tmp = false;
+                        resolveId = false;
                         break;
                     case "controller":
                         id = HttpContext.Current.Server.MapPath("~/App_Code");
-                        tmp = false;
+                        resolveId = false;
                         break;
                     default:
                         id = HttpContext.Current.Server.MapPath("~/" + t);
-                        tmp = false;
+                        resolveId = false;
                         break;
 
                 }
 
 
             }
-            if (tmp)
+            if (resolveId)
             {
                 if (string.IsNullOrEmpty(id))
                     id = Const.TemplatePath;
@@ -144,8 +144,8 @@ namespace Selberix.Controllers {
         [MyRoleCheck("admin", 0, "权限不足"), Data(1)]
         public virtual object GetSystemTables(IDictionary context)
         {
-            IDictionary relation_ = DBDictionary.GetRelationDictionary("Jobmate");
-            return Ralvinex.Core.StringFactory.ConvertJson(relation_["Tables_"]);
+            IDictionary relation = DBDictionary.GetRelationDictionary("Jobmate");
+            return Ralvinex.Core.StringFactory.ConvertJson(relation["Tables_"]);
         }
 
         /// <summary>
@@ -158,37 +158,37 @@ namespace Selberix.Controllers {
         {
             if (context.Contains("ID"))
             {
-                IDictionary h = (IDictionary)context["ModuleItem"];
+                IDictionary moduleItem = (IDictionary)context["ModuleItem"];
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 sb.Append("--请复制创建插件数据表格的sql代码\r\n\r\n--以下是插入模块插件相关的功能项\r\n");
                 sb.Append("\r\n--1模块\r\n");
-                setSql(sb, h, "Module", "Admin_Module");
+                appendInsertSql(sb, moduleItem, "Module", "Admin_Module");
                 sb.Append("\r\n--2模块相关行为url\r\n");
-                setSql(sb, h, "ModuleToActions", "Admin_ModuleToAction");
+                appendInsertSql(sb, moduleItem, "ModuleToActions", "Admin_ModuleToAction");
                 sb.Append("\r\n--3模块处理行为\r\n");
-                setSql(sb, h, "Actions", "Admin_Actions");
+                appendInsertSql(sb, moduleItem, "Actions", "Admin_Actions");
                 sb.Append("\r\n--4模块处理行为插件\r\n");
-                setSql(sb, h, "ActionPlugins", "Admin_ActionPlugins");
+                appendInsertSql(sb, moduleItem, "ActionPlugins", "Admin_ActionPlugins");
                 sb.Append("\r\n--5模块字段行为\r\n");
-                setSql(sb, h, "ActionURL", "Admin_ActionURL");
+                appendInsertSql(sb, moduleItem, "ActionURL", "Admin_ActionURL");
                 sb.Append("\r\n--6模块行为引用\r\n");
-                setSql(sb, h, "FormFieldActions", "Admin_FormFieldActions");
+                appendInsertSql(sb, moduleItem, "FormFieldActions", "Admin_FormFieldActions");
                 sb.Append("\r\n--7动态表单权限\r\n");
-                setSql(sb, h, "FieldLimits", "Admin_FieldLimits");
+                appendInsertSql(sb, moduleItem, "FieldLimits", "Admin_FieldLimits");
                 sb.Append("\r\n--8行为功能\r\n");
-                setSql(sb, h, "ActionForms", "Admin_ActionForms");
+                appendInsertSql(sb, moduleItem, "ActionForms", "Admin_ActionForms");
                 sb.Append("\r\n--9.标签\r\n");
-                setSql(sb, h, "Tags", "Admin_Tags");
+                appendInsertSql(sb, moduleItem, "Tags", "Admin_Tags");
                 sb.Append("\r\n--10.1表单字段\r\n");
-                setSql(sb, h, "FormFields", "Admin_FormFields");
+                appendInsertSql(sb, moduleItem, "FormFields", "Admin_FormFields");
                  sb.Append("\r\n--10.2搜索字段\r\n");
-                setSql(sb, h, "SearchFields", "Admin_SearchFields");
+                appendInsertSql(sb, moduleItem, "SearchFields", "Admin_SearchFields");
                 sb.Append("\r\n--10.3限制字段\r\n");
-                setSql(sb, h, "LimitRecords", "Admin_LimitRecords");
+                appendInsertSql(sb, moduleItem, "LimitRecords", "Admin_LimitRecords");
                 sb.Append("\r\n--10.4排序字段\r\n");
-                setSql(sb, h, "OrderRecords", "Admin_OrderRecords");
+                appendInsertSql(sb, moduleItem, "OrderRecords", "Admin_OrderRecords");
                 sb.Append("\r\n--10.5列表字段\r\n");
-                setSql(sb, h, "ListFields", "Admin_ListFields");
+                appendInsertSql(sb, moduleItem, "ListFields", "Admin_ListFields");
                 sb.Append("\r\n--分配给管理员权限\r\n");
                 sb.Append(@"delete from Admin_PowerAllot where AdminPowerId='d461c842-cef5-42a1-bc64-9d9800fe751f' and ModuleID='");
                 sb.Append(context["ID"]);
@@ -203,12 +203,12 @@ namespace Selberix.Controllers {
                 return string.Empty;
         }
 
-        private void setSql(System.Text.StringBuilder sb, IDictionary h, string key, string table)
+        private void appendInsertSql(System.Text.StringBuilder sb, IDictionary moduleItem, string key, string table)
         {
-            if (h.Contains(key))
+            if (moduleItem.Contains(key))
             {
-                bool tmp = false;
-                IList<IDictionary> value = (IList<IDictionary>)h[key];
+                bool needComma = false;
+                IList<IDictionary> value = (IList<IDictionary>)moduleItem[key];
                 if (value.Count > 0)
                 {
                     foreach (IDictionary item in value)
@@ -216,36 +216,36 @@ namespace Selberix.Controllers {
                         sb.Append("insert into ");
                         sb.Append(table);
                         sb.Append("(");
-                        tmp = false;
-                        foreach (System.Collections.DictionaryEntry sitem in item)
+                        needComma = false;
+                        foreach (System.Collections.DictionaryEntry column in item)
                         {
-                            if (sitem.Key.ToString() != "indexID")
+                            if (column.Key.ToString() != "indexID")
                             {
-                                if (tmp)
+                                if (needComma)
                                     sb.Append(",");
-                                sb.Append(sitem.Key);
-                                tmp = true;
+                                sb.Append(column.Key);
+                                needComma = true;
                             }
                         }
                         sb.Append(@")values(");
-                        tmp = false;
+                        needComma = false;
                        
-                        foreach (System.Collections.DictionaryEntry sitem in item)
+                        foreach (System.Collections.DictionaryEntry column in item)
                         {
-                            if (sitem.Key.ToString() != "indexID")
+                            if (column.Key.ToString() != "indexID")
                             {
-                                if (tmp)
+                                if (needComma)
                                     sb.Append(",");
-                                if (sitem.Value != null)
+                                if (column.Value != null)
                                 {
                                     sb.Append("'");  
-                                    string tsString=(sitem.Value)+string.Empty;
-                                    sb.Append(tsString.Replace("'", "''"));   
+                                    string text=(column.Value)+string.Empty;
+                                    sb.Append(text.Replace("'", "''"));   
                                     sb.Append("'");
                                 }
                                 else
                                     sb.Append("null");
-                                tmp = true;
+                                needComma = true;
                             }
                         }
                         sb.Append(")\r\n");

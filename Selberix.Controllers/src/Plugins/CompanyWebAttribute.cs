@@ -73,16 +73,16 @@ namespace Selberix.Controllers.Plugins
         {
             if (template[location] != null)
             {
-                IList<IDictionary> todos = template[location] as IList<IDictionary>;
-                if (todos != null)
+                IList<IDictionary> modules = template[location] as IList<IDictionary>;
+                if (modules != null)
                 {
-                    IList<object> listmodule = new List<object>();
-                    foreach (IDictionary temp in todos)
+                    IList<object> moduleKeys = new List<object>();
+                    foreach (IDictionary module in modules)
                     {
-                        keylist[temp["ModuleKey"]] = true;
-                        listmodule.Add(temp["ModuleKey"]);
+                        keylist[module["ModuleKey"]] = true;
+                        moduleKeys.Add(module["ModuleKey"]);
                     }
-                    template[location] = listmodule;
+                    template[location] = moduleKeys;
                 }
             }
         }

@@ -128,18 +128,18 @@ namespace Selberix.Controllers.Plugins
                                 {
                                     IDictionary obj = Json.Convert<Hashtable>(rtnUser);
 
-                                    MyLoginAttribute machine = new MyLoginAttribute();
+                                    MyLoginAttribute login = new MyLoginAttribute();
 
                                     IDictionary context = new Hashtable();
-                                    context.Add(machine.UserNameInput, obj[machine.UserNameInput]);
-                                    context.Add(machine.PasswordInput, obj[machine.PasswordInput]);
+                                    context.Add(login.UserNameInput, obj[login.UserNameInput]);
+                                    context.Add(login.PasswordInput, obj[login.PasswordInput]);
 
-                                    machine.SSOLoginApi = null;
-                                    machine.IsPwdEncrypt = false;
-                                    machine.HasMD5 = false;
-                                    machine.HasValidateImage = false;
+                                    login.SSOLoginApi = null;
+                                    login.IsPwdEncrypt = false;
+                                    login.HasMD5 = false;
+                                    login.HasValidateImage = false;
 
-                                    machine.Beforehand(context);
+                                    login.Beforehand(context);
                                     var query = HttpUtility.ParseQueryString(HttpContext.Current.Request.Url.Query);
                                     query.Remove("ssid");
                                     RedirectHandle.RedirectUrl(HttpContext.Current.Request.Url.GetLeftPart(UriPartial.Path) + (query.Count > 0 ? "?" + query : string.Empty));

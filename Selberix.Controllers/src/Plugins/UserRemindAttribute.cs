@@ -27,27 +27,27 @@ namespace Selberix.Controllers.Plugins
 
             if (cache == null)
             {
-                Map apps_map = Map.GetMap("Jobmate.Admin_Module");
-                IList<IDictionary> apps = apps_map.Select("RemindUserModules", myContext);
+                Map moduleMap = Map.GetMap("Jobmate.Admin_Module");
+                IList<IDictionary> modules = moduleMap.Select("RemindUserModules", myContext);
 
                 // A null result leaves the cache empty, so the next request queries again.
-                if (apps == null)
+                if (modules == null)
                     return;
 
                 cache = new Dictionary<string, IList<IDictionary>>();
 
-                foreach (IDictionary app in apps)
+                foreach (IDictionary module in modules)
                 {
                     // Replaces "~" with the application path so keys compare directly with the
                     // request's absolute path. A null path becomes empty.
-                    string action = app["TriggerAction"].ToString().Replace("~", myContext["applicationPath"] + string.Empty);
+                    string action = module["TriggerAction"].ToString().Replace("~", myContext["applicationPath"] + string.Empty);
 
                     if(!cache.ContainsKey(action))
                     {
                         cache[action] = new List<IDictionary>();
                     }
 
-                    cache[action].Add(app);
+                    cache[action].Add(module);
                 }
 
                 ViewUtility.SaveCache(cacheKey, cache);
@@ -60,14 +60,14 @@ namespace Selberix.Controllers.Plugins
                 StringBuilder builder = null;
                 string templatePath = string.Empty;
 
-                foreach (IDictionary app in cache[triggerUrl])
+                foreach (IDictionary module in cache[triggerUrl])
                 {
                     // Only the first row's TemplatePath is used. Rows that share a trigger are
                     // assumed to share one template.
                     if(builder==null)
                     {
                         builder = new StringBuilder();
-                        templatePath = app["TemplatePath"].ToString();
+                        templatePath = module["TemplatePath"].ToString();
                     }
                     else
                         builder.Append(",");
@@ -75,10 +75,10 @@ namespace Selberix.Controllers.Plugins
                     // The admin ids are joined with commas, for example "3,7", and stored as
                     // SendUserID. The member cache for each admin is cleared, with the id
                     // lowercased.
-                    builder.Append(app["AdminId"]);
+                    builder.Append(module["AdminId"]);
 
                     MyLoginAttribute myLogin = new MyLoginAttribute();
-                    myLogin.ClearMemberCache(app["AdminId"].ToString().ToLower());
+                    myLogin.ClearMemberCache(module["AdminId"].ToString().ToLower());
                 }
 
                 if (builder!=null)

@@ -61,13 +61,13 @@ namespace Selberix.Controllers.integration
         [Get]
         public virtual object CommonDeleteAction(System.Collections.IDictionary context)
         {
-            AttachmentAttribute attchmentAttribute = new AttachmentAttribute
+            AttachmentAttribute deletionAttribute = new AttachmentAttribute
             {
                 Operation = AttachmentAttribute.OperationType.Deletion,
                 TargetKey = "ID",
                 FilePathKey = "OverseasPreviewFile"
             };
-            attchmentAttribute.Beforehand(context);
+            deletionAttribute.Beforehand(context);
             return context["AttachementKey"];
         }
 

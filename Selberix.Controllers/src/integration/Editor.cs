@@ -93,7 +93,7 @@ namespace Selberix.Controllers.integration
             {
                 original = str[1];
             }
-            String my_str = "{'url':'" + context["my_state"] + "','title':'" + HttpUtility.JavaScriptStringEncode(title) + "','original':'" + HttpUtility.JavaScriptStringEncode(original) + "','state':'SUCCESS'}";
+            String json = "{'url':'" + context["my_state"] + "','title':'" + HttpUtility.JavaScriptStringEncode(title) + "','original':'" + HttpUtility.JavaScriptStringEncode(original) + "','state':'SUCCESS'}";
 
             context["ImageURL"] = context["my_state"];
             context["ID"] = StringFactory.GetLongID();
@@ -104,7 +104,7 @@ namespace Selberix.Controllers.integration
             insert.Beforehand(context);
 
 
-            return my_str;
+            return json;
         }
 
 
@@ -131,20 +131,20 @@ namespace Selberix.Controllers.integration
         [MyRoleCheck]
         public virtual Object ImageManager(IDictionary context)
         {
-            String[] seek = new String[] { ".gif", ".png", ".jpg", ".jpeg", ".bmp" };
+            String[] imageExtensions = new String[] { ".gif", ".png", ".jpg", ".jpeg", ".bmp" };
             String files = String.Empty;
 
             var config = (IDictionary)context["Application"];
             String path = config["SavedFileDirectory"] + "users/" + context["userid"];
             String root = HttpContext.Current.Server.MapPath(config["SavedFileDirectory"] + "users");
-            DirectoryInfo dip = new DirectoryInfo(HttpContext.Current.Server.MapPath(path));
-            if (IsWithinDirectory(root, dip.FullName) && dip.Exists)
+            DirectoryInfo userDirectory = new DirectoryInfo(HttpContext.Current.Server.MapPath(path));
+            if (IsWithinDirectory(root, userDirectory.FullName) && userDirectory.Exists)
             {
-                FileInfo[] fs = dip.GetFiles();
+                FileInfo[] fs = userDirectory.GetFiles();
                 for (int i = 0; i < fs.Length; i++)
                 {
                     FileInfo fi = fs[i];
-                    if (Array.IndexOf(seek, fi.Extension.ToLower()) != -1)
+                    if (Array.IndexOf(imageExtensions, fi.Extension.ToLower()) != -1)
                     {
                         files += path.Replace("~", context["applicationPath"] + String.Empty) + "/" + fi.Name + "ue_separate_ue";
                     }

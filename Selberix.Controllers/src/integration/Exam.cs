@@ -16,15 +16,15 @@ namespace Selberix.Controllers.integration{
 		[Select(StatementID = "Common_")][MyLogin][Data]
 		public virtual string CompleteExamAction(IDictionary context){
 			StringBuilder sb = new StringBuilder();
-			bool justOne	 = false;
+			bool hasPrevious	 = false;
 			sb.Append("{answers:[");
 			// Common_ must hold an IList<IDictionary>, or the cast throws.
-			foreach(IDictionary condition in ((IList<IDictionary>)context["Common_"])){
-				if(justOne ) sb.Append(",");
+			foreach(IDictionary question in ((IList<IDictionary>)context["Common_"])){
+				if(hasPrevious ) sb.Append(",");
 				sb.Append("\"");
-				sb.Append(condition["OptionAnswer"]); 
+				sb.Append(question["OptionAnswer"]); 
 				sb.Append("\"");
-				justOne = true;
+				hasPrevious = true;
 			}
 			sb.Append("],msg:\"");
 			StringBuilder answer = new StringBuilder();
@@ -34,12 +34,12 @@ namespace Selberix.Controllers.integration{
 				int index;
 				if(item.Key.ToString().StartsWith("OptionAnswer") && int.TryParse(item.Key.ToString().Substring(12), out index)){total = Math.Max(total, index);}
 			}
-			justOne	 = false;
+			hasPrevious	 = false;
 			// Reads numbered keys in order from 1; a missing one leaves its place empty.
 			for(int i = 1; i <= total;i++){
 				string optionAnswer = "OptionAnswer"+i;
-				if(justOne ) answer.Append("|");
-				justOne = true;
+				if(hasPrevious ) answer.Append("|");
+				hasPrevious = true;
 				if(context.Contains(optionAnswer)){
 					answer.Append(context[optionAnswer]); 
 				}

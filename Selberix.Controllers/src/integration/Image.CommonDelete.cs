@@ -18,20 +18,20 @@ namespace Selberix.Controllers.integration
         [Plugins.Image.ImageTargetPowerPlugin]
         public virtual object CommonDeleteAction(IDictionary context)
         {
-            var c = (IDictionary)context["Common"];
+            var image = (IDictionary)context["Common"];
 
-            var ImageURL = c["ImageURL"] + string.Empty;
-            if (!string.IsNullOrEmpty(ImageURL))
+            var imageUrl = image["ImageURL"] + string.Empty;
+            if (!string.IsNullOrEmpty(imageUrl))
             {
                 // 记录已由ControllerProperty.CommonDeleteAction的[Delete(StatementID = "Common")]在动作之前删除
-                var ID = context["my_state"];
-                if (Convert.ToInt32(ID)>0)
+                var deletedRows = context["my_state"];
+                if (Convert.ToInt32(deletedRows)>0)
                 {
                     var fileDeleteAttribute = new FileDeleteAttribute();
-                    fileDeleteAttribute.DeleteFilePath = ImageURL;
+                    fileDeleteAttribute.DeleteFilePath = imageUrl;
                     fileDeleteAttribute.Beforehand(context);
                 }
-                return ID;
+                return deletedRows;
             }
             return 0;
         }

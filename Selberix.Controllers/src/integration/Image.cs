@@ -77,26 +77,26 @@ namespace Selberix.Controllers.integration
 		[Plugins.Image.ImageTargetPowerPlugin]
 		public virtual object DeleteAction(IDictionary context)
 		{
-            IDictionary dic = (IDictionary)context["Images"];
-            string key = String.Concat(dic["ImageURL"], String.Empty);
+            IDictionary image = (IDictionary)context["Images"];
+            string imageUrl = String.Concat(image["ImageURL"], String.Empty);
 
-            if (!string.IsNullOrEmpty(key))
+            if (!string.IsNullOrEmpty(imageUrl))
             {
                 DeleteAttribute delete = new DeleteAttribute();
                 delete.Key = Mapping;
                 delete.StatementID = "Images";
                 delete.Beforehand(context);
 
-                var fileName = context["my_state"];
+                var deletedRows = context["my_state"];
 
-                if (Convert.ToInt32(fileName) > 0)
+                if (Convert.ToInt32(deletedRows) > 0)
                 {
                     FileDeleteAttribute fileDelete = new FileDeleteAttribute();
-                    fileDelete.DeleteFilePath = key;
+                    fileDelete.DeleteFilePath = imageUrl;
                     fileDelete.Beforehand(context);
                 }
 
-                return fileName;
+                return deletedRows;
             }
 		
 			return 0;

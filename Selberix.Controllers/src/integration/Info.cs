@@ -123,9 +123,9 @@ namespace Selberix.Controllers.integration
             if (context.Contains("filepath"))
             {
                 string filepath = context["filepath"] + string.Empty;
-                string htmlcode = Ralvinex.Core.Utilities.OfficeConvertHtml.WordToHtml(HttpContext.Current.Server.MapPath(filepath));
+                string htmlPath = Ralvinex.Core.Utilities.OfficeConvertHtml.WordToHtml(HttpContext.Current.Server.MapPath(filepath));
                 HttpContext.Current.Response.ContentType = "text/html";
-                HttpContext.Current.Response.Write(Ralvinex.Core.Files.FileOpt.ReadFile(htmlcode).Replace("&#xa0;", string.Empty));
+                HttpContext.Current.Response.Write(Ralvinex.Core.Files.FileOpt.ReadFile(htmlPath).Replace("&#xa0;", string.Empty));
                 HttpContext.Current.Response.End();
             }
         }

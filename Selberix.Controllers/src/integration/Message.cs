@@ -62,8 +62,8 @@ namespace Selberix.Controllers.integration
 
             if (!string.IsNullOrEmpty(result))
             {
-                var buildLabel = new Selberix.Controllers.Plugins.MyLoginAttribute();
-                buildLabel.ClearMemberCache(result);
+                var myLogin = new Selberix.Controllers.Plugins.MyLoginAttribute();
+                myLogin.ClearMemberCache(result);
             }
             return result;
         }
@@ -73,14 +73,14 @@ namespace Selberix.Controllers.integration
 
             // The base result must convert to an integer; the cache is cleared only when it is
             // above zero.
-            var reuslt = Convert.ToInt32(base.CommonDeleteAction(context));
-            if (reuslt > 0)
+            var result = Convert.ToInt32(base.CommonDeleteAction(context));
+            if (result > 0)
             {
-                var buildLabel = new Selberix.Controllers.Plugins.MyLoginAttribute();
-                buildLabel.ClearMemberCache();
+                var myLogin = new Selberix.Controllers.Plugins.MyLoginAttribute();
+                myLogin.ClearMemberCache();
             }
                 
-            return reuslt;
+            return result;
         }
         public virtual IDictionary CommonDetail(IDictionary context)
         {
@@ -92,8 +92,8 @@ namespace Selberix.Controllers.integration
             if (item != null)
             {
                 var toId = item["ToID"].ToString().ToLower();
-                var buildLabel = new Selberix.Controllers.Plugins.MyLoginAttribute();
-                buildLabel.ClearMemberCache(toId);
+                var myLogin = new Selberix.Controllers.Plugins.MyLoginAttribute();
+                myLogin.ClearMemberCache(toId);
             }
             return context;
 

@@ -24,22 +24,22 @@ namespace Selberix.Controllers.integration
         [Ralvinex.View.Plugins.FormData, Ralvinex.View.Plugins.TryLogin]
         public virtual object MyAnswerUpdateAction(IDictionary context)
         {
-            string sOther;
+            string question;
             if ((context["Question"] + string.Empty) == "1")
-                sOther = context["Question2"] + string.Empty; // 自定义密码问题
+                question = context["Question2"] + string.Empty; // 自定义密码问题
             else
-                sOther = context["Question"] + string.Empty; // 系统定义密码问题
+                question = context["Question"] + string.Empty; // 系统定义密码问题
             // 密码问题，使用Md5加密保存
-            context["Question"] = StringFactory.TMd5(sOther);
+            context["Question"] = StringFactory.TMd5(question);
             // 密码答案使用加密保存
             context["Answer"] = StringFactory.TMd5(context["Answer"] + string.Empty);
 
             if ((context["NewQuestion"] + string.Empty) == "1")
-                sOther = context["NewQuestion2"] + string.Empty; // 自定义密码问题
+                question = context["NewQuestion2"] + string.Empty; // 自定义密码问题
             else
-                sOther = context["NewQuestion"] + string.Empty; // 系统定义密码问题
+                question = context["NewQuestion"] + string.Empty; // 系统定义密码问题
             // 密码问题，使用Md5加密保存
-            context["NewQuestion"] = StringFactory.TMd5(sOther);
+            context["NewQuestion"] = StringFactory.TMd5(question);
             // 密码答案使用加密保存
             context["NewAnswer"] = StringFactory.TMd5(context["NewAnswer"] + string.Empty);
 

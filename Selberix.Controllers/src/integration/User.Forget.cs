@@ -32,17 +32,17 @@ namespace Selberix.Controllers.integration
             context["Question"] = StringFactory.TMd5(my_question);
             context["Answer"] = StringFactory.TMd5(context["Answer"] + string.Empty);
             Map myMap = Map.GetMap("Jobmate.Admin_User");
-            IDictionary myTable = myMap.Get("Forget", context);
-            if (myTable != null)
+            IDictionary account = myMap.Get("Forget", context);
+            if (account != null)
             {
                 string newpassword = StringFactory.RndNum(12);
                 context["password"] = newpassword;
                 context["md5password"] = StringFactory.TMd5(newpassword);
-                context = MapUtility.MergeDictionary(new IDictionary[] { context, myTable });
+                context = MapUtility.MergeDictionary(new IDictionary[] { context, account });
                 if (myMap.Update("Forget", context) > 0)
                 {
                     IDictionary appInfo = (IDictionary)context["Application"];
-                    SendMailAttribute.SendByTemplate(context, appInfo["WebName"] + string.Empty + "提醒您，取回密码！", myTable["email"] + string.Empty, "sms/ForgetAction.shtml");
+                    SendMailAttribute.SendByTemplate(context, appInfo["WebName"] + string.Empty + "提醒您，取回密码！", account["email"] + string.Empty, "sms/ForgetAction.shtml");
                     context["my_state"] = 1;
                 }
                 else

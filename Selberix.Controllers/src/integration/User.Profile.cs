@@ -25,11 +25,11 @@ namespace Selberix.Controllers.integration
 		public object GetEmployeeMaxNO(IDictionary context)
 		{
 			var map = Map.GetMap ("Jobmate.Admin_Employee");
-			var condition = map.Get ("EmployeeMaxNO",context);
+			var row = map.Get ("EmployeeMaxNO",context);
 			int maxEmployeeNO = 1000000;
-			if (null != condition)
+			if (null != row)
 			{
-				maxEmployeeNO = Convert.ToInt32(condition["MaxNO"]);
+				maxEmployeeNO = Convert.ToInt32(row["MaxNO"]);
 			}
 			return maxEmployeeNO;
 		}

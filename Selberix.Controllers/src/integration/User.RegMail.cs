@@ -19,8 +19,8 @@ namespace Selberix.Controllers.integration
 				{
 
 					UserCachePlugin plugin = new UserCachePlugin();
-					string type = string.Concat(context["my_state"], string.Empty);
-					context["my_state"] = type.ToLower();
+					string userId = string.Concat(context["my_state"], string.Empty);
+					context["my_state"] = userId.ToLower();
 					plugin.IdentityKey = "my_state";
 					plugin.CacheKey = "Jobmate.Admin_User"; //用户缓存
 					plugin.ClearCacheKey(context);

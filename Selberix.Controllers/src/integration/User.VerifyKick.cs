@@ -55,11 +55,11 @@ namespace Selberix.Controllers.integration
 				// callback has prepared it.
 				getCallback.Beforehand ( context );
 
-				System.Collections.IDictionary newdataset = Map.GetMap ( this.Mapping ).Get ( "Verify" , context );
+				System.Collections.IDictionary verifiedUser = Map.GetMap ( this.Mapping ).Get ( "Verify" , context );
 
 				MyLoginAttribute loginservice = new MyLoginAttribute ();
 				// Starts the session from the userid of the record the Verify lookup returned.
-				loginservice.SetSession ( newdataset["userid"] );
+				loginservice.SetSession ( verifiedUser["userid"] );
 
 				return context;
 			}

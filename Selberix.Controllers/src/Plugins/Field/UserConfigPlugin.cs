@@ -22,12 +22,12 @@ namespace Selberix.Controllers.Plugins.Field
             // Copies the value under UserKey into "UserID" because the "UserFields" select reads
             // that name. A missing key stores null there. The context ignores case, so "UserID" is
             // also the signed-in "userid": its value is put back after the select.
-            Map ad_map = Map.GetMap("Jobmate.Admin_Config");
+            Map configMap = Map.GetMap("Jobmate.Admin_Config");
 
             object userId = myContext["UserID"];
             myContext["UserID"] = myContext[UserKey];
 
-            IList<IDictionary> results = ad_map.Select("UserFields", myContext);
+            IList<IDictionary> results = configMap.Select("UserFields", myContext);
             myContext["UserID"] = userId;
 
             // With IsHashtable set, the rows are reshaped by getList. Otherwise the raw list is

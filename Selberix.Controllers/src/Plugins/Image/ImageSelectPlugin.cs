@@ -18,7 +18,7 @@ namespace Selberix.Controllers.Plugins.Image
         }
 
         private string hashKey = "ImagesPlugin";
-        public string HaskKey
+        public string HashKey
         {
             get { return hashKey; }
             set { hashKey = value; }
@@ -31,7 +31,7 @@ namespace Selberix.Controllers.Plugins.Image
             Map t = Map.GetMap("Jobmate.Images");
             // The result is stored under the configurable key, which defaults to the name of the
             // map statement.
-            myContext[HaskKey] = t.Select("ImagesPlugin", myContext);
+            myContext[HashKey] = t.Select("ImagesPlugin", myContext);
         }
     }
 }

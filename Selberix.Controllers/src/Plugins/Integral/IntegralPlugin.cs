@@ -59,11 +59,11 @@ namespace Selberix.Controllers.Plugins.Integral
             if (items.Contains(url))
             {
                 var rule = (IDictionary)items[url];
-                var jQuery = (string)rule["Query"];
+                var query = (string)rule["Query"];
                 bool isOk = true;
-                if (!string.IsNullOrEmpty(jQuery))
+                if (!string.IsNullOrEmpty(query))
                 {
-                    IDictionary queryEquals = DataConvert.JsonString2IDictionary(jQuery);
+                    IDictionary queryEquals = DataConvert.JsonString2IDictionary(query);
                     foreach (System.Collections.DictionaryEntry i in queryEquals)
                     {
                         // Both sides are concatenated with an empty string, so null and missing
@@ -110,10 +110,10 @@ namespace Selberix.Controllers.Plugins.Integral
                     }
                     if (isInsert)
                     {
-                        int din = Convert.ToInt32(rule["TimeInterval"]);
+                        int timeInterval = Convert.ToInt32(rule["TimeInterval"]);
                         bool isTimeInsert = true;
                         // An interval of zero or less turns off the minimum wait.
-                        if (din > 0)
+                        if (timeInterval > 0)
                         {
                             map = Map.GetMap("Jobmate.IntegralLogs");
                             var timeData = map.Get("TimeInterval", myContext);
@@ -121,7 +121,7 @@ namespace Selberix.Controllers.Plugins.Integral
                             // ahead.
                             if (timeData != null)
                             {
-                                if (Convert.ToInt32(timeData["TimeInterval"]) < din)//是否超过时间间隔
+                                if (Convert.ToInt32(timeData["TimeInterval"]) < timeInterval)//是否超过时间间隔
                                 {
                                     isTimeInsert = false;
                                 }
