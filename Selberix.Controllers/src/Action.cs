@@ -145,7 +145,7 @@ namespace Selberix.Controllers {
         public virtual object GetSystemTables(IDictionary context)
         {
             IDictionary relation = DBDictionary.GetRelationDictionary("Jobmate");
-            return Ralvinex.Core.StringFactory.ConvertJson(relation["Tables_"]);
+            return Ralvinex.Core.StringFactory.ConvertJson(relation[DBDictionary.TableKey]);
         }
 
         /// <summary>

@@ -74,8 +74,8 @@ namespace Selberix.Controllers.Plugins
                         ClassPlugin.Type limitType = ClassPlugin.Type.Whole;
                         switch (type)
                         {
-                            case 2: limitType = ClassPlugin.Type.App; break;
-                            case 3: limitType = ClassPlugin.Type.Member; break;
+                            case (int)ClassPlugin.Type.App: limitType = ClassPlugin.Type.App; break;
+                            case (int)ClassPlugin.Type.Member: limitType = ClassPlugin.Type.Member; break;
                         }
                         ClassPlugin classPlugin = new ClassPlugin();
                         classPlugin.Alias = alias;
@@ -100,7 +100,7 @@ namespace Selberix.Controllers.Plugins
                     {
                         switch (type)
                         {
-                            case 1://全局类型变量
+                            case (int)ClassPlugin.Type.Whole://全局类型变量
                                 var wholeShare = new WholeCachePlugin();
                                 wholeShare.CacheKey = cache["CacheKey"] + string.Empty;
                                 wholeShare.AppKey = cache["AppKey"] + string.Empty;
@@ -119,7 +119,7 @@ namespace Selberix.Controllers.Plugins
                                 }
 
                                 break;
-                            case 2://应用程序类型变量
+                            case (int)ClassPlugin.Type.App://应用程序类型变量
                                 var appShare = new AppCachePlugin();
                                 appShare.CacheKey = cache["CacheKey"] + string.Empty;
                                 appShare.AppKey = cache["AppKey"] + string.Empty;
@@ -141,7 +141,7 @@ namespace Selberix.Controllers.Plugins
 
 
                                 break;
-                            case 3://用户类型变量
+                            case (int)ClassPlugin.Type.Member://用户类型变量
                                 var userShare = new UserCachePlugin();
                                 userShare.CacheKey = cache["CacheKey"] + string.Empty;
                                 userShare.AppKey = cache["AppKey"] + string.Empty;

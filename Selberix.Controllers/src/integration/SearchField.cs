@@ -106,7 +106,7 @@ namespace Selberix.Controllers.integration
                 // Column lists are looked up under the table name plus "__FIELDS__" in the same
                 // relation dictionary that feeds the table picker, so a table of "Job" is read
                 // from the key "Job__FIELDS__".
-                string key = context["Table"] + "__FIELDS__";
+                string key = context["Table"] + DBDictionary.FIELDS;
                 if (tables.Contains(key))
                 {
                     context["Fields"] = tables[key];

@@ -27,10 +27,10 @@ namespace Selberix.Controllers.integration
 
             if (string.IsNullOrEmpty(marking))
             {
-                marking = "vpic";
+                marking = InsertAttribute.ValidateCodeSession;
             }
             //獲取登錄標識（只答驗證碼）
-            object keyobj = marking == "vpic" ? System.Web.HttpContext.Current.Session[marking] : null;
+            object keyobj = marking == InsertAttribute.ValidateCodeSession ? System.Web.HttpContext.Current.Session[marking] : null;
              string key = string.Concat(keyobj, string.Empty);
              return !string.IsNullOrEmpty(key) ? (object)StringFactory.StringAsciiAdd(key) : string.Empty;
         }
