@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Selberix.Controllers.Plugins;
 namespace Selberix.Controllers{
-	using Ralvinex.View.Plugins;
-	using System.Collections;
 	[Dynamic]
 	public class Default{
 		[MyLogin][Template][Selected]

@@ -5,9 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Selberix.Controllers.Abstract;
 namespace Selberix.Controllers.integration{
-	using System;
-	using System.Collections;
-	using Ralvinex.View.Plugins;
 	using Selberix.Controllers.Plugins;
 	public class Exam:ControllerProperty{
 		public override string Mapping{

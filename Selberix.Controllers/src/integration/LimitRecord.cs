@@ -5,7 +5,6 @@ using Selberix.Controllers.Plugins;
 using Selberix.Controllers.Plugins.Class;
 using Ralvinex.View.Plugins;
 using Selberix.Controllers.Abstract;
-using Selberix.Controllers.Plugins.Class;
 
 namespace Selberix.Controllers.integration
 {
