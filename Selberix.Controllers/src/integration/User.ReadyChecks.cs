@@ -24,13 +24,13 @@ namespace Selberix.Controllers.integration
         {
             // True when there is no "UserReady" entry or its "total" is zero or negative. The
             // entry must be an IDictionary, and Convert.ToInt32 gives 0 for a null total.
-            return context["UserReady"] == null || Convert.ToInt32(((IDictionary)context["UserReady"])["total"]) <= 0 ? true : false;
+            return context["UserReady"] == null || Convert.ToInt32(((IDictionary)context["UserReady"])["total"]) <= 0;
         }
 
         [Ralvinex.View.Plugins.QueryData, Ralvinex.View.Plugins.Get(Key = "Jobmate.Admin_Employee.EmployeeExsit")]
         public bool EmployeeNOExsitAction(IDictionary context)
         {
-            return context["EmployeeExsit"] == null || Convert.ToInt32(((IDictionary)context["EmployeeExsit"])["total"]) <= 0 ? true : false;
+            return context["EmployeeExsit"] == null || Convert.ToInt32(((IDictionary)context["EmployeeExsit"])["total"]) <= 0;
         }
     }
 }

@@ -69,7 +69,7 @@ namespace Selberix.Controllers.integration
         [QueryData, Get(StatementID = "UserIDReady")]
         public virtual bool UserIDReady(IDictionary context)
         {
-            return context["UserIDReady"] == null ? false : Convert.ToInt32(((IDictionary)context["UserIDReady"])["total"]) > 0 ? true : false;
+            return context["UserIDReady"] == null ? false : Convert.ToInt32(((IDictionary)context["UserIDReady"])["total"]) > 0;
         }
     }
 }

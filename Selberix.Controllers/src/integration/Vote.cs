@@ -90,7 +90,7 @@ namespace Selberix.Controllers.integration
                     sb.Append("|");
                 // A missing AnswerN appends nothing but keeps its separator, so Answer1 "Yes",
                 // Answer3 "No" with total 3 gives "Yes||No".
-                sb.Append(context["Answer" + i + ""]);
+                sb.Append(context["Answer" + i]);
             }
             // This must be set before the update below runs, because the update reads from the
             // same context.
@@ -120,7 +120,7 @@ namespace Selberix.Controllers.integration
             {
                 if (i > 1)
                     sb.Append("|");
-                sb.Append(context["Answer" + i + ""]);
+                sb.Append(context["Answer" + i]);
             }
             context["Answer"] = sb.ToString();
             new Ralvinex.View.Plugins.UpdateAttribute() { Key = Mapping + ".Common_" }.Beforehand(context);
